@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using Resources = CylaVan.Properties.Resources;
+using BioIntegration;
+using BioIntegration.Devices;
+using TS19;
+using RFIDReaderApp.Core;
+using RFIDReaderApp.Core.Messaging;
+
+namespace CylaVan
+{
+    /// <summary>
+    /// Base for the accordion panels: it fills its parent and hosts a single Accordion, acc, that
+    /// subclasses configure.
+    /// </summary>
+    abstract class AccordionPanel : Panel
+    {
+        public Accordion acc = new Accordion();
+
+        public AccordionPanel()
+        {
+            Dock = DockStyle.Fill;
+
+            Controls.Add(acc);
+        }
+    }
+}
