@@ -1,10 +1,4 @@
 using System.Windows.Forms;
-using Resources = CylaVan.Properties.Resources;
-using BioIntegration;
-using BioIntegration.Devices;
-using TS19;
-using RFIDReaderApp.Core;
-using RFIDReaderApp.Core.Messaging;
 
 namespace CylaVan
 {

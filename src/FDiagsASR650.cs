@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing;
 using System.ComponentModel;
-using BioIntegration.Devices;
-using Resources = CylaVan.Properties.Resources;
 
 
 namespace CylaVan

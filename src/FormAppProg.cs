@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Drawing;
 using System.Windows.Forms;
-using tFileUtils;
 
 namespace CylaVan
 {

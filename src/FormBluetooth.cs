@@ -7,9 +7,7 @@ using System.Reflection;
 using System.Collections.Generic;
 
 using System.Net.Sockets;
-using InTheHand.Net;
 using InTheHand.Net.Sockets;
-using InTheHand.Net.Bluetooth;
 using System.Linq;
 
 namespace CylaVan

@@ -7,12 +7,7 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Sockets;
-using SettingsManager_HPRPlus;
-using SettingsManager_HPRLite;
-using SettingsManager_Layouts;
-using HIDProgrammer;
+using static CylaVan.SettingsManager_Layouts;
 
 
 namespace CylaVan

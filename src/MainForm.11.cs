@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
-using HIDProgrammer;
 
 namespace CylaVan {
 	public partial class MainForm : Form {

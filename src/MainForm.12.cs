@@ -10,12 +10,9 @@ namespace CylaVan
 {
     public partial class MainForm : Form
     {
-        private FProcess AProcessForm;
         private DeviceManager_DataReceivedEventHandler DeviceManager_IS1001_DataReceivedEvent = null;
         private DeviceManager_LowLevelDataReceivedEventHandler DeviceManager_IS1001_LowLevelDataReceivedEvent = null;
         private DeviceManager_UpdateParamsEventHandler DeviceManager_IS1001_UpdateParamsEvent = null;
-        private SettingsManager_IS1001.tSettings Settings_IS1001 = null;
-        private static Velnoria_FirmwareAutoUpdates DeviceManager_FirmwareAutoUpdates = null;
 
         private Control[] DeviceManager_IS1001Antenna_InitializeSettings()
         {

@@ -766,10 +766,10 @@ namespace CylaVan
                                                                       Settings_IS1001MC_CurrentNodeIndex = ASelectedIndex;
 
                                                                       // Device Control 1001MC - Node Settings (panelSettingsNode) - Serial Number read-only
-                                                                      SerialNumberParam.UpdateText(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeSerialNumber);
+                                                                      SerialNumberParam.UpdateValue(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeSerialNumber);
 
                                                                       // Device Control 1001MC - Node Settings (panelSettingsNode) - Connected read-only
-                                                                      NodeConnectedParam.UpdateParam((object)Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeConnected);
+                                                                      NodeConnectedParam.UpdateValue(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeConnected);
 
                                                                       // Device Control 1001MC - Node Settings (panelSettingsNode) - Exciter Level
                                                                       ExciterLevelParam.UpdateValue((SettingsManager_IntParam)Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeExciterLevel, true);
@@ -798,10 +798,10 @@ namespace CylaVan
       DeviceManager_IS1001MC_UpdateParamsEvent += (F_ShowWarnings) =>
       {
         // Device Control 1001MC - Node Settings (panelSettingsNode) - Serial Number read-only
-        SerialNumberParam.UpdateText(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeSerialNumber);
+        SerialNumberParam.UpdateValue(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeSerialNumber);
 
         // Device Control 1001MC - Node Settings (panelSettingsNode) - Connected read-only
-        NodeConnectedParam.UpdateParam((object)Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeConnected);
+        NodeConnectedParam.UpdateValue(Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeConnected);
 
         // Device Control 1001MC - Node Settings (panelSettingsNode) - Exciter Level
         ExciterLevelParam.UpdateValue((SettingsManager_IntParam)Settings_IS1001MC.NodeSettings[Settings_IS1001MC_CurrentNodeIndex].NodeExciterLevel, F_ShowWarnings);

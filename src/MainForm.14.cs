@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using HIDProgrammerClasses;
-using SettingsManager_IS1001MC;
-using SettingsManager_Layouts;
+using static CylaVan.SettingsManager_IS1001MC;
 using System.Linq;
 
 namespace CylaVan

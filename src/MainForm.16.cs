@@ -9,9 +9,6 @@ using System.Xml.Serialization;
 using System.Reflection;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using CylaVan.Properties;
-using InTheHand.Net.Sockets;
-using HIDProgrammer;
 
 namespace CylaVan
 {

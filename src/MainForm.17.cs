@@ -24,6 +24,7 @@ namespace CylaVan {
         CancellationTokenSource DeviceManager_BLEASR650_ASR650_DiagsCancellationToken = new CancellationTokenSource();
         SettingsManager_ASR650.tSettings Settings_BLEASR650_ASR650Reader = new SettingsManager_ASR650.tSettings();
         string Settings_BLEASR650_ASR650Reader_InstalledMuxType = "";
+        byte Settings_BLEASR650_ASR650ReaderSelectedID;
 
         List<CheckBox> DeviceControlAccordionControls_BLEIS1001 = new List<CheckBox>();
         tDeviceControlAccordion DeviceControlAccordion_BLEIS1001 = new tDeviceControlAccordion();

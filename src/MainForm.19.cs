@@ -2,9 +2,7 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Threading;
 using System.Net.Sockets;
-using InTheHand.Net.Sockets;
 using Microsoft.Win32;
-using HIDProgrammer;
 
 
 namespace CylaVan

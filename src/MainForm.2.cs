@@ -8,8 +8,6 @@ using System.Threading;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using Microsoft.Win32;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Sockets;
 
 namespace CylaVan
 {
@@ -877,9 +875,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.SingleButtonCommand SetBLE_RTCButton = new SettingsManager_Layouts.SingleButtonCommand
             (
-                LayoutOrder: LayoutOrder++,
-                ControlText: "Set BLE Data Logger Date/Time From Computer Clock",
-                ActionForButton: () =>
+                ATabIndex: LayoutOrder++,
+                ButtonText: "Set BLE Data Logger Date/Time From Computer Clock",
+                OnSetClick: () =>
                 {
                     DeviceManager_BLEASR650_BLELogger_SetDateTimeAsync();
                 }
@@ -887,9 +885,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.ComboBoxParameter TagDisplayFormatParam;
             TagDisplayFormatParam = new SettingsManager_Layouts.ComboBoxParameter(
-                    LayoutOrder: LayoutOrder++,
-                    BLEAppSettingsParam: Settings_BLELogger.TagDisplayFormat,
-                    ActionForComboBox: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
+                    ATabIndex: LayoutOrder++,
+                    SettingsParam: Settings_BLELogger.TagDisplayFormat,
+                    SetCommand: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
                     {
                         // Each change is sent to the device at once as that parameter's command
                         // string; there is no batching or apply step.
@@ -899,9 +897,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.ComboBoxParameter TagOutputFormatParam;
             TagOutputFormatParam = new SettingsManager_Layouts.ComboBoxParameter(
-                    LayoutOrder: LayoutOrder++,
-                    BLEAppSettingsParam: Settings_BLELogger.TagOutputFormat,
-                    ActionForComboBox: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
+                    ATabIndex: LayoutOrder++,
+                    SettingsParam: Settings_BLELogger.TagOutputFormat,
+                    SetCommand: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
                     {
                         DoSendString(SettingsParam.Command(SetValue));
                     }
@@ -909,9 +907,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.ToggleSwitchParameter TagsToLocalPortParam;
             TagsToLocalPortParam = new SettingsManager_Layouts.ToggleSwitchParameter(
-                    LayoutOrder: LayoutOrder++,
-                    BLEAppSettingsParam: Settings_BLELogger.TagsToLocalPort,
-                    ActionForToggleSwitch: (SettingsManager_ToggleSwitchParam SettingsParam, Boolean SetValue) =>
+                    ATabIndex: LayoutOrder++,
+                    SettingsParam: Settings_BLELogger.TagsToLocalPort,
+                    SetCommand: (SettingsManager_ToggleSwitchParam SettingsParam, Boolean SetValue) =>
                     {
                         DoSendString(SettingsParam.Command(SetValue));
                     }
@@ -919,9 +917,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.ComboBoxParameter UniqueModeParam;
             UniqueModeParam = new SettingsManager_Layouts.ComboBoxParameter(
-                    LayoutOrder: LayoutOrder++,
-                    BLEAppSettingsParam: Settings_BLELogger.UniqueMode,
-                    ActionForComboBox: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
+                    ATabIndex: LayoutOrder++,
+                    SettingsParam: Settings_BLELogger.UniqueMode,
+                    SetCommand: (SettingsManager_ChoiceParam SettingsParam, Int32 SetValue) =>
                     {
                         DoSendString(SettingsParam.Command(SetValue));
                     }
@@ -929,9 +927,9 @@ namespace CylaVan
 
             SettingsManager_Layouts.NumericParameter UniqueDelayParam;
             UniqueDelayParam = new SettingsManager_Layouts.NumericParameter(
-                    LayoutOrder: LayoutOrder++,
-                    BLEAppSettingsParam: Settings_BLELogger.UniqueDelay,
-                    ActionForNumericUpDown: (SettingsManager_BaseParam SettingsParam, Decimal SetValue) =>
+                    ATabIndex: LayoutOrder++,
+                    SettingsParam: Settings_BLELogger.UniqueDelay,
+                    SetCommand: (SettingsManager_BaseParam SettingsParam, Decimal SetValue) =>
                     {
                         DoSendString(SettingsParam.Command(SetValue));
                     }
@@ -939,10 +937,10 @@ namespace CylaVan
 
             SettingsManager_Layouts.SingleButtonParameter  UpdateBLELoggerFirmwareButton = new SettingsManager_Layouts.SingleButtonParameter
             (
-                LayoutOrder: LayoutOrder++,
-                ControlText: "Firmware Update:",
+                ATabIndex: LayoutOrder++,
+                AText: "Firmware Update:",
                 ButtonText: "Update",
-                ActionForButton: (String AButtonText) =>
+                OnSetClick: (String AButtonText) =>
                 {
                     // This update button starts the reader update with a null argument.
                     DeviceManager_BLEASR650_StartReaderUpdate(null);

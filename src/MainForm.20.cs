@@ -10,12 +10,6 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Media;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Bluetooth.AttributeIds;
-using InTheHand.Net;
-using InTheHand.Net.Sockets;
-using InTheHand.Windows.Forms;
-using ExportToExcel;
 
 namespace CylaVan
 {

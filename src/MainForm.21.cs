@@ -1,18 +1,12 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using InTheHand.Net;
-using InTheHand.Net.Sockets;
 using System.Xml.Serialization;
 using System.Net.Sockets;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Bluetooth.AttributeIds;
 using Microsoft.Win32;
 using System.Management;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime.Serialization.Formatters.Binary;
-using DocumentFormat.OpenXml.Presentation;
-using HIDProgrammer;
 
 
 namespace CylaVan

@@ -11,13 +11,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using InTheHand.Net;
-using InTheHand.Net.Bluetooth;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using Microsoft.CSharp;
 using System.Windows.Forms.DataVisualization.Charting;
-using InTheHand.Net.Sockets;
 
 namespace CylaVan
 {

@@ -1,6 +1,3 @@
-using HID_Programmer;
-using InTheHand.Net;
-using InTheHand.Net.Sockets;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 using System.Management;
 using System.Diagnostics;
 
-using HIDProgrammer;
 
-using CylaVan.Properties;
 
 namespace CylaVan
 {

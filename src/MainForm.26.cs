@@ -15,10 +15,6 @@ using System.Text;
 using System.Threading;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net.Bluetooth.Widcomm;
-using InTheHand.Net.Sockets;
-using InTheHand.Net;
 
 namespace CylaVan
 {

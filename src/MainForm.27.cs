@@ -17,10 +17,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Serialization;
 using System.Deployment.Application;
-using DocumentFormat.OpenXml.Spreadsheet;
-using DocumentFormat.OpenXml.Validation;
-using HIDProgrammer;
-using InTheHand.Net;
 using InTheHand.Net.Sockets;
 
 namespace CylaVan
@@ -241,6 +237,21 @@ namespace CylaVan
                 }
             }
         }
+        //---------------------------------------------------------------------------
+        public void DoMoveSelectionDown()
+        {
+            try
+            {
+                Microsoft.Office.Interop.Excel.Application ExcelApp = Marshal.GetActiveObject("Excel.Application") as Microsoft.Office.Interop.Excel.Application;
+                if (ExcelApp != null && ExcelApp.ActiveCell != null)
+                {
+                    ExcelApp.ActiveCell.get_Offset(1, 0).Select();
+                }
+            }
+            catch
+            {
+            }
+        }
         #endregion Functions for writing data into running MS Excel
 
         #region Variables for displaying raw communication
@@ -323,21 +334,6 @@ namespace CylaVan
         //---------------------------------------------------------------------------
         private static tDownloadSortItem.SortItem DownloadListSortItem = tDownloadSortItem.SortItem.SI_NONE;
         #endregion Variables for managing tag lists
-
-        #region Variables for managing USB reader in comm module
-        /// <summary>
-        /// Sequential layout keeps the fields in declared order so the class can be marshalled to
-        /// native code as a structure.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential)]
-        public class SP_DEVINFO_DATA
-        {
-            public int cbSize;
-            public Guid ClassGuid;
-            public int DevInst;
-            public ulong Reserved;
-        }
-        #endregion Variables for managing USB reader in comm module
 
         #region Variables for managing serial ports
         //---------------------------------------------------------------------------

@@ -8,18 +8,6 @@ namespace CylaVan
 {
     public partial class MainForm : Form
     {
-        // Usb Device Delegate/Event
-        public delegate void MainFormDeviceConnectionDelegate(IntPtr DevData, IntPtr DevMessage);
-
-        // Events/Delegates -- DeviceManager
-        public delegate void DeviceManager_DataReceivedEventHandler(string AString);
-        public delegate void DeviceManager_LowLevelDataReceivedEventHandler(byte[] ABuffer);
-        public delegate void DeviceManager_UpdateParamsEventHandler(bool F_ShowWarnings);
-        public delegate void DeviceManager_UpdateDiagsEventHandler(object AObject);
-
-        // Events/Delegates -- Application Programming
-        public delegate void ApplicationProgrammingDataReceivedDelegate(byte[] RecBytes, int ALength);
-
         /// <summary>
         /// Builds the hidden general settings page inside BLEParamsPanel, stacks the parameter rows
         /// from the top and wires each control to send its command to the reader.

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using HIDProgrammerClasses;
-using SettingsManager_Layouts;
 
 namespace CylaVan
 {

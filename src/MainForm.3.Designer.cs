@@ -2,7 +2,6 @@
 
 namespace CylaVan
 {
-    using Properties;
 
     public partial class MainForm
     {

@@ -241,6 +241,7 @@ namespace CylaVan
         private Control[] DeviceManager_BLEASR650_ASR650Reader_InitializeSettings(Panel ParentPanel)
         {
             int n = 0;
+            SettingsManager_Layouts.ComboBoxParameter ScanTimeParam = null, RFPowerParam = null;
             //
             var SerialNumberParam = new SettingsManager_Layouts.StatusParameter((n++), Settings_BLEASR650_ASR650Reader.SerialNumber);
             var FirmwareVersionParam = new SettingsManager_Layouts.StatusParameter((n++), Settings_BLEASR650_ASR650Reader.FirmwareVersion);
@@ -256,20 +257,20 @@ namespace CylaVan
                      (ASender, AItemIndex) =>
                      {
                          // Changing the mode is skipped when the selection did not change, which
-                         // avoids an unneeded Apply.
-                         if (Settings_BLEASR650_ASR650Reader.ReadMode != AItemIndex)
+                         // avoids an unneeded send.
+                         if (Settings_BLEASR650_ASR650Reader.OperationMode.ParamValue != AItemIndex)
                          {
                              // Choosing item 1 also resets a saved file-name option to index 0.
                              if (AItemIndex == 1)
                              {
                                  tUtils.AppSettings_SectionWrite<int>("AgridentFileNameEnableTag_Index", 0);
                              }
-                             Settings_BLEASR650_ASR650Reader.ReadMode = AItemIndex;
+                             Settings_BLEASR650_ASR650Reader.OperationMode.ParamValue = AItemIndex;
                              tUtils.AppSettings_SectionWrite<int>("Settings.BLEASR650.ASR650.Reader.ReadMode", AItemIndex);
                              //
-                             Settings_BLEASR650_ASR650Reader.RFPower.Enabled = (AItemIndex == 0);
-                             Settings_BLEASR650_ASR650Reader.ScanTime.Enabled = (AItemIndex == 0);
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             RFPowerParam.Enabled = (AItemIndex == 0);
+                             ScanTimeParam.Enabled = (AItemIndex == 0);
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AItemIndex)));
                          }
                      });
             var TagDetectionParam = new SettingsManager_Layouts.ComboBoxParameter((n++), Settings_BLEASR650_ASR650Reader.TagDetection,
@@ -278,18 +279,16 @@ namespace CylaVan
                          if (Settings_BLEASR650_ASR650Reader.TagDetection.ParamValue != AItemIndex)
                          {
                              Settings_BLEASR650_ASR650Reader.TagDetection.ParamValue = AItemIndex;
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AItemIndex)));
                          }
                      });
-            var ScanTimeParam = new SettingsManager_Layouts.ComboBoxParameter((n++), Settings_BLEASR650_ASR650Reader.ScanTime,
+            ScanTimeParam = new SettingsManager_Layouts.ComboBoxParameter((n++), Settings_BLEASR650_ASR650Reader.ScanTime,
                      (ASender, AItemIndex) =>
                      {
-                         // The combo index is not the stored value. It is mapped through
-                         // ScanTimes, and the mapped value is compared and stored as a byte.
-                         if (Settings_BLEASR650_ASR650Reader.ScanTime.ParamValue != ((byte)SettingsManager_ASR650.tReader.ScanTimes[AItemIndex]))
+                         if (Settings_BLEASR650_ASR650Reader.ScanTime.ParamValue != AItemIndex)
                          {
-                             Settings_BLEASR650_ASR650Reader.ScanTime.ParamValue = (byte)SettingsManager_ASR650.tReader.ScanTimes[AItemIndex];
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             Settings_BLEASR650_ASR650Reader.ScanTime.ParamValue = AItemIndex;
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AItemIndex)));
                          }
                      })
             {
@@ -306,20 +305,20 @@ namespace CylaVan
                          {
                              // The slider value is narrowed to a byte when stored.
                              Settings_BLEASR650_ASR650Reader.ScanSpeed.ParamValue = (byte)AValue;
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             DoSendArray(Convert.FromBase64String(ASender.Command((byte)AValue)));
                          }
                      })
             {
                 ParamWidth = 134,
                 StatusWidth = 26
             };
-            var RFPowerParam = new SettingsManager_Layouts.ComboBoxParameter((n++), Settings_BLEASR650_ASR650Reader.RFPower,
+            RFPowerParam = new SettingsManager_Layouts.ComboBoxParameter((n++), Settings_BLEASR650_ASR650Reader.RFPower,
                      (ASender, AItemIndex) =>
                      {
                          if (Settings_BLEASR650_ASR650Reader.RFPower.ParamValue != AItemIndex)
                          {
                              Settings_BLEASR650_ASR650Reader.RFPower.ParamValue = AItemIndex;
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AItemIndex)));
                          }
                      })
             {
@@ -328,20 +327,19 @@ namespace CylaVan
             var PowerOnTuningParam = new SettingsManager_Layouts.ToggleSwitchParameter((n++), Settings_BLEASR650_ASR650Reader.PowerOnTuning,
                      (ASender, AValue) =>
                      {
-                         // The toggle is stored as 1 for on and 0 for off.
-                         if (Settings_BLEASR650_ASR650Reader.PowerOnTuning.ParamValue != (AValue ? 1 : 0))
+                         if (Settings_BLEASR650_ASR650Reader.PowerOnTuning.ParamValue != AValue)
                          {
-                             Settings_BLEASR650_ASR650Reader.PowerOnTuning.ParamValue = (AValue ? (byte)1 : (byte)0);
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             Settings_BLEASR650_ASR650Reader.PowerOnTuning.ParamValue = AValue;
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AValue)));
                          }
                      });
             var BackgroundTuningParam = new SettingsManager_Layouts.ToggleSwitchParameter((n++), Settings_BLEASR650_ASR650Reader.BackgroundTuning,
                      (ASender, AValue) =>
                      {
-                         if (Settings_BLEASR650_ASR650Reader.BackgroundTuning.ParamValue != (AValue ? 1 : 0))
+                         if (Settings_BLEASR650_ASR650Reader.BackgroundTuning.ParamValue != AValue)
                          {
-                             Settings_BLEASR650_ASR650Reader.BackgroundTuning.ParamValue = (AValue ? (byte)1 : (byte)0);
-                             Settings_BLEASR650_ASR650Reader.Apply();
+                             Settings_BLEASR650_ASR650Reader.BackgroundTuning.ParamValue = AValue;
+                             DoSendArray(Convert.FromBase64String(ASender.Command(AValue)));
                          }
                      });
 
@@ -380,12 +378,12 @@ namespace CylaVan
                   (ASender, AValue) =>
                   {
                       // Only the low 16 bits hold the antenna mask, so only those are compared.
-                      if (Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamLowWord != (ushort)AValue)
+                      if ((ushort)Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamValue != (ushort)AValue)
                       {
                           // The upper 16 bits are kept and the low 16 are replaced. For example,
                           // 0x00030000 with a mask of 0x0005 gives 0x00030005.
-                          Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamValue = (Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamValue & 0xFFFF0000) | (((uint)AValue) & 0x0000FFFF); ;
-                          Settings_BLEASR650_ASR650Reader.Apply();
+                          Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamValue = ((uint)Settings_BLEASR650_ASR650Reader.ActiveAntennas.ParamValue & 0xFFFF0000) | (((uint)AValue) & 0x0000FFFF); ;
+                          DoSendArray(Convert.FromBase64String(ASender.Command(AValue)));
                       }
                   })
             {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using HIDProgrammerClasses;
-using SettingsManager_Pocket;
-using SettingsManager_Layouts;
+using static CylaVan.SettingsManager_Layouts;
 using System.Linq;
 using System.Threading;
 using System.IO.Ports;

@@ -1,4 +1,3 @@
-using CylaVan.Properties;
 namespace CylaVan
 {
     partial class MainForm

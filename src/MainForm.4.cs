@@ -9,7 +9,6 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Microsoft.Win32;
-using InTheHand.Net;
 using System.Xml.XPath;
 using System.Security.Policy;
 using static System.Windows.Forms.LinkLabel;
@@ -38,12 +37,12 @@ namespace CylaVan
                 // ********************************************************
 
                 // get present reader information (firmware)
-                List<FTabletops_In_ConnectedDevicesSection.tPresentFirmwareListItem> PresentFirmwareInformationList = new List<FTabletops_In_ConnectedDevicesSection.tPresentFirmwareListItem>();
+                List<tPresentFirmwareListItem> PresentFirmwareInformationList = new List<tPresentFirmwareListItem>();
                 if ((Settings_BLELogger != null) && (Settings_BLELogger.LoggerInformation.AppCode != 0) && (Settings_BLELogger.LoggerInformation.FirmwareVersionAvailable))
                 {
                     if (Settings_BLELogger.LoggerInformation.AppCode == 6230)
                     {
-                        PresentFirmwareInformationList.Add(new FTabletops_In_ConnectedDevicesSection.tPresentFirmwareListItem
+                        PresentFirmwareInformationList.Add(new tPresentFirmwareListItem
                         {
                             Firmware = TS19.TApplication.DecodeVersionStr(Settings_BLELogger.LoggerInformation.AppCode, Settings_BLELogger.LoggerInformation.FirmwareVersionMajor, Settings_BLELogger.LoggerInformation.FirmwareVersionMinor, Settings_BLELogger.LoggerInformation.FirmwareVersionBuild),
                             UpToDate = Settings_BLELogger.LoggerInformation.FirmwareUpToDate,
@@ -567,7 +566,7 @@ namespace CylaVan
                         if (ASettings.AttachedReader.ParamValue != 0)
                         {
                             MessageBox.Show("Reader type mismatch detected:\r\n\r\n" +
-                                "  Selected reader: " + MainForm.tReader.ReaderTypeStr[(int)MainForm.tReader.TReaderType.BLEIS1001_ISO_ASR650] + "\r\n" +
+                                "  Selected reader: " + tReader.ReaderTypeStr[(int)tReader.ReaderType.BLEIS1001] + "\r\n" +
                                 "  BLE Logger reported attached reader: " + ASettings.AttachedReader.ParamValueStr,
                                     "BLE Data Logger Settings",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Management;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 
-using Microsoft.CSharp;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Header;
 
 namespace CylaVan

@@ -5,13 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using CylaVanSettings;
-using HID;
-using HIDProgrammer;
-using InTheHand.Net;
-using InTheHand.Net.Sockets;
-using SettingsManager;
-using SettingsManager_Layouts;
+using static CylaVan.SettingsManager_Layouts;
 using File = System.IO.File;
 
 namespace CylaVan

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using HIDProgrammer;
 
 namespace CylaVan
 {

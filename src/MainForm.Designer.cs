@@ -14,26 +14,7 @@ namespace CylaVan
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        public const int MAX_DEV_LEN = 1000;
-        private uint CaptureWriteDevider;
-        private Panel panelMain;
-        private DataGridView dataGridViewDownload;
-        private DataGridView dataGridViewScanIn;
-        private DataGridView dataGridViewLookup;
-        private GroupBox groupBoxDeviceTerminal;
-        private GroupBox groupBoxDeviceControl;
-
-        // Class GUID '{4d36e96e-e325-11ce-bfc1-08002be10318}' : Ports (CLSID_SerenumBusEnumerator)
-        [DllImport("setupapi.dll")]
-        public static extern bool SetupDiClassGuidsFromNameA(string ClassN, ref Guid guids, uint ClassNameSize, ref uint ReqSize);
-
-        [DllImport("setupapi.dll")]
-        public static extern IntPtr SetupDiGetClassDevsA(ref Guid ClassGuid, uint Enumerator, IntPtr hwndParent, uint Flags);
-
         // structure
-        public const int SPDRP_FRIENDLYNAME = 0x0000000C;
-        public const int SPDRP_DEVICEDESC = 0x00000000;
-
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public class SP_DEVINFO_DATA
         {
@@ -43,35 +24,12 @@ namespace CylaVan
             public UInt64 Reserved;
         };
 
-        [DllImport("setupapi.dll")]
-        public static extern bool SetupDiEnumDeviceInfo(IntPtr DeviceInfoSet, UInt32 MemberIndex, SP_DEVINFO_DATA DeviceInfoData);
-        [DllImport("setupapi.dll")]
-        public static extern bool SetupDiDestroyDeviceInfoList(IntPtr DeviceInfoSet);
-
-        [DllImport("setupapi.dll")]
-        public static extern bool SetupDiGetDeviceRegistryPropertyA(
-            IntPtr DeviceInfoSet,
-            SP_DEVINFO_DATA DeviceInfoData,
-            UInt32 Property,
-            UInt32 PropertyRegDataType,
-            StringBuilder PropertyBuffer,
-            UInt32 PropertyBufferSize,
-            IntPtr RequiredSize);
-
-        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
-        private static extern uint GetWindowsDirectory(StringBuilder lpBuffer, uint uSize);
-
         private string DoGetWindowsDirName()
         {
             StringBuilder lpBuffer = new StringBuilder(255);
             int Result = (int)GetWindowsDirectory(lpBuffer, 255);
             return lpBuffer.ToString(0, Result);
         }
-
-        private string CapturePath;
-        private string CaptureFileName;
-        private tDiskWriter DiskWriter;
-        private TrafficBoxClass TrafBox;
 
         private string DoGetComRegistryName(string AComPort)
         {
@@ -667,10 +625,5 @@ namespace CylaVan
             }
             catch { }
         }
-
-        private static DateTime DeviceManager_LastTimeUpdatesCheck;
-        private static tFirmwareUpdatesDownloader DeviceManager_UpdatesDownloader;
-        private static Velnoria_FirmwareAutoUpdates DeviceManager_FirmwareAutoUpdates;
-        public static tReader.ReaderType CurrentReader;
     }
 }

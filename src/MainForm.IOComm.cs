@@ -1,4 +1,3 @@
-using InTheHand.Net.Sockets;
 using Microsoft.Win32;
 using System;
 using System.Collections.Concurrent;
@@ -652,7 +651,7 @@ namespace CylaVan
             {
                 switch (ADeviceInfo.Type)
                 {
-                    case HPRDeviceInfo.DeviceType.HID_Type:
+                    case HPRDeviceInfo.HPRConnType.USB_HID:
                         AHPRDevice = new USBDevice(ADeviceInfo);
                         if (AHPRDevice.Connected)
                         {
@@ -665,7 +664,7 @@ namespace CylaVan
                             MessageBox.Show("Unable to open HID port.\r\nUse REFRESH button to update the list of available ports.", "HID Port", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         break;
-                    case HPRDeviceInfo.DeviceType.VCP_Type:
+                    case HPRDeviceInfo.HPRConnType.COM_PORT:
                         break;
                 }
             }

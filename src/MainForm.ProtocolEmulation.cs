@@ -3,11 +3,7 @@ using System;
 using System.Windows.Forms;
 using System.Management;
 
-using InTheHand.Net.Sockets;
-using InTheHand.Net.Bluetooth;
-using InTheHand.Net;
 
-using HIDCommandsTest;
 
 namespace CylaVan
 {

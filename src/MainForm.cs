@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using HIDProgrammer;
 using System.Linq;
 using System.Media;
 using System.Resources;
@@ -13,6 +12,17 @@ namespace CylaVan
     //*************************************************************************
     public partial class MainForm : Form
     {
+        // Usb Device Delegate/Event
+        public delegate void MainFormDeviceConnectionDelegate(IntPtr DevData, IntPtr DevMessage);
+
+        // Events/Delegates -- DeviceManager
+        public delegate void DeviceManager_DataReceivedEventHandler(string AString);
+        public delegate void DeviceManager_LowLevelDataReceivedEventHandler(byte[] ABuffer);
+        public delegate void DeviceManager_UpdateParamsEventHandler(bool F_ShowWarnings);
+        public delegate void DeviceManager_UpdateDiagsEventHandler(object AObject);
+
+        // Events/Delegates -- Application Programming
+        public delegate void ApplicationProgrammingDataReceivedDelegate(byte[] RecBytes, int ALength);
         //*************************************************************************
         // Device Setup structures for accessing the SetupDi API
         public const int SPDRP_DEVICEDESC = 0;
@@ -156,12 +166,6 @@ namespace CylaVan
         // НАСТРОЙКА ОБРАБОТЧИКОВ СОБЫТИЙ
         private DeviceManager_DataReceivedEventHandler DeviceManager_HPRPlus_DataReceivedEvent;
         private DeviceManager_UpdateParamsEventHandler DeviceManager_HPRPlus_UpdateParamsEvent;
-        //*************************************************************************
-        // IS1001
-        // НАСТРОЙКА ОБРАБОТЧИКОВ СОБЫТИЙ
-        private DeviceManager_DataReceivedEventHandler DeviceManager_IS1001_DataReceivedEvent;
-        private DeviceManager_LowLevelDataReceivedEventHandler DeviceManager_IS1001_LowLevelDataReceivedEvent;
-        private DeviceManager_UpdateParamsEventHandler DeviceManager_IS1001_UpdateParamsEvent;
         //*************************************************************************
         // IS1001MC
         // НАСТРОЙКА ОБРАБОТЧИКОВ СОБЫТИЙ

@@ -1,4 +1,3 @@
-using HIDProgrammer;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -12,73 +11,6 @@ namespace CylaVan
     //***********************************************************
     public partial class MainForm : Form
     {
-        //***********************************************************
-
-        FProcess AProcessForm;
-
-        //***********************************************************
-
-        private DeviceManager_DataReceivedEventHandler DeviceManager_GPRPlus_DataReceivedEvent;
-        private DeviceManager_UpdateParamsEventHandler DeviceManager_GPRPlus_UpdateParamsEvent;
-        private DeviceManager_DataReceivedEventHandler DeviceManager_HPRLite_DataReceivedEvent;
-        private DeviceManager_UpdateParamsEventHandler DeviceManager_HPRLite_UpdateParamsEvent;
-        private SettingsManager_Layouts.SingleButtonParameter CopyEntireMemoryCommand;
-
-        //***********************************************************
-        //  HPR Lite Panel Declarations
-        //***********************************************************
-
-        private TabControl tabControlDeviceControlHPRLite;
-        private Panel panelDeviceControlHPRLiteReader;
-        private Panel panelDeviceControlHPRLiteComm;
-        private Panel panelDeviceControlHPRLiteMemory;
-        private Panel panelDeviceControlHPRLiteReports;
-
-        //***********************************************************
-        //  GPR Plus Settings Declarations
-        //***********************************************************
-        private SettingsManager_GPRPlus.tSettings Settings_GPRPlus;
-
-        //***********************************************************
-        //  HPR Lite Declarations
-        //***********************************************************
-        private List<CheckBox> DeviceControlAccordionControls_HPRLite;
-        private tDeviceControlAccordion DeviceControlAccordion_HPRLite;
-
-        //***********************************************************
-        //  HPR Lite Settings Declarations
-        //***********************************************************
-        private SettingsManager_HPRLite.tSettings Settings_HPRLite;
-
-        //***********************************************************
-        //  Device Status Bar Declarations
-        //***********************************************************
-        private static bool F_TrafBoxHideTransmitted;
-        private static bool F_TrafBoxHideReceived;
-
-        //***********************************************************
-        //  Device Manager Messages
-        //***********************************************************
-        private static string DeviceManager_InvalidFirmwareMessage;
-        private static string DeviceManager_IncompatibleFileMessage;
-        private static string DeviceManager_MissingPartNumberMessage;
-        private static string DeviceManager_MissingFirmvareVersionMessage;
-
-        //***********************************************************
-        //  Automatic Firmware Updates
-        //***********************************************************
-        private static Velnoria_FirmwareAutoUpdates DeviceManager_FirmwareAutoUpdates;
-
-        //***********************************************************
-        //  HPR Lite Protocol Declarations
-        //***********************************************************
-        public static bool F_BT_Opened;
-
-        //***********************************************************
-        //  HPR Lite Bluetooth Declarations
-        //***********************************************************
-        public static InTheHand.Net.Sockets.BluetoothClient BT_Client;
-
 
 
 

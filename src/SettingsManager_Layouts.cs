@@ -1630,6 +1630,24 @@ namespace CylaVan
 				}
 			}
 
+			public int RowsNumber
+			{
+				get
+				{
+					return _rowsNumber;
+				}
+			}
+
+			public List<ParameterCheckBox> ItemCheckboxes
+			{
+				get
+				{
+					List<ParameterCheckBox> AList = new List<ParameterCheckBox>(CheckBoxList);
+					AList.Sort((A, B) => ((int)A.Tag).CompareTo((int)B.Tag));
+					return AList;
+				}
+			}
+
 			public delegate string FormatItemNameDelegate(int AIndex);
 			private bool eventsEnabled;
 			private ParameterWarningImage AImageWarning;

@@ -6,7 +6,6 @@ namespace CylaVan
 	using System.Threading.Tasks ;
 	using System ;
 
-	using InTheHand.Net ;
 	using InTheHand.Net.Bluetooth ;
 	using InTheHand.Net.Sockets ;
 

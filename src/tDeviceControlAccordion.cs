@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using Resources = CylaVan.Properties.Resources;
-using BioIntegration;
-using BioIntegration.Devices;
 
 namespace CylaVan
 {

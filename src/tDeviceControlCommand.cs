@@ -1,0 +1,6 @@
+namespace CylaVan
+{
+    public class tDeviceControlCommand
+    {
+    }
+}

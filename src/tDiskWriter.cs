@@ -1,0 +1,29 @@
+using System.IO;
+using System.Text;
+
+namespace CylaVan
+{
+    /// <summary>
+    /// Collects terminal capture text and appends it to the capture file in batches.
+    /// </summary>
+    public class tDiskWriter
+    {
+        private readonly StringBuilder Buffer = new StringBuilder();
+
+        public void DoBufferString(string AText)
+        {
+            Buffer.Append(AText);
+        }
+
+        public void DoAppendBuffered(string AFileName)
+        {
+            if (Buffer.Length == 0)
+            {
+                return;
+            }
+            string AText = Buffer.ToString();
+            Buffer.Clear();
+            File.AppendAllText(AFileName, AText);
+        }
+    }
+}

@@ -1,0 +1,521 @@
+// Stand-in readers that speak three-letter commands and the low-level A4/A5 frames: IS1001, IS1001-MC, FS2020
+// and the BLE data loggers (with their attached reader behind the "cdc" direct channel).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using CylaVan;
+
+namespace ReaderStandIn
+{
+    /// <summary>
+    /// Text commands are upper-cased lines; bytes from 0xA5 on are a PC-to-reader frame "A5 L access cmd ... 0D" of L
+    /// bytes. Replies to frames go out as "A4 L payload CRChi CRClo 0D", the CRC-16 chained from 0 over A4, L, payload.
+    /// </summary>
+    internal class tVelnoriaText : tStandIn
+    {
+        private List<byte> FFrame;
+        protected tSettingsTable Settings = new tSettingsTable();
+        protected string ModelLine = "FS2020";
+        protected string FirmwareVersion = "1.0.0";
+
+        public override void Feed(byte AByte)
+        {
+            if (FFrame != null)
+            {
+                FFrame.Add(AByte);
+                if ((FFrame.Count == 2) && (AByte < 5))
+                    FFrame = null;
+                else if ((FFrame.Count >= 2) && (FFrame.Count >= FFrame[1]))
+                {
+                    byte[] AFrame = FFrame.ToArray();
+                    FFrame = null;
+                    OnFrame(AFrame);
+                }
+            }
+            else if (AByte == 0xA5)
+                FFrame = new List<byte> { AByte };
+            else
+                base.Feed(AByte);
+        }
+
+        protected virtual void OnFrame(byte[] AFrame)
+        {
+            if ((AFrame.Length == 5) && (AFrame[2] == 0xA4) && (AFrame[3] == 0x70) && (Identity() != null))
+                SendFrame(Identity());
+        }
+
+        protected virtual byte[] Identity() => null;
+
+        protected static byte[] IdentityPayload(int ALength, byte AType, ushort AAppCode, string AVersion)
+        {
+            byte[] APayload = new byte[ALength];
+            APayload[0] = AType;
+            APayload[1] = (byte)(AAppCode >> 8);
+            APayload[2] = (byte)AAppCode;
+            byte[] AParts = AVersion.Split('.').Select(byte.Parse).ToArray();
+            Array.Copy(AParts, 0, APayload, 3, Math.Min(AParts.Length, ALength - 3));
+            return APayload;
+        }
+
+        protected void SendFrame(byte[] APayload)
+        {
+            var AFrame = new List<byte> { 0xA4, (byte)(APayload.Length + 2) };
+            AFrame.AddRange(APayload);
+            ushort ACRC = 0;
+            foreach (byte AByte in AFrame)
+                ACRC = tCRC16.CalcByte(ACRC, AByte);
+            AFrame.Add((byte)(ACRC >> 8));
+            AFrame.Add((byte)ACRC);
+            AFrame.Add(0x0D);
+            Program.Write(AFrame.ToArray());
+        }
+
+        protected override void OnLine(string ALine)
+        {
+            string ACommand = ALine.Trim().ToUpperInvariant();
+            if ((ACommand.Length > 0) && !OnCommand(ACommand))
+                SendLine("ERR: Unknown Command");
+        }
+
+        /// <summary>The commands all these readers share: download, erase, date/time, reports, settings.</summary>
+        protected virtual bool OnCommand(string ACommand)
+        {
+            string AKey = ACommand.Substring(0, Math.Min(3, ACommand.Length));
+            string AValue = ACommand.Substring(AKey.Length).Trim();
+            switch (ACommand)
+            {
+                case "MED":
+                case "MTD":
+                case "MFD":
+                    SendLine("INF: Memory Download Start");
+                    SendMemory();
+                    SendLine("INF: Memory Download Complete");
+                    return true;
+                case "MEE":
+                case "MFE":
+                    Ask("Erase Entire Memory? Y/N", AYes =>
+                    {
+                        if (!AYes)
+                        {
+                            SendLine("INF: Memory Erasing Canceled");
+                            return;
+                        }
+                        SendLine("INF: Erasing Entire Memory...");
+                        SendLine("INF: Erasing 50%");
+                        Memory.Clear();
+                        Program.Later(500, () => SendLine(EraseComplete));
+                    });
+                    return true;
+                case "RDT":
+                    SendLine("  Date: " + Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+                    SendLine("  Time: " + Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture));
+                    return true;
+                case "RFV":
+                    SendLine("INF: Firmware Report");
+                    SendLine("  Application Firmware Version: " + FirmwareVersion);
+                    SendLine("INF: End Of Firmware Report");
+                    return true;
+                case "RFS":
+                    SendLine("INF: Full Status Report");
+                    SendLine("  Model: " + ModelLine);
+                    SendLine("  Application Firmware Version: " + FirmwareVersion);
+                    foreach (string ALine in StatusLines())
+                        SendLine(ALine);
+                    SendLine("INF: End Of Full Status Report");
+                    return true;
+            }
+            if (DoSetClock(AKey, AValue))
+                return true;
+            if (Settings.Has(AKey) && (AValue.Length > 0))
+            {
+                Settings[AKey] = AValue;
+                if (Settings[AKey] != AValue)
+                    SendLine("ERR: Invalid Parameter");
+                else
+                    DoApply();
+                return true;
+            }
+            return false;
+        }
+
+        protected virtual string EraseComplete => "INF: Memory Erasing Complete";
+
+        protected virtual IEnumerable<string> StatusLines() => Settings.Lines();
+
+        protected virtual void DoApply()
+        {
+        }
+
+        /// <summary>xDS MM.dd.yyyy / xTS HH:mm:ss (x = R reader, L logger, C controller) set the clock.</summary>
+        protected bool DoSetClock(string AKey, string AValue)
+        {
+            bool F_Date = AKey.EndsWith("DS");
+            if (!"RDS RTS LDS LTS CDS CTS".Contains(AKey) || (AKey.Length != 3) || (AValue.Length == 0))
+                return false;
+            if (!DateTime.TryParseExact(AValue, F_Date ? "MM.dd.yyyy" : "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ASet))
+            {
+                SendLine("ERR: Invalid Parameter");
+                return true;
+            }
+            DateTime ANow = Now;
+            ClockOffset += (F_Date ? ASet.Date + ANow.TimeOfDay : ANow.Date + ASet.TimeOfDay) - ANow;
+            string AWho = (AKey[0] == 'C') ? "Controller Date/Time: " + Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture)
+                : ((AKey[0] == 'L') ? "Logger " : "Reader ") + (F_Date ? "Date: " + Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : "Time: " + Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture));
+            SendLine("INF: New " + AWho);
+            return true;
+        }
+    }
+
+    internal class tIS1001 : tVelnoriaText
+    {
+        private const string Enabled = "0=Disabled;1=Enabled";
+
+        public tIS1001()
+        {
+            ModelLine = "IS1001-24V";
+            FirmwareVersion = "2.3.1";
+            Settings = new tSettingsTable(
+                "RIS|  Reader ID: {v}|01",
+                "RBS|  Beeper: {c}|1|" + Enabled,
+                "RDF|  Tag ID Display Format: {c}|H|H=HEX;D=DEC",
+                "ROM|  Operation Mode: {c}|1|1=Scan;0=Standby",
+                "DVT|  VTT: {c}|0|0=Off;1=On",
+                "RSM|  Exciter Sync. Mode: {c}|0|0=Standalone;1=Master;2=Sec. Master;3=Slave",
+                "RIT|  Idling Time: {v} ms|0",
+                "RSV|  Auto Standby Voltages: {0}V, {1}V|16,18",
+                "RPS|  Periodic Standby Start Time: {0}:00\n  Periodic Standby Duration: {1} Hrs|00,00",
+                "AVE|  Exciter Voltage Level: {v}|3",
+                "ADT|  Dynamic Tuning: {c}|1|" + Enabled,
+                "ATC|  Tuning Capacitors: {v}|512",
+                "ATP|  Tuning Target Phase: {v}|390",
+                "ATS|  Tuning Target Phase Deviation Threshold: {v}|10",
+                "DHT|  HDX Tag Detection: {c}|1|" + Enabled,
+                "DFH|  Fastag Detection: {c}|0|" + Enabled,
+                "DTT|  BioTherm Tag Temperature Detection: {c}|1|" + Enabled,
+                "DTS|  FDXB Tag Signal Level Detection: {c}|0|" + Enabled,
+                "DCS|  Detection Counter Enabled: {c}|1|0=No;1=Yes",
+                "DFT|  FDXB Detection Scan Time: {v} ms|120",
+                "DUM|  Unique Mode: {c}|0|5=5 Tags;1=1 Tag;0=Disabled;D=Delay",
+                "DUD|  Unique Delay: {v} sec|60",
+                "DVL|  VTT Level: {v}|128",
+                "DTD|  Auto VTT Delay: {v} min|60",
+                "CTL|  Tags To Local Port: {c}|1|" + Enabled,
+                "CAL|  Alarms To Local Port: {c}|1|" + Enabled,
+                "CML|  Messages To Local Port: {c}|1|" + Enabled,
+                "MTG|  Store Tags To Memory: {c}|1|" + Enabled,
+                "MVT|  Store VTT To Memory: {c}|0|" + Enabled,
+                "MSR|  Store Stat. Reports To Memory: {c}|1|" + Enabled,
+                "RND|  Auto Noise Report Delay: {v} min|0",
+                "RSD|  Auto Status Report Delay: {v} min|60",
+                "RNM|  Network Mode: {c}|S|M=MTS Node;S=Standalone");
+        }
+
+        protected override byte[] Identity() => IdentityPayload(43, 0x02, 0x1830, FirmwareVersion);
+
+        protected override IEnumerable<string> StatusLines()
+        {
+            bool F_VTT = Settings["DVT"] == "1";
+            return Settings.Lines().Where(x => !x.StartsWith("  VTT:")).Select(x => (F_VTT && x.StartsWith("  Operation Mode: Scan")) ? x + ", VTT Enabled" : x);
+        }
+
+        protected override void DoApply()
+        {
+            ReaderID = Convert.ToByte(Settings["RIS"], 16);
+            DecimalIDs = Settings["RDF"] == "D";
+            StoreTags = Settings["MTG"] == "1";
+        }
+
+        protected override bool OnCommand(string ACommand)
+        {
+            switch (ACommand)
+            {
+                case "RDP":
+                case "ROMR":
+                    if (ACommand == "ROMR")
+                        DoRestart();
+                    else
+                        Ask("Load Factory Default Parameters? Y/N", AYes =>
+                        {
+                            if (!AYes)
+                                return;
+                            Settings.Reset();
+                            DoApply();
+                            DoRestart();
+                        });
+                    return true;
+                case "AFT":
+                    SendLine("INF: Antenna Full Tuning...");
+                    Program.Later(1000, () => SendLine("INF: Antenna Tuned: TPh = " + Settings["ATP"] + ", TC = " + Settings["ATC"]));
+                    return true;
+                case "DCSR":
+                    SendLine("INF: Detection Counter Reset");
+                    return true;
+                case "DVTS":
+                    Scan((999UL << 40) | 1, 1, 0);
+                    return true;
+                case "DET0":
+                case "DET1":
+                    SendLine("INF: Detection Efficiency Test " + ((ACommand == "DET1") ? "Started" : "Stopped"));
+                    return true;
+                case "MSD":
+                    SendLine("INF: Status Reports Download Complete");
+                    return true;
+                case "RNS":
+                    SendLine("INF: Noise Level: 12 mV");
+                    return true;
+                case "RDD":
+                    SendLine("INF: Diagnostic Data: Supply Voltage 24.1 V, Temperature 31 C, Antenna Current 1.20 A");
+                    return true;
+            }
+            return base.OnCommand(ACommand);
+        }
+
+        private void DoRestart()
+        {
+            SendLine("INF: Restarting Reader...");
+            Program.Later(1000, () =>
+            {
+                SendLine("INF: " + ModelLine.Split('-')[0] + " Reader Restart");
+                SendLine("INF: Reader Operation Mode: Scan");
+            });
+        }
+    }
+
+    /// <summary>The IS1001-MC master controller with reader nodes 01-03 connected and 04 reported absent.</summary>
+    internal sealed class tIS1001MC : tVelnoriaText
+    {
+        private const string Enabled = "0=Disabled;1=Enabled";
+        private static readonly string[] NodeCommands = { "NVE", "NTP", "NTS", "NUM", "NUD", "NVL", "NBS" };
+        private readonly tSettingsTable[] FNodes;
+
+        public tIS1001MC()
+        {
+            ModelLine = "IS1001-MC";
+            FirmwareVersion = "1.4.2";
+            Settings = new tSettingsTable(
+                "CIS|  ID: {v}|01",
+                "CIP|  Input Power Mode: {v} V|24|24=24;12=12",
+                "CBS|  Beeper: {c}|1|" + Enabled,
+                "CDF|  Tag ID Display Format: {c}|H|H=HEX;D=DEC",
+                "COM|  Operation Mode: {c}|1|1=Scan;0=Standby",
+                "DCS|  Detection Counter Enabled:   {c}|1|0=No;1=Yes",
+                "DHT|  HDX Tag Detection: {c}|1|" + Enabled,
+                "DFH|  FDXB Fastag Detection: {c}|0|" + Enabled,
+                "DTT|  BioTherm Tag Temperature Detection: {c}|1|" + Enabled,
+                "DTS|  FDXB Tag Signal Level Detection: {c}|0|" + Enabled,
+                "DFT|  FDXB Detection Scan Time: {v} ms|120",
+                "DTD|  Automatic VTT Delay: {v} Min|60",
+                "DVT|  VTT: {c}|0|0=Off;1=On",
+                "CTL|  Tags Communication To Local Port: {c}|1|" + Enabled,
+                "CAL|  Alarms Communication To Local Port: {c}|1|" + Enabled,
+                "CML|  Messages Comm. To Local Port: {c}|1|" + Enabled,
+                "MVT|  Store Virtual Tags To Memory: {c}|0|" + Enabled,
+                "MFT|  External Storage File Duration: {v} Hrs|24",
+                "MFN|  External Storage Present File: MTS_{v}.log|00001",
+                "RND|  Automatic Noise Report Delay: {v} Min|0",
+                "RSD|  Automatic Status Report Delay: {v} Min|60");
+            FNodes = Enumerable.Range(1, 3).Select(n => new tSettingsTable(
+                "SN|  S/N: {v}|" + (20240 + n),
+                "NVE|  Exciter Voltage Level: {v}|3",
+                "NTP|  Tuning Target Phase: {v}|390",
+                "NTS|  Tuning Target Phase Deviation Threshold: {v}|10",
+                "NUM|  Detection Unique Mode: {c}|0|5=5 Tags;1=1 Tag;0=Disabled;D=Delay",
+                "NUD|  Detection Unique Delay: {v} Sec|60",
+                "NVL|  VTT Level: {v}|128",
+                "NBS|  Beeper: {c}|1|" + Enabled)).ToArray();
+        }
+
+        protected override byte[] Identity() => IdentityPayload(154, 0x03, 0x1820, FirmwareVersion);
+
+        protected override string EraseComplete => "INF: Erase Entire Memory Complete";
+
+        protected override IEnumerable<string> StatusLines()
+        {
+            bool F_VTT = Settings["DVT"] == "1";
+            foreach (string ALine in Settings.Lines().Where(x => !x.StartsWith("  VTT:")))
+                yield return (F_VTT && ALine.StartsWith("  Operation Mode: Scan")) ? ALine + ", VTT Enabled" : ALine;
+            for (int i = 0; i <= FNodes.Length; i++)
+            {
+                yield return "Reader Node " + (i + 1).ToString("X2") + ":";
+                yield return "  Connected: " + ((i < FNodes.Length) ? "Yes" : "No");
+                if (i < FNodes.Length)
+                    foreach (string ALine in FNodes[i].Lines())
+                        yield return ALine;
+            }
+        }
+
+        protected override void DoApply()
+        {
+            ReaderID = Convert.ToByte(Settings["CIS"], 16);
+            DecimalIDs = Settings["CDF"] == "D";
+        }
+
+        protected override bool OnCommand(string ACommand)
+        {
+            string AKey = ACommand.Substring(0, Math.Min(3, ACommand.Length));
+            string[] AArgs = ACommand.Substring(AKey.Length).Split(',');
+            if (NodeCommands.Contains(AKey) && (AArgs.Length == 2))
+            {
+                int ANode = Convert.ToInt32(AArgs[0], 16);
+                if ((ANode < 1) || (ANode > FNodes.Length))
+                    SendLine("ERR: Node Not Connected");
+                else
+                {
+                    FNodes[ANode - 1][AKey] = AArgs[1];
+                    SendLine((FNodes[ANode - 1][AKey] == AArgs[1]) ? "INF: Node " + AArgs[0] + " Parameter Set" : "ERR: Invalid Parameter");
+                }
+                return true;
+            }
+            switch (ACommand)
+            {
+                case "RFV":
+                    SendLine("INF: Firmware Report");
+                    SendLine("  Controller Appl. Firmware Version: " + FirmwareVersion);
+                    SendLine("  Gateway Firmware Version: 1.1.0");
+                    for (int i = 1; i <= FNodes.Length; i++)
+                        SendLine("  Reader Node " + i.ToString("X2") + " Appl. Firmware Version: 2.3.1");
+                    SendLine("INF: End Of Firmware Report");
+                    return true;
+                case "RDP":
+                    Ask("Reset Parameters To Factory Default? Y/N", AYes =>
+                    {
+                        if (!AYes)
+                            return;
+                        Settings.Reset();
+                        foreach (tSettingsTable ANode in FNodes)
+                            ANode.Reset();
+                        DoApply();
+                        DoRestart();
+                    });
+                    return true;
+                case "COMR":
+                    DoRestart();
+                    return true;
+                case "MBE":
+                    Ask("Erase Backup Tags Memory? Y/N", AYes =>
+                    {
+                        if (AYes)
+                        {
+                            SendLine("INF: Erasing Backup Tags Memory...");
+                            Program.Later(500, () => SendLine("INF: Erase Backup Tags Memory Complete"));
+                        }
+                    });
+                    return true;
+                case "NRS":
+                    SendLine("INF: Network Reset");
+                    return true;
+                case "NFTA":
+                    SendLine("INF: All Nodes Full Tuning...");
+                    return true;
+                case "MAD":
+                case "MMD":
+                case "MSD":
+                case "MND":
+                case "MBD":
+                    SendLine("INF: Memory Download Complete");
+                    return true;
+                case "MEW":
+                    SendLine("INF: Entire Memory Written To External Storage");
+                    return true;
+                case "RNA":
+                    for (int i = 1; i <= FNodes.Length; i++)
+                        SendLine("  Reader Node " + i.ToString("X2") + ": S/N " + FNodes[i - 1]["SN"]);
+                    return true;
+                case "RSS":
+                    SendLine("  Nodes Switching Sequence: " + string.Join(", ", Enumerable.Range(1, FNodes.Length).Select(x => x.ToString("X2"))));
+                    return true;
+                case "RNS":
+                case "RMS":
+                case "RDD":
+                case "RCS":
+                case "RDS":
+                    SendLine("INF: " + ACommand + " Report: OK");
+                    return true;
+            }
+            if (ACommand.EndsWith("FT") && (ACommand.Length == 4))
+            {
+                SendLine("INF: Node " + ACommand.Substring(0, 2) + " Full Tuning...");
+                return true;
+            }
+            return base.OnCommand(ACommand);
+        }
+
+        private void DoRestart()
+        {
+            SendLine("INF: Restarting Controller...");
+            Program.Later(1000, () =>
+            {
+                SendLine("INF: Master Controller Reset");
+                SendLine("INF: Controller Operation Mode: Scan");
+            });
+        }
+    }
+
+    /// <summary>
+    /// A BLE data logger with its attached reader (IS1001, RM310 or ASR650). "cdc" opens the direct channel: from
+    /// then on bytes go to the attached reader until the QUIT bytes 11 15 09 14.
+    /// </summary>
+    internal sealed class tBLELogger : tVelnoriaText
+    {
+        private static readonly byte[] Quit = { 0x11, 0x15, 0x09, 0x14 };
+        private readonly tStandIn FAttached;
+        private int FQuitMatched;
+        private bool FDirect;
+
+        public tBLELogger(string AAttached)
+        {
+            ModelLine = "BLE Data Logger";
+            FirmwareVersion = "1.6.0";
+            Settings = new tSettingsTable(
+                "LDF|  Tag ID Display Format: {c}|H|H=HEX;D=DEC;N=NUM",
+                "LOF|  Tag Record Display Format: {c}|F|F=Full;S=Short",
+                "CTL|  Tag Comm. To Local Port: {c}|1|0=Disabled;1=Enabled",
+                "DUM|  Unique Mode: {c}|0|5=5 Tags;1=1 Tag;0=Disabled;D=Delay",
+                "DUD|  Unique Delay: {v} sec|60",
+                "RAT|  Attached Reader Type: {c}|" + (1 + Array.IndexOf(new[] { "IS1001", "RM310", "FS1001A", "ASR650" }, AAttached)) + "|1=IS1001;2=RM310;3=FS1001A;4=ASR650");
+            FAttached = (AAttached == "IS1001") ? new tIS1001() : null;
+        }
+
+        protected override byte[] Identity() => IdentityPayload(7, 0x08, 0x1856, FirmwareVersion);
+
+        protected override IEnumerable<string> StatusLines()
+        {
+            foreach (string ALine in Settings.Lines())
+                yield return ALine;
+            yield return "  Date: " + Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            yield return "  Time: " + Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        protected override void DoApply()
+        {
+            DecimalIDs = Settings["LDF"] != "H";
+        }
+
+        public override void Feed(byte AByte)
+        {
+            FQuitMatched = (AByte == Quit[FQuitMatched]) ? FQuitMatched + 1 : ((AByte == Quit[0]) ? 1 : 0);
+            if (FQuitMatched == Quit.Length)
+            {
+                FQuitMatched = 0;
+                FDirect = false;
+                return;
+            }
+            if (!FDirect)
+                base.Feed(AByte);
+            else if ((FQuitMatched == 0) && (FAttached != null))
+                FAttached.Feed(AByte);
+        }
+
+        protected override bool OnCommand(string ACommand)
+        {
+            if (ACommand == "CDC")
+            {
+                SendLine("INF: Direct Connection To Attached Reader Open");
+                FDirect = true;
+                return true;
+            }
+            return base.OnCommand(ACommand);
+        }
+    }
+}
