@@ -40,8 +40,6 @@ namespace CylaVan
             if (!AUrl.EndsWith("/"))
                 AUrl += "/";
             Uri AHostUri = new Uri(AUrl);
-            // Made here because tWebFileDownloader skips the download when it has to create the folder itself.
-            Directory.CreateDirectory(AutoUpdateLocalDir);
 
             tWebFileDownloader.DownloadFile(AHostUri, CatalogueFileName, AutoUpdateLocalDir, CatalogueFileName, null, (F_Success, AMessage, ALocalFilePath) =>
             {

@@ -30,7 +30,10 @@ namespace CylaVan
                 //Create the local dir if it does not exist
                 DirectoryInfo DI = new DirectoryInfo(LocalDir);
                 if (!DI.Exists)
+                {
                     DI.Create();
+                    DI.Refresh();
+                }
 
                 // Checked again after Create so that nothing is downloaded when the folder still
                 // does not exist; in that case OnComplete is never called

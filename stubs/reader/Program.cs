@@ -53,6 +53,8 @@ namespace ReaderStandIn
             AOptions.TryGetValue("--tcp", out string ATcp);
             var AKnown = Factories.Keys.Select(x => tReader.ReaderTypeStr[(int)x] + " (" + x + ")");
             var AMatch = Factories.Keys.Where(x => Norm(x.ToString()) == Norm(AType) || Norm(tReader.ReaderTypeStr[(int)x]) == Norm(AType)).ToList();
+            if (AMatch.Count == 0)
+                AMatch = Factories.Keys.Where(x => Norm(x.ToString()).StartsWith(Norm(AType)) || Norm(tReader.ReaderTypeStr[(int)x]).StartsWith(Norm(AType))).ToList();
             if ((AMatch.Count != 1) || ((APort == null) && (ATcp == null)))
             {
                 Console.Error.WriteLine("usage: ReaderStandIn --type <reader> --port <pty path> [--tcp 127.0.0.1:<port>]");

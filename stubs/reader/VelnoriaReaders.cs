@@ -18,6 +18,7 @@ namespace ReaderStandIn
         protected tSettingsTable Settings = new tSettingsTable();
         protected string ModelLine = "FS2020";
         protected string FirmwareVersion = "1.0.0";
+        protected bool F_Series2000 = true;
 
         public override void Feed(byte AByte)
         {
@@ -88,12 +89,16 @@ namespace ReaderStandIn
                 case "MED":
                 case "MTD":
                 case "MFD":
+                    if ((ACommand == "MFD") != F_Series2000)
+                        return false;
                     SendLine("INF: Memory Download Start");
                     SendMemory();
                     SendLine("INF: Memory Download Complete");
                     return true;
                 case "MEE":
                 case "MFE":
+                    if ((ACommand == "MFE") != F_Series2000)
+                        return false;
                     Ask("Erase Entire Memory? Y/N", AYes =>
                     {
                         if (!AYes)
@@ -173,6 +178,7 @@ namespace ReaderStandIn
 
         public tIS1001()
         {
+            F_Series2000 = false;
             ModelLine = "IS1001-24V";
             FirmwareVersion = "2.3.1";
             Settings = new tSettingsTable(
@@ -291,6 +297,7 @@ namespace ReaderStandIn
 
         public tIS1001MC()
         {
+            F_Series2000 = false;
             ModelLine = "IS1001-MC";
             FirmwareVersion = "1.4.2";
             Settings = new tSettingsTable(
@@ -465,6 +472,7 @@ namespace ReaderStandIn
 
         public tBLELogger(string AAttached)
         {
+            F_Series2000 = false;
             ModelLine = "BLE Data Logger";
             FirmwareVersion = "1.6.0";
             Settings = new tSettingsTable(
