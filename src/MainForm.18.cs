@@ -628,7 +628,7 @@ namespace CylaVan
 						// The sort runs over all rows before the skip, so a page shows its slice
 						// of the table in the chosen order, not the page's own rows sorted on
 						// their own.
-						dataTableScanInBindingSource.DataSource = DoGetSortedScanInRows().Skip(Current).Take(10000);
+						dataTableScanInBindingSource.DataSource = DoGetSortedScanInRows().Skip(Current).Take(10000).ToList();
 						DoUpdateScanInDataSource_PageNumber = Current / 10000;
 						DoUpdateScanInDataSource_LastOffset = Current;
 						DoUpdateScanInDataSource_LastLast = Last;
@@ -650,6 +650,7 @@ namespace CylaVan
 					DoUpdateScanInDataSource_LastLast = -1;
 					panelScanInNavigator.Visible = false;
 				}
+				DoBindGridColumns(dataGridViewScanIn, dataTableScanInBindingSource);
 
 				toolStripMenuItemScanInSortID.Checked = ScanInListSortItem == tScanInSortItem.SortItem.SI_ID;
 				toolStripMenuItemScanInSortScanTime.Checked = ScanInListSortItem == tScanInSortItem.SortItem.SI_ScanDateTime;
@@ -668,6 +669,16 @@ namespace CylaVan
 				// for good.
 				F_SuspendScanInNavigatorEvents = false;
 			}
+		}
+
+		/// <summary>
+		/// Under Mono a grid keeps the columns and row type it saw when it was last bound, so it
+		/// is bound again whenever its binding source gets a new list.
+		/// </summary>
+		void DoBindGridColumns(DataGridView AGridView, BindingSource ABindingSource)
+		{
+			AGridView.DataSource = null;
+			AGridView.DataSource = ABindingSource;
 		}
 
 		void bindingSourceScanInNavigator_CurrentChanged(object sender, EventArgs e)
@@ -712,7 +723,7 @@ namespace CylaVan
 						DoUpdateLookupDataSource_LastLast != Last ||
 						DoUpdateLookupDataSource_LastSort != LookupListSortItem)
 					{
-						dataTableLookupBindingSource.DataSource = DoGetSortedLookupRows().Skip(Current).Take(10000);
+						dataTableLookupBindingSource.DataSource = DoGetSortedLookupRows().Skip(Current).Take(10000).ToList();
 						DoUpdateLookupDataSource_PageNumber = Current / 10000;
 						DoUpdateLookupDataSource_LastOffset = Current;
 						DoUpdateLookupDataSource_LastLast = Last;
@@ -733,6 +744,7 @@ namespace CylaVan
 					DoUpdateLookupDataSource_LastLast = -1;
 					panelLookupNavigator.Visible = false;
 				}
+				DoBindGridColumns(dataGridViewLookup, dataTableLookupBindingSource);
 			}
 			catch
 			{
@@ -782,7 +794,7 @@ namespace CylaVan
 							DoUpdateDownloadDataSource_LastLast != Last ||
 							DoUpdateDownloadDataSource_LastSort != DownloadListSortItem)
 						{
-							dataTableDownloadBindingSource.DataSource = DoGetSortedDownloadRows().Skip(Current).Take(10000);
+							dataTableDownloadBindingSource.DataSource = DoGetSortedDownloadRows().Skip(Current).Take(10000).ToList();
 							DoUpdateDownloadDataSource_PageNumber = Current / 10000;
 							DoUpdateDownloadDataSource_LastOffset = Current;
 							DoUpdateDownloadDataSource_LastLast = Last;
@@ -800,6 +812,7 @@ namespace CylaVan
 						DoUpdateDownloadDataSource_LastLast = -1;
 						panelDownloadNavigator.Visible = false;
 					}
+					DoBindGridColumns(dataGridViewDownload, dataTableDownloadBindingSource);
 					toolStripMenuItemDownloadSortID.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_ID;
 					toolStripMenuItemDownloadSortScanTime.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_ScanDateTime;
 					toolStripMenuItemDownloadSortDownloadTime.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_DownloadDateTime;

@@ -19,7 +19,6 @@ namespace CylaVan
             int NumBytesRead;
             while (!e.Cancel)
             {
-                System.Windows.Forms.Application.DoEvents();
                 // The 1 ms sleep keeps the loop from spinning a core while no data arrives.
                 Thread.Sleep(1);
                 try

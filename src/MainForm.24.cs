@@ -228,30 +228,30 @@ namespace CylaVan
             {
                 case tDownloadSortItem.SortItem.SI_ID:
                     {
-                        return dataSetTags.DataTableDownload.OrderBy(x => x.TagID & 0xF00FFFFFFFFFFFFFUL);
+                        return dataSetTags.DataTableDownload.OrderBy(x => x.TagID & 0xF00FFFFFFFFFFFFFUL).ToList();
                     }
                 case tDownloadSortItem.SortItem.SI_ScanDateTime:
                     {
-                        return dataSetTags.DataTableDownload.OrderBy(x => x.ScanDateTime);
+                        return dataSetTags.DataTableDownload.OrderBy(x => x.ScanDateTime).ToList();
                     }
                 case tDownloadSortItem.SortItem.SI_DownloadDateTime:
                     {
-                        return dataSetTags.DataTableDownload.OrderBy(x => x.DownloadDateTime);
+                        return dataSetTags.DataTableDownload.OrderBy(x => x.DownloadDateTime).ToList();
                     }
                 case tDownloadSortItem.SortItem.SI_LookupPresent:
                     {
                         // The key is false when the flag bit is set and false sorts first, so tags
                         // with bit 56 set come before those without. OrderBy is stable, so rows
                         // keep their table order within each group.
-                        return dataSetTags.DataTableDownload.OrderBy(x => (x.TagID & 0x0100000000000000UL) == 0);
+                        return dataSetTags.DataTableDownload.OrderBy(x => (x.TagID & 0x0100000000000000UL) == 0).ToList();
                     }
                 case tDownloadSortItem.SortItem.SI_IsDuplicate:
                     {
-                        return dataSetTags.DataTableDownload.OrderBy(x => x.IsDuplicate);
+                        return dataSetTags.DataTableDownload.OrderBy(x => x.IsDuplicate).ToList();
                     }
                 case tDownloadSortItem.SortItem.SI_FileName:
                     {
-                        return dataSetTags.DataTableDownload.OrderBy(x => x.FileName);
+                        return dataSetTags.DataTableDownload.OrderBy(x => x.FileName).ToList();
                     }
             }
             return dataSetTags.DataTableDownload;
@@ -263,28 +263,28 @@ namespace CylaVan
             {
                 case tScanInSortItem.SortItem.SI_ID:
                     {
-                        return dataSetTags.DataTableScanIn.OrderBy(x => x.TagID & 0xF00FFFFFFFFFFFFFUL);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => x.TagID & 0xF00FFFFFFFFFFFFFUL).ToList();
                     }
                 case tScanInSortItem.SortItem.SI_ScanDateTime:
                     {
-                        return dataSetTags.DataTableScanIn.OrderBy(x => x.ScanDateTime);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => x.ScanDateTime).ToList();
                     }
                 case tScanInSortItem.SortItem.SI_LookupPresent:
                     {
                         // Same key as the Download list: rows with bit 56 set are placed first.
-                        return dataSetTags.DataTableScanIn.OrderBy(x => (x.TagID & 0x0100000000000000UL) == 0);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => (x.TagID & 0x0100000000000000UL) == 0).ToList();
                     }
                 case tScanInSortItem.SortItem.SI_IsDuplicate:
                     {
-                        return dataSetTags.DataTableScanIn.OrderBy(x => x.IsDuplicate);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => x.IsDuplicate).ToList();
                     }
                 case tScanInSortItem.SortItem.SI_SiteID:
                     {
-                        return dataSetTags.DataTableScanIn.OrderBy(x => x.SiteID);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => x.SiteID).ToList();
                     }
                 case tScanInSortItem.SortItem.SI_Species:
                     {
-                        return dataSetTags.DataTableScanIn.OrderBy(x => x.Species);
+                        return dataSetTags.DataTableScanIn.OrderBy(x => x.Species).ToList();
                     }
             }
             return dataSetTags.DataTableScanIn;

@@ -160,6 +160,7 @@ namespace CylaVan
                                         F_LookupEntry = false;
                                         LookupEntry.Delete();
                                         DoUpdateLookups();
+                                        DoUpdateLookupDataSource();
                                     }
                                 }
                             }

@@ -204,6 +204,7 @@ namespace CylaVan
       DownloadFileName = "";
       DownloadedTagsCount = 0;
       DownloadedDuplictesCount = 0;
+      DownloadedTestTagsCount = 0;
       DownloadedAddedToListTagsCount = 0;
       DownloadedAddedToListTestTagsCount = 0;
       DownloadedAddedToListDuplicatesCount = 0;
@@ -629,8 +630,9 @@ namespace CylaVan
           Process.Start("IExplore.exe", URL);
         }
       }
-      catch
+      catch (Exception E)
       {
+        MessageBox.Show("Unable to open the map in a web browser:\r\n" + E.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 

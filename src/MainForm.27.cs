@@ -219,8 +219,15 @@ namespace CylaVan
                     {
                         Thread.Sleep(100);
                         // A new Excel instance is created for the retry, and the next pass first
-                        // calls GetActiveObject again.
-                        ExcelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(ExcelClassID));
+                        // calls GetActiveObject again. Where Excel is not installed this fails too,
+                        // and the retries run out into the message below.
+                        try
+                        {
+                            ExcelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(ExcelClassID));
+                        }
+                        catch
+                        {
+                        }
                         continue;
                     }
                     if (MessageBox.Show(ExcelErrorMessage, "MS Excel COM", System.Windows.Forms.MessageBoxButtons.YesNoCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)

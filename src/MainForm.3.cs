@@ -343,6 +343,19 @@ namespace CylaVan
                          }
                      });
 
+            DeviceManager_BLEASR650_ASR650_UpdateParamsEvent += (F_ShowWarnings) =>
+            {
+                SerialNumberParam.UpdateValue(Settings_BLEASR650_ASR650Reader.SerialNumber);
+                FirmwareVersionParam.UpdateValue(Settings_BLEASR650_ASR650Reader.FirmwareVersion);
+                ReaderIDParam.UpdateValue(Settings_BLEASR650_ASR650Reader.ReaderID, F_ShowWarnings);
+                OperationModeParam.UpdateValue(Settings_BLEASR650_ASR650Reader.OperationMode, F_ShowWarnings);
+                TagDetectionParam.UpdateValue(Settings_BLEASR650_ASR650Reader.TagDetection, F_ShowWarnings);
+                ScanTimeParam.UpdateValue(Settings_BLEASR650_ASR650Reader.ScanTime, F_ShowWarnings);
+                ScanSpeedParam.UpdateValue(Settings_BLEASR650_ASR650Reader.ScanSpeed, F_ShowWarnings);
+                RFPowerParam.UpdateValue(Settings_BLEASR650_ASR650Reader.RFPower, F_ShowWarnings);
+                PowerOnTuningParam.UpdateValue(Settings_BLEASR650_ASR650Reader.PowerOnTuning, F_ShowWarnings);
+                BackgroundTuningParam.UpdateValue(Settings_BLEASR650_ASR650Reader.BackgroundTuning, F_ShowWarnings);
+            };
             //
             return new Control[]
             {
@@ -394,6 +407,8 @@ namespace CylaVan
             //
             DeviceManager_BLEASR650_ASR650_UpdateParamsEvent += (ASettings) =>
             {
+                MUXTypeParam.UpdateValue(Settings_BLEASR650_ASR650Reader.MUXType);
+                ASR650ActiveAntennasParam.UpdateValue(Settings_BLEASR650_ASR650Reader.ActiveAntennas, ASettings);
                 int n = 0;
                 for (int r = AColumnsNumber - 1; r >= 0; r -= 1)
                 {

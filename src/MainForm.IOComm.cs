@@ -533,10 +533,10 @@ namespace CylaVan
                         {
                             try
                             {
-                                // The regex pulls "COMn" out of names that carry extra characters,
-                                // and the Contains check below stops a port being listed twice
-                                // across the passes.
-                                Match match = Regex.Match(L13, @"\bCOM\d+\b");
+                                // The regex pulls "COMn" (or a Mono "/dev/tty..." name) out of names that
+                                // carry extra characters, and the Contains check below stops a port being
+                                // listed twice across the passes.
+                                Match match = Regex.Match(L13, @"\bCOM\d+\b|^/dev/tty\w+$");
                                 if (match.Success)
                                 {
                                     L12 = match.Value;
@@ -547,7 +547,8 @@ namespace CylaVan
                                         if (!AComPorts.Contains(L12))
                                         {
                                             // making a friendly name for this serial port
-                                            string L14 = DoGetComRegistryName(L12);
+                                            string L14 = "";
+                                            try { L14 = DoGetComRegistryName(L12); } catch { }
 
                                             switch (i)
                                             {
@@ -749,7 +750,7 @@ namespace CylaVan
                 }
                 // Bytes already waiting in the driver buffer are discarded so stale data is not
                 // parsed as the first reply.
-                ASerialPort.ReadExisting();
+                ASerialPort.DiscardInBuffer();
                 F_SerialOpened = true;
 
                 DeviceManager_DoUponConnection();

@@ -1647,6 +1647,8 @@ namespace CylaVan
                             {
                                 // Process one antenna
                                 AReaderDiags.AntennaDiags[i].AntennaIndex = i;
+                                AReaderDiags.AntennaDiags[i].ParamReported = false;
+                                AReaderDiags.AntennaDiags[i].SignalParamReported = false;
                                 // Antenna Diagnostics
                                 StartTime = DateTime.Now;
                                 if (i + 1 == 2 || i + 1 == 3 || i + 1 == 16)
@@ -2284,7 +2286,7 @@ namespace CylaVan
                             TempList.Add(TempValue);
                             OnSendArray?.Invoke(CreateASR650Frame(TempList.ToArray()));
                             StartTime = DateTime.Now;
-                            String NoiseValueStr = "N/A";
+                            String NoiseValueStr = "N/A<";
                             while (StartTime.AddMilliseconds(2000) > DateTime.Now)
                             {
                                 Thread.Sleep(10);
@@ -2308,7 +2310,7 @@ namespace CylaVan
                                                 MaxValue = CurrValue;
                                         }
                                         if (MinValue > MaxValue)
-                                            NoiseValueStr = ">Err<";
+                                            NoiseValueStr = "Err<";
                                         else
                                             NoiseValueStr = (MaxValue - MinValue).ToString() + " mV<";
                                         break;

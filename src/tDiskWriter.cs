@@ -4,7 +4,7 @@ using System.Text;
 namespace CylaVan
 {
     /// <summary>
-    /// Collects terminal capture text and appends it to the capture file in batches.
+    /// Collects terminal capture lines and appends them to the capture file in batches.
     /// </summary>
     public class tDiskWriter
     {
@@ -12,7 +12,7 @@ namespace CylaVan
 
         public void DoBufferString(string AText)
         {
-            Buffer.Append(AText);
+            Buffer.AppendLine(AText);
         }
 
         public void DoAppendBuffered(string AFileName)

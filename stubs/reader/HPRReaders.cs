@@ -96,9 +96,9 @@ namespace ReaderStandIn
             StoreTags = Settings["9"] == "1";
         }
 
-        protected override void SendScan(tRecord ARecord)
+        protected internal override void SendScan(tRecord ARecord)
         {
-            SendLine((Settings["43"] == "1") ? CylaVan.tTagClass.DoTagIDToStr(ARecord.TagID, DecimalIDs ? CylaVan.tTagClass.tTagDisplayFormat.DEC : CylaVan.tTagClass.tTagDisplayFormat.HEX) : Record(ARecord));
+            SendLine((Settings["43"] == "1") ? IDText(ARecord.TagID) : Record(ARecord));
         }
 
         protected override void OnLine(string ALine)
@@ -155,7 +155,7 @@ namespace ReaderStandIn
         public tHPRLite(bool AGPR) : base("4", "213")
         {
             FGPR = AGPR;
-            FProgramData["10"] = AGPR ? "GPR-PLUS-02" : "HPR-LITE-01";
+            FProgramData["10"] = AGPR ? "30005-0A2" : "30012-0A2";
             const string YesNo = "0=No;1=Yes";
             var AEntries = new List<string>
             {

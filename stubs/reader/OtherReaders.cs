@@ -8,21 +8,28 @@ using System.Text;
 namespace ReaderStandIn
 {
     /// <summary>
-    /// RS601: "P" lists the settings, "GV" downloads, "C" erases, ESC "u" reports *U; a letter with a hex value and
-    /// CR (A, Z, O, I, Y, S, B, D, T) sets and echoes it as "*letter-value".
+    /// RS601 and the RM310 panel reader: "P" lists the settings, "GV" (or "G" alone) downloads, "C" erases, ESC "u"
+    /// reports *U, "l" / "f" report the used / free record count as *L- / *M-; a letter with a hex value and CR
+    /// (A, Z, O, I, Y, S, B, W, D, T, ESC U) sets and echoes it as "*letter-value".
     /// </summary>
     internal sealed class tRS601 : tStandIn
     {
-        private readonly Dictionary<char, string> FValues = new Dictionary<char, string>
-        {
-            ['A'] = "3", ['Z'] = "10", ['O'] = "1E", ['I'] = "0000", ['Y'] = "01", ['S'] = "04", ['B'] = "0100CC", ['F'] = "0105",
-        };
+        private readonly Dictionary<char, string> FValues;
+        private readonly string FHeader, FListed;
         private readonly StringBuilder FCommand = new StringBuilder();
         private bool FEscape;
 
+        public tRS601(bool ARM310 = false)
+        {
+            FHeader = ARM310 ? "*Valbelio Panel Reader" : "*Valbelio Portable Reader";
+            FListed = ARM310 ? "WB" : "AZOIYSBF";
+            FValues = ARM310 ? new Dictionary<char, string> { ['W'] = "01", ['B'] = "8103CC", ['U'] = "3C", ['Z'] = "10" }
+                : new Dictionary<char, string> { ['A'] = "3", ['Z'] = "10", ['O'] = "1E", ['I'] = "0000", ['Y'] = "01", ['S'] = "04", ['B'] = "0100CC", ['F'] = "0105", ['U'] = "01" };
+        }
+
         public override int DateFormat
         {
-            get => "102".IndexOf(FValues['Z'][0]) < 0 ? 0 : "102".IndexOf(FValues['Z'][0]);
+            get => Math.Max(0, "102".IndexOf(FValues['Z'][0]));
             set => FValues['Z'] = "102"[value] + FValues['Z'].Substring(1);
         }
 
@@ -32,17 +39,21 @@ namespace ReaderStandIn
             if (FEscape)
             {
                 FEscape = false;
-                if (AChar == 'U')
-                    SendLine("*U-01");
+                if (AByte == 'u')
+                    SendLine("*U-" + FValues['U']);
+                else if (AByte == 'U')
+                    FCommand.Append('U');
             }
             else if (AByte == 0x1B)
                 FEscape = true;
             else if (FCommand.Length == 0)
             {
+                if ("PC".IndexOf(AChar) >= 0)
+                    Console.WriteLine("< " + AChar);
                 if (AChar == 'P')
                 {
-                    SendLine("*Valbelio Portable Reader");
-                    foreach (char AKey in "AZOIYSBF")
+                    SendLine(FHeader);
+                    foreach (char AKey in FListed)
                         SendLine("*" + AKey + "-" + FValues[AKey]);
                 }
                 else if (AChar == 'C')
@@ -50,20 +61,31 @@ namespace ReaderStandIn
                     Memory.Clear();
                     SendLine("*C-00");
                 }
-                else if ((AChar == 'G') || (FValues.ContainsKey(AChar) && (AChar != 'F')) || (AChar == 'D') || (AChar == 'T'))
+                else if (AChar == 'G')
+                {
+                    FCommand.Append(AChar);
+                    Program.Later(300, () =>
+                    {
+                        if (FCommand.ToString() == "G")
+                            DoDownload("G");
+                    });
+                }
+                else if ((AByte == 'l') || (AByte == 'f'))
+                {
+                    Console.WriteLine("< " + (char)AByte);
+                    SendLine((AByte == 'l') ? "*L-" + Memory.Count.ToString("X4") : "*M-" + (4000 - Memory.Count).ToString("X4"));
+                }
+                else if ((FValues.ContainsKey(AChar) && (AChar != 'F') && (AChar != 'U')) || (AChar == 'D') || (AChar == 'T'))
                     FCommand.Append(AChar);
             }
             else if ((FCommand[0] == 'G') && (AChar == 'V'))
-            {
-                FCommand.Clear();
-                SendMemory();
-                SendLine("*PR-" + Memory.Count.ToString("X4"));
-            }
+                DoDownload("GV");
             else if (AByte == 13)
             {
                 char AKey = FCommand[0];
                 string AValue = FCommand.ToString(1, FCommand.Length - 1);
                 FCommand.Clear();
+                Console.WriteLine("< " + AKey + AValue);
                 if ((AKey == 'D') || (AKey == 'T'))
                     DoSetClock(AKey, AValue);
                 else if (FValues.ContainsKey(AKey) && (AValue.Length == FValues[AKey].Length))
@@ -76,12 +98,20 @@ namespace ReaderStandIn
                 FCommand.Append(AChar);
         }
 
+        private void DoDownload(string ACommand)
+        {
+            FCommand.Clear();
+            Console.WriteLine("< " + ACommand);
+            SendMemory();
+            SendLine("*PR-" + Memory.Count.ToString("X4"));
+        }
+
         private void DoSetClock(char AKey, string AValue)
         {
             DateTime ANow = Now;
             if ((AKey == 'D') && DateTime.TryParseExact(AValue, "MMddyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ADate))
                 ClockOffset += ADate.Date + ANow.TimeOfDay - ANow;
-            else if ((AKey == 'T') && DateTime.TryParseExact(AValue.ToLowerInvariant(), "hhmmsst", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ATime))
+            else if ((AKey == 'T') && DateTime.TryParseExact(AValue.ToUpperInvariant(), "hhmmsst", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ATime))
                 ClockOffset += ANow.Date + ATime.TimeOfDay - ANow;
             SendLine("*D-" + Now.ToString("MMddyy", CultureInfo.InvariantCulture));
             SendLine("*T-" + Now.ToString("hhmmsst", CultureInfo.InvariantCulture).ToLowerInvariant());
@@ -113,6 +143,7 @@ namespace ReaderStandIn
             }
             if (!FConsole)
                 return;
+            Console.WriteLine("< " + (char)AByte);
             switch ((char)AByte)
             {
                 case 'x':

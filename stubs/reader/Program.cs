@@ -241,12 +241,15 @@ namespace ReaderStandIn
             {
                 Action<bool> AAnswer = FPrompt;
                 FPrompt = null;
+                Console.WriteLine("< " + (char)AByte);
                 AAnswer((AByte == 'y') || (AByte == 'Y'));
             }
             else if (AByte == 13)
             {
                 string ALine = FLine.ToString();
                 FLine.Clear();
+                if (ALine.Length > 0)
+                    Console.WriteLine("< " + ALine);
                 OnLine(ALine);
             }
             else if ((AByte == 8) && (FLine.Length > 0))
@@ -287,9 +290,15 @@ namespace ReaderStandIn
             SendScan(ARecord);
         }
 
-        protected virtual void SendScan(tRecord ARecord)
+        protected internal virtual void SendScan(tRecord ARecord)
         {
             SendLine(Record(ARecord));
+        }
+
+        /// <summary>The ID as the reader shows it: FDX-B in its hex or decimal form, AVID always as AVID*ddd*ddd*ddd.</summary>
+        protected string IDText(ulong ATagID)
+        {
+            return tTagClass.DoTagIDToStr(ATagID, (DecimalIDs || ((ATagID >> 60) == 2)) ? tTagClass.tTagDisplayFormat.DEC : tTagClass.tTagDisplayFormat.HEX);
         }
 
         protected string DateText(DateTime ATime)
@@ -300,8 +309,7 @@ namespace ReaderStandIn
 
         protected virtual string Record(tRecord ARecord)
         {
-            string AText = "TAG: " + ReaderID.ToString("X2") + " " + ARecord.Antenna.ToString("X2") + " " + DateText(ARecord.Time) + " "
-                + tTagClass.DoTagIDToStr(ARecord.TagID, DecimalIDs ? tTagClass.tTagDisplayFormat.DEC : tTagClass.tTagDisplayFormat.HEX);
+            string AText = "TAG: " + ReaderID.ToString("X2") + " " + ARecord.Antenna.ToString("X2") + " " + DateText(ARecord.Time) + " " + IDText(ARecord.TagID);
             if (ARecord.Temperature != 0)
                 AText += " " + ARecord.Temperature.ToString("f1", System.Globalization.CultureInfo.InvariantCulture) + " C";
             return AText;
@@ -360,9 +368,9 @@ namespace ReaderStandIn
                 AEntry.Value = AEntry.Default;
         }
 
-        public IEnumerable<string> Lines()
+        public IEnumerable<string> Lines(string AKey = null)
         {
-            foreach (tEntry AEntry in FEntries)
+            foreach (tEntry AEntry in FEntries.Where(x => (AKey == null) || (x.Key == AKey)))
             {
                 string AText = AEntry.Format.Replace("{v}", AEntry.Value);
                 if (AEntry.Names != null)

@@ -31,6 +31,7 @@ namespace ReaderStandIn
                 {
                     byte[] AFrame = FFrame.ToArray();
                     FFrame = null;
+                    Console.WriteLine("< frame " + BitConverter.ToString(AFrame, 0, Math.Min(AFrame.Length, 16)));
                     OnFrame(AFrame);
                 }
             }
@@ -40,10 +41,52 @@ namespace ReaderStandIn
                 base.Feed(AByte);
         }
 
+        /// <summary>
+        /// A4 70 asks for the identity; A4 80/81/90/91 start the bootloader, which then answers connect (2B xx),
+        /// access (17 54), erase (7C 14), 128-byte writes (63 1E/2E with CRC-16), start (DF B4) and exit (E7 F8)
+        /// with "5A L reply 0D" frames.
+        /// </summary>
         protected virtual void OnFrame(byte[] AFrame)
         {
-            if ((AFrame.Length == 5) && (AFrame[2] == 0xA4) && (AFrame[3] == 0x70) && (Identity() != null))
-                SendFrame(Identity());
+            int ACommand = (AFrame.Length > 3) ? (AFrame[2] << 8) | AFrame[3] : 0;
+            if ((AFrame.Length == 5) && (AFrame[2] == 0xA4))
+            {
+                if ((AFrame[3] == 0x70) && !F_Boot && (Identity() != null))
+                    SendFrame(Identity());
+                F_Boot |= new byte[] { 0x80, 0x81, 0x90, 0x91 }.Contains(AFrame[3]);
+            }
+            else if (!F_Boot)
+                return;
+            else if ((AFrame[2] == 0x2B) && (AFrame.Length == 5))
+                SendBoot(0x15, 0xF4);
+            else if (ACommand == 0x7C14)
+                SendBoot(0x4E, 0xFA);
+            else if (ACommand == 0x1754)
+                SendBoot(0x51, 0xAC);
+            else if (((ACommand == 0x632E) || (ACommand == 0x631E)) && (AFrame.Length == 139)
+                && (tCRC16.CalcArray(AFrame, 4, 132) == ((AFrame[136] << 8) | AFrame[137])))
+                SendBoot(0x24, 0x12, AFrame[4], AFrame[5], AFrame[6], AFrame[7]);
+            else if (ACommand == 0xE7F8)
+            {
+                F_Boot = false;
+                SendBoot(0xE7, 0xF9);
+            }
+            else if (ACommand == 0xDFB4)
+            {
+                SendBoot(0x12, 0x93);
+                Program.Later(1000, () =>
+                {
+                    F_Boot = false;
+                    SendBoot(0x3B, 0x08);
+                });
+            }
+        }
+
+        private bool F_Boot;
+
+        private static void SendBoot(params byte[] AReply)
+        {
+            Program.Write(new byte[] { 0x5A, (byte)(AReply.Length + 3) }.Concat(AReply).Concat(new byte[] { 0x0D }).ToArray());
         }
 
         protected virtual byte[] Identity() => null;
@@ -138,7 +181,11 @@ namespace ReaderStandIn
                 if (Settings[AKey] != AValue)
                     SendLine("ERR: Invalid Parameter");
                 else
+                {
                     DoApply();
+                    foreach (string ALine in Settings.Lines(AKey))
+                        SendLine("INF:" + ALine);
+                }
                 return true;
             }
             return false;
@@ -360,6 +407,8 @@ namespace ReaderStandIn
 
         protected override bool OnCommand(string ACommand)
         {
+            if ((ACommand.Length > 4) && Uri.IsHexDigit(ACommand[0]) && NodeCommands.Contains(ACommand.Substring(1, 3)))
+                ACommand = ACommand.Substring(1);
             string AKey = ACommand.Substring(0, Math.Min(3, ACommand.Length));
             string[] AArgs = ACommand.Substring(AKey.Length).Split(',');
             if (NodeCommands.Contains(AKey) && (AArgs.Length == 2))
@@ -440,9 +489,9 @@ namespace ReaderStandIn
                     SendLine("INF: " + ACommand + " Report: OK");
                     return true;
             }
-            if (ACommand.EndsWith("FT") && (ACommand.Length == 4))
+            if (ACommand.EndsWith("FT") && int.TryParse(ACommand.Substring(0, ACommand.Length - 2), NumberStyles.HexNumber, null, out int ATuned))
             {
-                SendLine("INF: Node " + ACommand.Substring(0, 2) + " Full Tuning...");
+                SendLine("INF: Node " + ATuned.ToString("X2") + " Full Tuning...");
                 return true;
             }
             return base.OnCommand(ACommand);
@@ -482,7 +531,37 @@ namespace ReaderStandIn
                 "DUM|  Unique Mode: {c}|0|5=5 Tags;1=1 Tag;0=Disabled;D=Delay",
                 "DUD|  Unique Delay: {v} sec|60",
                 "RAT|  Attached Reader Type: {c}|" + (1 + Array.IndexOf(new[] { "IS1001", "RM310", "FS1001A", "ASR650" }, AAttached)) + "|1=IS1001;2=RM310;3=FS1001A;4=ASR650");
-            FAttached = (AAttached == "IS1001") ? new tIS1001() : null;
+            FAttached = (AAttached == "IS1001") ? new tIS1001() : (AAttached == "RM310") ? new tRS601(true) : (tStandIn)new tASR650();
+        }
+
+        private uint FSerial = 4660;
+
+        /// <summary>"A5 L A4 A7 serial cmd ... CRC 0D" talks to the logger's loader: F8 find, FC assign serial, F9 erase,
+        /// FA write a block, FB confirm a row, FF restart; replies are A7 frames from the logger's serial.</summary>
+        protected override void OnFrame(byte[] AFrame)
+        {
+            if ((AFrame.Length < 12) || (AFrame[2] != 0xA4) || (AFrame[3] != 0xA7))
+            {
+                base.OnFrame(AFrame);
+                return;
+            }
+            uint ATarget = (uint)((AFrame[4] << 24) | (AFrame[5] << 16) | (AFrame[6] << 8) | AFrame[7]);
+            byte ACommand = AFrame[8];
+            if ((tCRC16.CalcArray(AFrame, 4, AFrame.Length - 7) != ((AFrame[AFrame.Length - 3] << 8) | AFrame[AFrame.Length - 2]))
+                || ((ATarget != FSerial) && !((ATarget == 0) && (ACommand == 0xF8))))
+                return;
+            if ((ACommand == 0xFC) && (AFrame.Length >= 18))
+                FSerial = (uint)((AFrame[11] << 24) | (AFrame[12] << 16) | (AFrame[13] << 8) | AFrame[14]);
+            if (ACommand != 0xFF)
+                SendFrame(new byte[] { 0xA7, (byte)(FSerial >> 24), (byte)(FSerial >> 16), (byte)(FSerial >> 8), (byte)FSerial, ACommand, 0 }.Take((ACommand == 0xF8) ? 6 : 7).ToArray());
+        }
+
+        protected internal override void SendScan(tRecord ARecord)
+        {
+            if (FDirect && (FAttached != null))
+                FAttached.SendScan(ARecord);
+            else
+                base.SendScan(ARecord);
         }
 
         protected override byte[] Identity() => IdentityPayload(7, 0x08, 0x1856, FirmwareVersion);
@@ -502,17 +581,25 @@ namespace ReaderStandIn
 
         public override void Feed(byte AByte)
         {
-            FQuitMatched = (AByte == Quit[FQuitMatched]) ? FQuitMatched + 1 : ((AByte == Quit[0]) ? 1 : 0);
-            if (FQuitMatched == Quit.Length)
-            {
-                FQuitMatched = 0;
-                FDirect = false;
-                return;
-            }
             if (!FDirect)
                 base.Feed(AByte);
-            else if ((FQuitMatched == 0) && (FAttached != null))
-                FAttached.Feed(AByte);
+            else if (AByte == Quit[FQuitMatched])
+            {
+                FDirect = ++FQuitMatched < Quit.Length;
+                if (!FDirect)
+                {
+                    FQuitMatched = 0;
+                    Console.WriteLine("< direct channel closed");
+                }
+            }
+            else
+            {
+                for (int i = 0; i < FQuitMatched; i++)
+                    FAttached.Feed(Quit[i]);
+                FQuitMatched = (AByte == Quit[0]) ? 1 : 0;
+                if (FQuitMatched == 0)
+                    FAttached.Feed(AByte);
+            }
         }
 
         protected override bool OnCommand(string ACommand)
@@ -524,6 +611,156 @@ namespace ReaderStandIn
                 return true;
             }
             return base.OnCommand(ACommand);
+        }
+    }
+
+    /// <summary>
+    /// The ASR650 behind a BLE logger's direct channel: Agrident frames "02 FF F0 data CRC8 03" (DLE 10 escapes
+    /// 02/03/10) in, "02 F0 id 06 cmd values CRC8 03" out. 29/28 read/write a parameter, 97/96 the operation mode,
+    /// C4/C3 scans per antenna, C2/C1 the active antennas, C5 the MUX type, 8F/85 antenna diagnostics, A0 a signal trace.
+    /// </summary>
+    internal sealed class tASR650 : tStandIn
+    {
+        private readonly Dictionary<byte, byte> FParams = new Dictionary<byte, byte> { [0x36] = 1, [0x33] = 0x06, [0x39] = 0x03, [0x45] = 0x46, [0x40] = 1, [0x3F] = 0 };
+        private readonly List<byte> FFrame = new List<byte>();
+        private byte FOperationMode = 1, FScanSpeed = 2;
+        private ushort FActiveAntennas = 0x0007;
+        private bool FInFrame, FEscape;
+
+        public override void Feed(byte AByte)
+        {
+            if (FEscape)
+            {
+                FEscape = false;
+                FFrame.Add(AByte);
+            }
+            else if (AByte == 0x02)
+            {
+                FInFrame = true;
+                FFrame.Clear();
+            }
+            else if (!FInFrame)
+                base.Feed(AByte);
+            else if (AByte == 0x10)
+                FEscape = true;
+            else if (AByte != 0x03)
+                FFrame.Add(AByte);
+            else
+            {
+                FInFrame = false;
+                if (FFrame.Count >= 4)
+                    OnCommand(FFrame.Skip(2).Take(FFrame.Count - 3).ToArray());
+            }
+        }
+
+        private void OnCommand(byte[] AData)
+        {
+            Console.WriteLine("< agrident " + BitConverter.ToString(AData));
+            byte AArg = (AData.Length > 1) ? AData[1] : (byte)0;
+            switch (AData[0])
+            {
+                case 0x08:
+                    Reply(0x08, 0, 0, 0, 0, 0x00, 0xBC, 0x61, 0x4E);
+                    break;
+                case 0x09:
+                    Reply(new byte[] { 0x09 }.Concat(System.Text.Encoding.ASCII.GetBytes("2.04.1")).ToArray());
+                    break;
+                case 0x29:
+                    Reply(0x29, FParams.TryGetValue(AArg, out byte AValue) ? AValue : (byte)0);
+                    break;
+                case 0x28:
+                    if (AData.Length > 2)
+                        FParams[AArg] = AData[2];
+                    Reply(0x28);
+                    break;
+                case 0x97:
+                    Reply(0x97, FOperationMode);
+                    break;
+                case 0x96:
+                    FOperationMode = AArg;
+                    Reply(0x96);
+                    break;
+                case 0xC4:
+                    Reply(0xC4, FScanSpeed);
+                    break;
+                case 0xC3:
+                    FScanSpeed = AArg;
+                    Reply(0xC3);
+                    break;
+                case 0xC5:
+                    Reply(0xC5, 16);
+                    break;
+                case 0xC2:
+                    Reply(0xC2, (byte)FActiveAntennas, (byte)(FActiveAntennas >> 8));
+                    break;
+                case 0xC1:
+                    if (AData.Length > 2)
+                        FActiveAntennas = (ushort)(AArg | (AData[2] << 8));
+                    Reply(0xC1);
+                    break;
+                case 0x8F:
+                    bool F_Active = (FActiveAntennas & (1 << (AArg - 1))) != 0;
+                    Reply(0x8F, 0x04, 0xB0, 5, 40, 0, (byte)(F_Active ? 0 : 210), (byte)(AArg - 1), 0, 50);
+                    break;
+                case 0x85:
+                    Reply(0x85, (byte)(20 + 10 * AArg));
+                    break;
+                case 0xA0:
+                    Reply(new byte[] { 0xA0 }.Concat(Enumerable.Range(0, 512).Select(i => (byte)(128 + 100 * Math.Sin(i * Math.PI / 8) * (((i / 32) % 2 == 0) ? 1 : 0.4)))).ToArray());
+                    break;
+            }
+        }
+
+        private void Reply(params byte[] AData)
+        {
+            SendAgrident(new byte[] { FParams[0x36], 0x06 }.Concat(AData).ToArray());
+        }
+
+        private static void SendAgrident(byte[] AData)
+        {
+            var AFrame = new List<byte> { 0x02, 0xF0 };
+            foreach (byte AByte in AData)
+            {
+                if ((AByte == 0x02) || (AByte == 0x03) || (AByte == 0x10))
+                    AFrame.Add(0x10);
+                AFrame.Add(AByte);
+            }
+            byte ACRC = 0;
+            foreach (byte AByte in AFrame)
+                ACRC = tCRC8.DoCRC8_CCITT(ACRC, AByte);
+            if ((ACRC == 0x02) || (ACRC == 0x03) || (ACRC == 0x10))
+            {
+                AFrame.Add(0x10);
+                ACRC = tCRC8.DoCRC8_CCITT(ACRC, 0x10);
+            }
+            AFrame.Add(ACRC);
+            AFrame.Add(0x03);
+            Program.Write(AFrame.ToArray());
+        }
+
+        /// <summary>A tag read goes out as the 19-byte Agrident tag frame: PAN '#' 0E, the 6-byte ISO code, the
+        /// temperature flag and tenths above 20.0 C at 13-14, 02, the antenna in the high nibble of byte 17.</summary>
+        protected internal override void SendScan(tRecord ARecord)
+        {
+            ulong ACode = (((ARecord.TagID >> 40) & 0x3FF) << 38) | (ARecord.TagID & 0x3FFFFFFFFFUL);
+            byte[] ATag = new byte[19];
+            ATag[0] = FParams[0x36];
+            ATag[1] = (byte)'#';
+            ATag[2] = 0x0E;
+            for (int i = 0; i < 6; i++)
+                ATag[3 + i] = (byte)(ACode >> (8 * (5 - i)));
+            if (ARecord.Temperature != 0)
+            {
+                ATag[13] = 1;
+                ATag[14] = (byte)Math.Max(0, Math.Min(255, Math.Round(ARecord.Temperature * 10) - 200));
+            }
+            ATag[16] = 0x02;
+            ATag[17] = (byte)((ARecord.Antenna & 0x0F) << 4);
+            SendAgrident(ATag);
+        }
+
+        protected override void OnLine(string ALine)
+        {
         }
     }
 }

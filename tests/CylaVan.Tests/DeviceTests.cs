@@ -43,7 +43,7 @@ namespace CylaVan.Tests
         public void ProgrammerFollowsDeviceAcknowledgementsToProgramStart()
         {
             List<byte[]> ASent = new List<byte[]>();
-            FormAppProg AForm = DoCreateProgForm(0x1820, ASent);
+            using FormAppProg AForm = DoCreateProgForm(0x1820, ASent);
             DoInvoke(AForm, "timerProg_Tick");
             DoInvoke(AForm, "timerProg_Tick");
             Thread.Sleep(1100);
@@ -70,7 +70,7 @@ namespace CylaVan.Tests
         public void BusReplyIsDecodedIntoLocalBusPacket()
         {
             List<byte[]> ASent = new List<byte[]>();
-            FormAppProg AForm = DoCreateProgForm(0x1830, ASent);
+            using FormAppProg AForm = DoCreateProgForm(0x1830, ASent);
             DoInvoke(AForm, "timerProg_Tick");
 
             DoReceive(AForm, 0x5A, 0x0A, 0x41, 0x0C, 0x04, 0x44, 0xD2, 0x01, 0x02, 0x0D);
