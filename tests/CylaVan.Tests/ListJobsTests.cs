@@ -20,6 +20,7 @@ namespace CylaVan.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(UserFolder, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(UserFolder, "data"));
             Directory.CreateDirectory(UserFolder);
+            // The list set-up MainForm_Load does before the licence gate, without the gate.
             AMain = new MainForm();
             DoGet<tAppSettings>(AMain, "AppSettings").ScanIn_CustomColumn01 = "Weight";
             AMain.CreateControl();
