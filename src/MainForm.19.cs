@@ -17,7 +17,7 @@ namespace CylaVan
         {
             byte[] ReadBuffer = new byte[100000];
             int NumBytesRead;
-            while (!e.Cancel)
+            while (!backgroundWorkerReceiver.CancellationPending)
             {
                 // The 1 ms sleep keeps the loop from spinning a core while no data arrives.
                 Thread.Sleep(1);

@@ -44,6 +44,19 @@ namespace CylaVan.Tests
             return AFrame.ToArray();
         }
 
+        /// <summary>Runs each task on a thread of its own: a read started in one starts its loop here too, not in the pool.</summary>
+        private sealed class tOwnThreadScheduler : TaskScheduler
+        {
+            protected override void QueueTask(Task ATask) => new Thread(() => TryExecuteTask(ATask)) { IsBackground = true }.Start();
+            protected override bool TryExecuteTaskInline(Task ATask, bool F_Queued) => false;
+            protected override IEnumerable<Task> GetScheduledTasks() => Enumerable.Empty<Task>();
+        }
+
+        private static T DoOnOwnThreads<T>(Func<T> AStart)
+        {
+            return Task.Factory.StartNew(AStart, CancellationToken.None, TaskCreationOptions.None, new tOwnThreadScheduler()).Result;
+        }
+
         private static bool DoFeed(object AProtocol, string AMethod, byte AByte, object AHandler)
         {
             return (bool)CommProtocol.GetMethod(AMethod).Invoke(AProtocol, new object[] { AByte, AHandler });
@@ -57,12 +70,10 @@ namespace CylaVan.Tests
         private static T DoLowLevelRead<T>(Func<Action<byte>, Action<string>, Action<T>, MainForm.tCombinedDataReceivedEvent> AStart, byte[] APayload,
             Dictionary<string, string[]> AReplies, List<string> ASent)
         {
-            ThreadPool.GetAvailableThreads(out int DW, out int DC); ThreadPool.GetMaxThreads(out int MW, out int MC); ThreadPool.GetMinThreads(out int NW, out int NC);
-            System.IO.File.AppendAllText("/tmp/db-pool.txt", $"avail {DW}/{DC} threads {System.Diagnostics.Process.GetCurrentProcess().Threads.Count} sched {TaskScheduler.Current.GetType().Name}\n");
             TaskCompletionSource<T> AResult = new TaskCompletionSource<T>();
             List<byte> ABytes = new List<byte>();
             MainForm.tCombinedDataReceivedEvent AEvents = null;
-            AEvents = Task.Run(() => AStart(AByte =>
+            AEvents = DoOnOwnThreads(() => AStart(AByte =>
             {
                 ABytes.Add(AByte);
                 if ((APayload != null) && ABytes.SequenceEqual(new byte[] { 0x0D, 0xA5, 0x05, 0xA4, 0x70, 0x0D }))
@@ -77,7 +88,7 @@ namespace CylaVan.Tests
                 if (AReplies.TryGetValue(ACommand, out string[] ALines))
                     foreach (string ALine in ALines)
                         AEvents.DataReceivedEvent(ALine);
-            }, AResult.SetResult)).Result;
+            }, AResult.SetResult));
             Assert.True(AResult.Task.Wait(15000));
             return AResult.Task.Result;
         }
@@ -189,12 +200,12 @@ namespace CylaVan.Tests
             object AProtocol = Activator.CreateInstance(CommProtocol, true);
             TaskCompletionSource<SettingsManager_ASR650.tSettings> AResult = new TaskCompletionSource<SettingsManager_ASR650.tSettings>();
             MainForm.DeviceManager_DataReceivedEventHandler AHandler = null;
-            AHandler = Task.Run(() => SettingsManager_ASR650.StartReadingSettingsAsync(CancellationToken.None, null, ACommand =>
+            AHandler = DoOnOwnThreads(() => SettingsManager_ASR650.StartReadingSettingsAsync(CancellationToken.None, null, ACommand =>
             {
                 if (AReplies.TryGetValue(Convert.ToBase64String(ACommand), out byte[] AData))
                     foreach (byte AByte in DoAgridentFrame(AData))
                         DoFeed(AProtocol, "AgridentProtocol", AByte, new Action<byte[], byte[]>((d, f) => AHandler(Convert.ToBase64String(d))));
-            }, null, AResult.SetResult)).Result;
+            }, null, AResult.SetResult));
             Assert.True(AResult.Task.Wait(15000));
 
             SettingsManager_ASR650.tSettings AValues = AResult.Task.Result;
@@ -220,8 +231,8 @@ namespace CylaVan.Tests
             List<decimal> ALevels = new List<decimal>();
             CancellationTokenSource ACancel = new CancellationTokenSource();
             MainForm.DeviceManager_DataReceivedEventHandler AHandler = null;
-            void DoReply(params byte[] AData) => Task.Delay(50).ContinueWith(_ => AHandler(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())));
-            AHandler = Task.Run(() => SettingsManager_ASR650.StartReadingDiags2Async(ACancel.Token, null, ACommand =>
+            void DoReply(params byte[] AData) => new Thread(() => { Thread.Sleep(50); AHandler(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())); }).Start();
+            AHandler = DoOnOwnThreads(() => SettingsManager_ASR650.StartReadingDiags2Async(ACancel.Token, null, ACommand =>
             {
                 switch (ACommand[3])
                 {
@@ -236,7 +247,7 @@ namespace CylaVan.Tests
                 ALevels.Add(ADiags.AntennaDiags[0].SignalLevel);
                 if (ALevels.Count == 2)
                     ACancel.Cancel();
-            }, null)).Result;
+            }, null));
 
             Assert.True(SpinWait.SpinUntil(() => ACancel.IsCancellationRequested, 10000));
             Assert.Equal(new[] { 388M, 517M }, ALevels);
