@@ -104,7 +104,9 @@ namespace CylaVan
             AUpdateNeededColumn.Width = 100;
 
             // Removes the columns the grid generated from the binding, so the column order is
-            // exactly 0, 1, 2 as CellFormatting expects.
+            // exactly 0, 1, 2 as CellFormatting expects. Mono generates them again on Clear unless
+            // AutoGenerateColumns is off.
+            dataGridViewPresentFirmware.AutoGenerateColumns = false;
             dataGridViewPresentFirmware.Columns.Clear();
             dataGridViewPresentFirmware.Columns.AddRange(new DataGridViewColumn[] {
                 AFirmwareColumn,

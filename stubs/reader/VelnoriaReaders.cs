@@ -20,6 +20,8 @@ namespace ReaderStandIn
         protected string FirmwareVersion = "1.0.0";
         protected bool F_Series2000 = true;
 
+        protected bool InFrame => FFrame != null;
+
         public override void Feed(byte AByte)
         {
             if (FFrame != null)
@@ -381,6 +383,59 @@ namespace ReaderStandIn
         }
 
         protected override byte[] Identity() => IdentityPayload(154, 0x03, 0x1820, FirmwareVersion);
+
+        private List<byte> FGatewayFrame;
+        private readonly byte[] FGatewayImage = Enumerable.Repeat((byte)0xFF, 0x80000).ToArray();
+
+        /// <summary>
+        /// The CBG gateway's bootloader behind the controller: "AA L payload CRChi CRClo" frames (CRC-16 from 0 over
+        /// AA, L, payload), answered "AB L reply CRChi CRClo": 02 connect, 03 write 64 bytes at 0x80000000 + offset,
+        /// 04 check the image size and its CRC-16 from offset 0x2040, 01 reset.
+        /// </summary>
+        public override void Feed(byte AByte)
+        {
+            if ((FGatewayFrame == null) && ((AByte != 0xAA) || InFrame))
+            {
+                base.Feed(AByte);
+                return;
+            }
+            FGatewayFrame = FGatewayFrame ?? new List<byte>();
+            FGatewayFrame.Add(AByte);
+            if ((FGatewayFrame.Count < 2) || (FGatewayFrame.Count < FGatewayFrame[1] + 4))
+                return;
+            byte[] AFrame = FGatewayFrame.ToArray();
+            FGatewayFrame = null;
+            Console.WriteLine("< gateway frame " + BitConverter.ToString(AFrame, 0, Math.Min(AFrame.Length, 16)));
+            int ALength = AFrame[1];
+            if (tCRC16.CalcArray(AFrame, 0, ALength + 2) != ((AFrame[ALength + 2] << 8) | AFrame[ALength + 3]))
+                return;
+            if ((ALength == 1) && (AFrame[2] == 0x02))
+                SendGateway(0x02);
+            else if ((ALength == 0x45) && (AFrame[2] == 0x03))
+            {
+                int AOffset = (int)(((uint)AFrame[3] << 24 | (uint)AFrame[4] << 16 | (uint)AFrame[5] << 8 | AFrame[6]) - 0x80000000);
+                Array.Copy(AFrame, 7, FGatewayImage, AOffset, 64);
+                SendGateway(0x03, 0x00);
+            }
+            else if ((ALength == 7) && (AFrame[2] == 0x04))
+            {
+                int ASize = (AFrame[3] << 24) | (AFrame[4] << 16) | (AFrame[5] << 8) | AFrame[6];
+                bool F_Valid = (ASize > 0x2040) && (ASize <= FGatewayImage.Length)
+                    && (tCRC16.CalcArray(FGatewayImage, 0x2040, ASize - 0x2040) == ((AFrame[7] << 8) | AFrame[8]));
+                SendGateway(0x04, (byte)(F_Valid ? 0x00 : 0x01));
+            }
+            else if ((ALength == 1) && (AFrame[2] == 0x01))
+                Console.WriteLine("< gateway reset");
+        }
+
+        private static void SendGateway(params byte[] AReply)
+        {
+            byte[] AFrame = new byte[] { 0xAB, (byte)AReply.Length }.Concat(AReply).Concat(new byte[2]).ToArray();
+            ushort ACRC = tCRC16.CalcArray(AFrame, 0, AFrame.Length - 2);
+            AFrame[AFrame.Length - 2] = (byte)(ACRC >> 8);
+            AFrame[AFrame.Length - 1] = (byte)ACRC;
+            Program.Write(AFrame);
+        }
 
         protected override string EraseComplete => "INF: Erase Entire Memory Complete";
 

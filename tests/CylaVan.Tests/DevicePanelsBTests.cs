@@ -349,5 +349,38 @@ namespace CylaVan.Tests
             }
             MainForm.F_CommToAppProg = false;
         }
+
+        [Fact]
+        public void GatewayProgrammerWritesFromBootAreaThenChecksAndResets()
+        {
+            byte[] DoReply(params byte[] APayload)
+            {
+                byte[] AReply = new byte[] { 0xAB, (byte)APayload.Length }.Concat(APayload).Concat(new byte[2]).ToArray();
+                ushort ACRC = tCRC16.CalcArray(AReply, 0, AReply.Length - 2);
+                AReply[AReply.Length - 2] = (byte)(ACRC >> 8);
+                AReply[AReply.Length - 1] = (byte)ACRC;
+                return AReply;
+            }
+            List<byte[]> ASent = new List<byte[]>();
+            using (FormAppProg AForm = DoStartProgramming(0x1840, 0x2040, ASent))
+            {
+                Assert.Equal(new byte[] { 0xAA, 0x01, 0x02 }, DoNextSent(AForm, ASent).Take(3));
+                byte[] ABlock = DoNextSent(AForm, ASent, DoReply(0x02));
+                Assert.Equal(new byte[] { 0xAA, 0x45, 0x03, 0x80, 0x00, 0x20, 0x00 }, ABlock.Take(7));
+                Assert.Equal(73, ABlock.Length);
+
+                // An acknowledgement with a wrong CRC is dropped: nothing more is sent for it.
+                byte[] ABadAck = DoReply(0x03, 0x00);
+                ABadAck[5] ^= 0xFF;
+                AForm.DataReceivedEvent(ABadAck, ABadAck.Length);
+                for (int i = 0; i < 3; i++)
+                    typeof(FormAppProg).GetMethod("timerProg_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AForm, new object[] { null, EventArgs.Empty });
+                Assert.Equal(2, ASent.Count);
+
+                Assert.Equal(new byte[] { 0xAA, 0x07, 0x04, 0x00, 0x00, 0x20, 0x40 }, DoNextSent(AForm, ASent, DoReply(0x03, 0x00)).Take(7));
+                Assert.Equal(new byte[] { 0xAA, 0x01, 0x01 }, DoNextSent(AForm, ASent, DoReply(0x04, 0x00)).Take(3));
+            }
+            MainForm.F_CommToAppProg = false;
+        }
     }
 }
