@@ -254,6 +254,35 @@ namespace CylaVan.Tests
         }
 
         [Fact]
+        public void ASR650SignalRequestEscapesItsBytesAndPassesOnTheTrace()
+        {
+            byte[] ARequest = null;
+            SettingsManager_ASR650.tReaderSignal ASignal = null;
+            CancellationTokenSource ACancel = new CancellationTokenSource();
+            MainForm.DeviceManager_DataReceivedEventHandler AHandler = null;
+            void DoReply(params byte[] AData) => new Thread(() => { Thread.Sleep(50); AHandler(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())); }).Start();
+            AHandler = DoOnOwnThreads(() => SettingsManager_ASR650.StartReadingSignalAsync(ACancel.Token, null, ACommand =>
+            {
+                switch (ACommand[3])
+                {
+                    case 0x08: DoReply(0x08, 0, 0, 0, 0, 0, 0, 0, 1); break;
+                    case 0xC5: DoReply(0xC5, 8); break;
+                    case 0xC2: DoReply(0xC2, 0x02, 0x00); break;
+                    case 0xA0: ARequest = ACommand; DoReply(new byte[] { 0xA0 }.Concat(Enumerable.Range(0, 512).Select(i => (byte)i)).ToArray()); break;
+                }
+            }, AActive => new SettingsManager_ASR650.tReaderSignalParams { AntennaID = 1, Zoom = 3, Offset = 0x1002 }, ASignalRead =>
+            {
+                ASignal = ASignalRead;
+                ACancel.Cancel();
+            }, null));
+
+            Assert.True(SpinWait.SpinUntil(() => ACancel.IsCancellationRequested, 10000));
+            Assert.Equal(new byte[] { 0xA0, 0x10, 0x10, 0x10, 0x02, 0x10, 0x03, 0x10, 0x02 }, ARequest.Skip(3).Take(9));
+            Assert.Equal(Enumerable.Range(0, 512).Select(i => (byte)i), ASignal.Values);
+            Assert.Equal(3, ASignal.Zoom);
+        }
+
+        [Fact]
         public void FramesUnfinishedInTimeOrBadlyEndedAreDropped()
         {
             object AProtocol = Activator.CreateInstance(CommProtocol, true);
