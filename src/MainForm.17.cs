@@ -242,6 +242,9 @@ namespace CylaVan {
 
         public MainForm() {
             InitializeComponent();
+            dataTableScanInBindingSource.DataSourceChanged += (s, e) => DoBindGridColumns(dataGridViewScanIn, dataTableScanInBindingSource);
+            dataTableLookupBindingSource.DataSourceChanged += (s, e) => DoBindGridColumns(dataGridViewLookup, dataTableLookupBindingSource);
+            dataTableDownloadBindingSource.DataSourceChanged += (s, e) => DoBindGridColumns(dataGridViewDownload, dataTableDownloadBindingSource);
             CurrentlySelectedTabPage = tabControl.SelectedTab;
             // x64 is reported only when both the OS and this process are 64-bit; a 32-bit process
             // on a 64-bit OS counts as x32.

@@ -650,7 +650,6 @@ namespace CylaVan
 					DoUpdateScanInDataSource_LastLast = -1;
 					panelScanInNavigator.Visible = false;
 				}
-				DoBindGridColumns(dataGridViewScanIn, dataTableScanInBindingSource);
 
 				toolStripMenuItemScanInSortID.Checked = ScanInListSortItem == tScanInSortItem.SortItem.SI_ID;
 				toolStripMenuItemScanInSortScanTime.Checked = ScanInListSortItem == tScanInSortItem.SortItem.SI_ScanDateTime;
@@ -673,7 +672,8 @@ namespace CylaVan
 
 		/// <summary>
 		/// Under Mono a grid keeps the columns and row type it saw when it was last bound, so it
-		/// is bound again whenever its binding source gets a new list.
+		/// is bound again whenever its binding source gets a new list (DataSourceChanged, hooked
+		/// up in the constructor).
 		/// </summary>
 		void DoBindGridColumns(DataGridView AGridView, BindingSource ABindingSource)
 		{
@@ -744,7 +744,6 @@ namespace CylaVan
 					DoUpdateLookupDataSource_LastLast = -1;
 					panelLookupNavigator.Visible = false;
 				}
-				DoBindGridColumns(dataGridViewLookup, dataTableLookupBindingSource);
 			}
 			catch
 			{
@@ -812,7 +811,6 @@ namespace CylaVan
 						DoUpdateDownloadDataSource_LastLast = -1;
 						panelDownloadNavigator.Visible = false;
 					}
-					DoBindGridColumns(dataGridViewDownload, dataTableDownloadBindingSource);
 					toolStripMenuItemDownloadSortID.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_ID;
 					toolStripMenuItemDownloadSortScanTime.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_ScanDateTime;
 					toolStripMenuItemDownloadSortDownloadTime.Checked = DownloadListSortItem == tDownloadSortItem.SortItem.SI_DownloadDateTime;
