@@ -252,9 +252,7 @@ namespace ReaderStandIn
                     string APattern = (AWords[0].ToLowerInvariant() == "rds") ? "MM/dd/yyyy" : "HH:mm:ss";
                     if ((AWords.Length == 2) && DateTime.TryParseExact(AWords[1], APattern, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime AValue))
                     {
-                        DateTime ANow = Now;
-                        DateTime ANew = (APattern == "HH:mm:ss") ? ANow.Date + AValue.TimeOfDay : AValue.Date + ANow.TimeOfDay;
-                        ClockOffset += ANew - ANow;
+                        SetClock(AValue, APattern != "HH:mm:ss");
                         SendLine((APattern == "HH:mm:ss") ? "Time changed" : "Date changed");
                     }
                     else

@@ -108,17 +108,12 @@ namespace ReaderStandIn
 
         private void DoSetClock(char AKey, string AValue)
         {
-            DateTime ANow = Now;
             if ((AKey == 'D') && DateTime.TryParseExact(AValue, "MMddyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ADate))
-                ClockOffset += ADate.Date + ANow.TimeOfDay - ANow;
+                SetClock(ADate, true);
             else if ((AKey == 'T') && DateTime.TryParseExact(AValue.ToUpperInvariant(), "hhmmsst", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime ATime))
-                ClockOffset += ANow.Date + ATime.TimeOfDay - ANow;
+                SetClock(ATime, false);
             SendLine("*D-" + Now.ToString("MMddyy", CultureInfo.InvariantCulture));
             SendLine("*T-" + Now.ToString("hhmmsst", CultureInfo.InvariantCulture).ToLowerInvariant());
-        }
-
-        protected override void OnLine(string ALine)
-        {
         }
     }
 
@@ -206,10 +201,6 @@ namespace ReaderStandIn
                     break;
             }
         }
-
-        protected override void OnLine(string ALine)
-        {
-        }
     }
 
     /// <summary>ML401: "G0000" lists its data file and records, "E0000" erases after an "e".</summary>
@@ -291,9 +282,5 @@ namespace ReaderStandIn
 
     /// <summary>The Generic reader only streams tag records.</summary>
     internal sealed class tStreamOnly : tStandIn
-    {
-        protected override void OnLine(string ALine)
-        {
-        }
-    }
+    {    }
 }

@@ -229,11 +229,18 @@ namespace ReaderStandIn
         public byte ReaderID = 1;
         public bool DecimalIDs;
         public bool StoreTags = true;
-        protected TimeSpan ClockOffset = TimeSpan.Zero;
+        private TimeSpan ClockOffset = TimeSpan.Zero;
         private readonly StringBuilder FLine = new StringBuilder();
         private Action<bool> FPrompt;
 
         public DateTime Now => DateTime.Now + ClockOffset;
+
+        /// <summary>Sets the clock's date (F_Date) or time of day from AValue and keeps the other part.</summary>
+        protected void SetClock(DateTime AValue, bool F_Date)
+        {
+            DateTime ANow = Now;
+            ClockOffset += (F_Date ? AValue.Date + ANow.TimeOfDay : ANow.Date + AValue.TimeOfDay) - ANow;
+        }
 
         public virtual void Feed(byte AByte)
         {
@@ -260,7 +267,9 @@ namespace ReaderStandIn
                 OnControl(AByte);
         }
 
-        protected abstract void OnLine(string ALine);
+        protected virtual void OnLine(string ALine)
+        {
+        }
 
         protected virtual void OnControl(byte AByte)
         {

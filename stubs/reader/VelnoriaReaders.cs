@@ -106,15 +106,12 @@ namespace ReaderStandIn
 
         protected void SendFrame(byte[] APayload)
         {
-            var AFrame = new List<byte> { 0xA4, (byte)(APayload.Length + 2) };
-            AFrame.AddRange(APayload);
-            ushort ACRC = 0;
-            foreach (byte AByte in AFrame)
-                ACRC = tCRC16.CalcByte(ACRC, AByte);
-            AFrame.Add((byte)(ACRC >> 8));
-            AFrame.Add((byte)ACRC);
-            AFrame.Add(0x0D);
-            Program.Write(AFrame.ToArray());
+            byte[] AFrame = new byte[] { 0xA4, (byte)(APayload.Length + 2) }.Concat(APayload).Concat(new byte[3]).ToArray();
+            ushort ACRC = tCRC16.CalcArray(AFrame, 0, AFrame.Length - 3);
+            AFrame[AFrame.Length - 3] = (byte)(ACRC >> 8);
+            AFrame[AFrame.Length - 2] = (byte)ACRC;
+            AFrame[AFrame.Length - 1] = 0x0D;
+            Program.Write(AFrame);
         }
 
         protected override void OnLine(string ALine)
@@ -201,6 +198,13 @@ namespace ReaderStandIn
         {
         }
 
+        /// <summary>The settings report with VTT (DVT) shown on the Operation Mode line, not on a line of its own.</summary>
+        protected IEnumerable<string> LinesWithVTT()
+        {
+            bool F_VTT = Settings["DVT"] == "1";
+            return Settings.Lines().Where(x => !x.StartsWith("  VTT:")).Select(x => (F_VTT && x.StartsWith("  Operation Mode: Scan")) ? x + ", VTT Enabled" : x);
+        }
+
         /// <summary>xDS MM.dd.yyyy / xTS HH:mm:ss (x = R reader, L logger, C controller) set the clock.</summary>
         protected bool DoSetClock(string AKey, string AValue)
         {
@@ -212,8 +216,7 @@ namespace ReaderStandIn
                 SendLine("ERR: Invalid Parameter");
                 return true;
             }
-            DateTime ANow = Now;
-            ClockOffset += (F_Date ? ASet.Date + ANow.TimeOfDay : ANow.Date + ASet.TimeOfDay) - ANow;
+            SetClock(ASet, F_Date);
             string AWho = (AKey[0] == 'C') ? "Controller Date/Time: " + Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture)
                 : ((AKey[0] == 'L') ? "Logger " : "Reader ") + (F_Date ? "Date: " + Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : "Time: " + Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture));
             SendLine("INF: New " + AWho);
@@ -268,11 +271,7 @@ namespace ReaderStandIn
 
         protected override byte[] Identity() => IdentityPayload(43, 0x02, 0x1830, FirmwareVersion);
 
-        protected override IEnumerable<string> StatusLines()
-        {
-            bool F_VTT = Settings["DVT"] == "1";
-            return Settings.Lines().Where(x => !x.StartsWith("  VTT:")).Select(x => (F_VTT && x.StartsWith("  Operation Mode: Scan")) ? x + ", VTT Enabled" : x);
-        }
+        protected override IEnumerable<string> StatusLines() => LinesWithVTT();
 
         protected override void DoApply()
         {
@@ -441,9 +440,8 @@ namespace ReaderStandIn
 
         protected override IEnumerable<string> StatusLines()
         {
-            bool F_VTT = Settings["DVT"] == "1";
-            foreach (string ALine in Settings.Lines().Where(x => !x.StartsWith("  VTT:")))
-                yield return (F_VTT && ALine.StartsWith("  Operation Mode: Scan")) ? ALine + ", VTT Enabled" : ALine;
+            foreach (string ALine in LinesWithVTT())
+                yield return ALine;
             for (int i = 0; i <= FNodes.Length; i++)
             {
                 yield return "Reader Node " + (i + 1).ToString("X2") + ":";
@@ -613,7 +611,7 @@ namespace ReaderStandIn
 
         protected internal override void SendScan(tRecord ARecord)
         {
-            if (FDirect && (FAttached != null))
+            if (FDirect)
                 FAttached.SendScan(ARecord);
             else
                 base.SendScan(ARecord);
@@ -812,10 +810,6 @@ namespace ReaderStandIn
             ATag[16] = 0x02;
             ATag[17] = (byte)((ARecord.Antenna & 0x0F) << 4);
             SendAgrident(ATag);
-        }
-
-        protected override void OnLine(string ALine)
-        {
         }
     }
 }
