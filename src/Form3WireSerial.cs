@@ -29,7 +29,7 @@ namespace CylaVan
 
         private void Form3WireSerial_Load(object sender, EventArgs e)
         {
-            textBoxSerialNumber.Text = ((SerialNumber >> 24) & 0xFF).ToString("X2") + "." + ((SerialNumber >> 16) & 0xFF).ToString("X2") + "." + ((SerialNumber >> 8) & 0xFF).ToString("X2") + "." + (SerialNumber & 0xFF).ToString("X2");
+            textBoxSerialNumber.Text = FormAppProg.SerialNumber4BytesToString(SerialNumber);
         }
 
         private void buttonOk_Click(object sender, EventArgs e)

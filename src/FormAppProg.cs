@@ -619,7 +619,7 @@ namespace CylaVan
         /// <summary>
         /// Big-endian dotted hex. For example, 0x01020A0B gives "01.02.0A.0B".
         /// </summary>
-        private string SerialNumber4BytesToString(uint ASerialNum)
+        internal static string SerialNumber4BytesToString(uint ASerialNum)
         {
             return ((ASerialNum >> 24) & 0xFF).ToString("X2") + "." + ((ASerialNum >> 16) & 0xFF).ToString("X2") + "." + ((ASerialNum >> 8) & 0xFF).ToString("X2") + "." + (ASerialNum & 0xFF).ToString("X2");
         }

@@ -63,9 +63,9 @@ namespace CylaVan
             checkBoxDisplayRawCommunication.Checked = Settings.DisplayRawCommunication;
             checkBoxReportDiagnostics.Checked = Settings.ReportDiagnostics;
 
-            comboBoxUniqueTagSound.SelectedItem = ((tSound.SoundType)Settings.ScanInUniqueTagReceivedSound).ToString();
-            comboBoxTagSound.SelectedItem = ((tSound.SoundType)Settings.ScanInTagReceivedSound).ToString();
-            comboBoxLookupTagSound.SelectedItem = ((tSound.SoundType)Settings.ScanInLookupTagReceivedSound).ToString();
+            DoSelectIndex(comboBoxUniqueTagSound, Settings.ScanInUniqueTagReceivedSound);
+            DoSelectIndex(comboBoxTagSound, Settings.ScanInTagReceivedSound);
+            DoSelectIndex(comboBoxLookupTagSound, Settings.ScanInLookupTagReceivedSound);
             checkBoxFilterDuplicates.Checked = Settings.ScanInFilterDuplicates_Checked;
             checkBoxPopupLookup.Checked = Settings.ScanInPopupLookup_Checked;
             checkBoxEnterInfo.Checked = Settings.ScanInEnterInfo_Checked;
@@ -94,14 +94,13 @@ namespace CylaVan
             }
         }
 
-        private static int DoGetSound(ComboBox ABox, int AValue)
+        /// <summary>
+        /// The list position is the stored value (the sound lists hold the SoundType names in
+        /// order). A stored value with no entry in the list is kept as it is.
+        /// </summary>
+        private static int DoGetIndex(ComboBox ABox, int AValue)
         {
-            // A stored value with no name in the list is kept as it is.
-            if (ABox.SelectedIndex < 0)
-            {
-                return AValue;
-            }
-            return (int)(tSound.SoundType)Enum.Parse(typeof(tSound.SoundType), (string)ABox.SelectedItem);
+            return (ABox.SelectedIndex < 0) ? AValue : ABox.SelectedIndex;
         }
 
         private static string DoJoinLines(string[] ALines)
@@ -111,20 +110,14 @@ namespace CylaVan
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            if (comboBoxDateFormat.SelectedIndex >= 0)
-            {
-                Settings.DateFormat = comboBoxDateFormat.SelectedIndex;
-            }
-            if (comboBoxAntennaIDFormat.SelectedIndex >= 0)
-            {
-                Settings.AntennaIDFormat = comboBoxAntennaIDFormat.SelectedIndex;
-            }
+            Settings.DateFormat = DoGetIndex(comboBoxDateFormat, Settings.DateFormat);
+            Settings.AntennaIDFormat = DoGetIndex(comboBoxAntennaIDFormat, Settings.AntennaIDFormat);
             Settings.DisplayRawCommunication = checkBoxDisplayRawCommunication.Checked;
             Settings.ReportDiagnostics = checkBoxReportDiagnostics.Checked;
 
-            Settings.ScanInUniqueTagReceivedSound = DoGetSound(comboBoxUniqueTagSound, Settings.ScanInUniqueTagReceivedSound);
-            Settings.ScanInTagReceivedSound = DoGetSound(comboBoxTagSound, Settings.ScanInTagReceivedSound);
-            Settings.ScanInLookupTagReceivedSound = DoGetSound(comboBoxLookupTagSound, Settings.ScanInLookupTagReceivedSound);
+            Settings.ScanInUniqueTagReceivedSound = DoGetIndex(comboBoxUniqueTagSound, Settings.ScanInUniqueTagReceivedSound);
+            Settings.ScanInTagReceivedSound = DoGetIndex(comboBoxTagSound, Settings.ScanInTagReceivedSound);
+            Settings.ScanInLookupTagReceivedSound = DoGetIndex(comboBoxLookupTagSound, Settings.ScanInLookupTagReceivedSound);
             Settings.ScanInFilterDuplicates_Checked = checkBoxFilterDuplicates.Checked;
             Settings.ScanInPopupLookup_Checked = checkBoxPopupLookup.Checked;
             Settings.ScanInEnterInfo_Checked = checkBoxEnterInfo.Checked;

@@ -1,3 +1,5 @@
+using System;
+
 namespace CylaVan
 {
     public static class tCommSpeed
@@ -14,8 +16,8 @@ namespace CylaVan
             CS_115200
         }
 
-        public static readonly string[] CommSpeedStr = new string[] { "1200", "2400", "4800", "9600", "19200", "38400", "57600", "115200" };
-
         public static readonly int[] CommSpeedValue = new int[] { 1200, 2400, 4800, 9600, 19200, 38400, 57600, 115200 };
+
+        public static readonly string[] CommSpeedStr = Array.ConvertAll(CommSpeedValue, AValue => AValue.ToString());
     }
 }

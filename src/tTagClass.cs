@@ -57,8 +57,7 @@ namespace CylaVan
         /// <summary>
         /// Reads one ID that starts exactly at APos and is not followed by a letter or digit:
         /// AVID*ddd*ddd*ddd, FDX-B ccc.nnnnnnnnnnnn (decimal) or hhh.hhhhhhhhhh (hex), or 10 hex
-        /// digits (FDX-A). With F_NoSeparator an FDX-B ID may also come without its dot, in the
-        /// digits of AFormat. ATagID is 0 and ATagLen 0 when no valid ID is there.
+        /// digits (FDX-A). ATagID is 0 and ATagLen 0 when no valid ID is there.
         /// </summary>
         public static void DoTagIDFromStrAtPosForSearch(string AStr, int APos, out ulong ATagID, out int ATagLen, bool F_NoSeparator, tTagDisplayFormat AFormat)
         {
@@ -70,13 +69,11 @@ namespace CylaVan
             {
                 ATagID = DoNumbered(FAMILY_AVID, ulong.Parse(ADigits), 999999999);
             }
-            else if ((ADigits = DoMatch(AStr, APos, "ddd.dddddddddddd", ref AMatchLen)) != null
-                || (F_NoSeparator && (AFormat == tTagDisplayFormat.DEC) && (ADigits = DoMatch(AStr, APos, "ddddddddddddddd", ref AMatchLen)) != null))
+            else if ((ADigits = DoMatch(AStr, APos, "ddd.dddddddddddd", ref AMatchLen)) != null)
             {
                 ATagID = DoFDXB(ulong.Parse(ADigits.Substring(0, 3)), ulong.Parse(ADigits.Substring(3)));
             }
-            else if ((ADigits = DoMatch(AStr, APos, "hhh.hhhhhhhhhh", ref AMatchLen)) != null
-                || (F_NoSeparator && (AFormat == tTagDisplayFormat.HEX) && (ADigits = DoMatch(AStr, APos, "hhhhhhhhhhhhh", ref AMatchLen)) != null))
+            else if ((ADigits = DoMatch(AStr, APos, "hhh.hhhhhhhhhh", ref AMatchLen)) != null)
             {
                 ATagID = DoFDXB(Convert.ToUInt64(ADigits.Substring(0, 3), 16), Convert.ToUInt64(ADigits.Substring(3), 16));
             }
@@ -268,8 +265,7 @@ namespace CylaVan
             {
                 char AChar = AStr[APos + i];
                 char APat = APattern[i];
-                bool F_Dec = (AChar >= '0') && (AChar <= '9');
-                if ((APat == 'd') ? F_Dec : (APat == 'h') ? (F_Dec || Uri.IsHexDigit(AChar)) : (char.ToUpperInvariant(AChar) == APat))
+                if ((APat == 'd') ? tUtils.IsDecChar(AChar) : (APat == 'h') ? Uri.IsHexDigit(AChar) : (char.ToUpperInvariant(AChar) == APat))
                 {
                     if ((APat == 'd') || (APat == 'h'))
                     {
