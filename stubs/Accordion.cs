@@ -17,7 +17,6 @@ namespace CylaVan
         }
 
         private readonly List<tSection> Sections = new List<tSection>();
-        private ToolTip F_ToolTip;
 
         public Padding ContentPadding { get; set; }
         public Padding ContentMargin { get; set; }
@@ -46,8 +45,6 @@ namespace CylaVan
             if (AFont != null)
                 AHeader.Font = AFont;
             AHeader.Height = AHeader.Font.Height + 10;
-            if (AToolTip != null)
-                (F_ToolTip ?? (F_ToolTip = new ToolTip())).SetToolTip(AHeader, AToolTip);
 
             AControl.Dock = DockStyle.None;
             AControl.Margin = AContentMargin ?? ContentMargin;
@@ -86,8 +83,8 @@ namespace CylaVan
                 AUsed += ASection.Header.Height + ASection.Header.Margin.Vertical;
                 if (ASection.Header.Checked)
                 {
-                    AUsed += ASection.Content.Margin.Vertical + ((ASection.FillWeight > 0) ? 0 : ASection.Content.Height);
-                    AWeights += Math.Max(ASection.FillWeight, 0);
+                    AUsed += ASection.Content.Margin.Vertical;
+                    AWeights += ASection.FillWeight;
                 }
             }
             int AFree = Math.Max(ClientSize.Height - AUsed, 0);
@@ -103,7 +100,7 @@ namespace CylaVan
                 if (ASection.Header.Checked)
                 {
                     AMargin = ASection.Content.Margin;
-                    int AHeight = (ASection.FillWeight > 0) ? Math.Max((int)(AFree * ASection.FillWeight / AWeights), 100) : ASection.Content.Height;
+                    int AHeight = Math.Max((int)(AFree * ASection.FillWeight / AWeights), 100);
                     ASection.Content.SetBounds(Insets.Left + AMargin.Left, y + AMargin.Top, AWidth - AMargin.Horizontal, AHeight);
                     y += AHeight + AMargin.Vertical;
                 }

@@ -160,9 +160,7 @@ namespace InTheHand.Net.Bluetooth
         {
             ThreadPool.QueueUserWorkItem(_ =>
             {
-                BluetoothDeviceInfo[] ADevices = (tStandInRadio.Devices() ?? new List<BluetoothDeviceInfo>())
-                    .Where(d => ADiscoverableOnly || (d.Authenticated ? (AAuthenticated || ARemembered) : AUnknown))
-                    .Take(AMaxDevices).ToArray();
+                BluetoothDeviceInfo[] ADevices = (tStandInRadio.Devices() ?? new List<BluetoothDeviceInfo>()).Take(AMaxDevices).ToArray();
                 foreach (BluetoothDeviceInfo ADevice in ADevices)
                     DiscoverDevicesProgress?.Invoke(this, new DiscoverDevicesEventArgs(new[] { ADevice }));
                 DiscoverDevicesComplete?.Invoke(this, new DiscoverDevicesEventArgs(ADevices));

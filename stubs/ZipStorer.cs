@@ -7,7 +7,7 @@ using System.Text;
 
 public class ZipStorer
 {
-    public enum Compression : ushort { Store = 0, Deflate = 8 }
+    public enum Compression : ushort { Deflate = 8 }
 
     public bool EncodeUTF8 = false;
 
@@ -29,8 +29,7 @@ public class ZipStorer
     {
         if (F_Archive == null)
             F_Archive = new ZipArchive(F_Stream, ZipArchiveMode.Create, true, ZipEncoding);
-        ZipArchiveEntry AEntry = F_Archive.CreateEntry(AFilenameInZip.Replace('\\', '/'),
-            (AMethod == Compression.Store) ? CompressionLevel.NoCompression : CompressionLevel.Optimal);
+        ZipArchiveEntry AEntry = F_Archive.CreateEntry(AFilenameInZip.Replace('\\', '/'), CompressionLevel.Optimal);
         AEntry.LastWriteTime = File.GetLastWriteTime(APathname);
         using (FileStream ASource = File.OpenRead(APathname))
         using (Stream ATarget = AEntry.Open())
