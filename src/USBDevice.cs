@@ -151,18 +151,11 @@ namespace CylaVan
         }
 
         /// <summary>
-        /// Asks Windows to send HID arrival and removal messages to the window AHandle. HidSharp's
-        /// device-list change event covers systems where that call does not exist.
+        /// Asks Windows to send HID arrival and removal messages to the window AHandle. Where that
+        /// call does not exist, HidSharp's device-list change event reports them instead.
         /// </summary>
         public static IntPtr RegisterDeviceNotification(IntPtr AHandle)
         {
-            try
-            {
-                DeviceList.Local.Changed += (s, e) => DoCheckDevices();
-            }
-            catch
-            {
-            }
             try
             {
                 DEV_BROADCAST_DEVICEINTERFACE AFilter = new DEV_BROADCAST_DEVICEINTERFACE
@@ -171,12 +164,21 @@ namespace CylaVan
                     dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE,
                     dbcc_classguid = GUID_DEVINTERFACE_HID
                 };
-                return RegisterDeviceNotification(AHandle, ref AFilter, DEVICE_NOTIFY_WINDOW_HANDLE);
+                IntPtr ANotifyHandle = RegisterDeviceNotification(AHandle, ref AFilter, DEVICE_NOTIFY_WINDOW_HANDLE);
+                if (ANotifyHandle != IntPtr.Zero)
+                    return ANotifyHandle;
             }
             catch
             {
-                return IntPtr.Zero;
             }
+            try
+            {
+                DeviceList.Local.Changed += (s, e) => DoCheckDevices();
+            }
+            catch
+            {
+            }
+            return IntPtr.Zero;
         }
 
         private static void DoCheckDevices()
