@@ -1,28 +1,25 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using CylaVan;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
     public class CoreTests
     {
-        private static readonly Type CommProtocol = typeof(MainForm).Assembly.GetType("CylaVan.tCommProtocolClass");
-
         private static byte[] DoFeed(string AMethod, byte[] ABytes)
         {
             object AProtocol = Activator.CreateInstance(CommProtocol, true);
-            MethodInfo AFeed = CommProtocol.GetMethod(AMethod);
             byte[] AResult = null;
             foreach (byte AByte in ABytes)
             {
                 object AHandler = (AMethod == "AgridentProtocol") ? (object)new Action<byte[], byte[]>((d, f) => AResult = f) : new Action<byte[]>(d => AResult = d);
-                AFeed.Invoke(AProtocol, new object[] { AByte, AHandler });
+                tTestHelpers.DoFeed(AProtocol, AMethod, AByte, AHandler);
             }
             return AResult;
         }
@@ -44,10 +41,7 @@ namespace CylaVan.Tests
         {
             Assert.Equal(0xBB3D, tCRC16.CalcArray(Encoding.ASCII.GetBytes("123456789"), 0, 9));
 
-            byte[] AFrame = { 0xA4, 0x05, 0x08, 0x01, 0x02, 0x00, 0x00, 0x0D };
-            ushort ACrc = tCRC16.CalcArray(AFrame, 0, 5);
-            AFrame[5] = (byte)(ACrc >> 8);
-            AFrame[6] = (byte)ACrc;
+            byte[] AFrame = DoLowLevelFrame(0x08, 0x01, 0x02);
             Assert.Equal(new byte[] { 0x08, 0x01, 0x02 }, DoFeed("VelnoriaLowLevelProtocol", AFrame));
 
             AFrame[6] ^= 0x01;
@@ -107,7 +101,7 @@ namespace CylaVan.Tests
 
         private static void DoClick(FLicenseAgreement AForm, string AButton)
         {
-            ((Button)typeof(FLicenseAgreement).GetField(AButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AForm)).PerformClick();
+            DoGet<Button>(AForm, AButton).PerformClick();
         }
 
         [Fact]

@@ -1,28 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using CylaVan;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
     public class DevicePanelsBTests
     {
-        private static readonly Type CommProtocol = typeof(MainForm).Assembly.GetType("CylaVan.tCommProtocolClass");
-
-        /// <summary>A reader's low-level reply "A4 L payload CRChi CRClo 0D", CRC-16 from 0 over A4, L and payload.</summary>
-        private static byte[] DoLowLevelFrame(params byte[] APayload)
-        {
-            List<byte> AFrame = new List<byte> { 0xA4, (byte)(APayload.Length + 2) };
-            AFrame.AddRange(APayload);
-            ushort ACrc = tCRC16.CalcArray(AFrame.ToArray(), 0, AFrame.Count);
-            AFrame.AddRange(new byte[] { (byte)(ACrc >> 8), (byte)ACrc, 0x0D });
-            return AFrame.ToArray();
-        }
-
         /// <summary>The ASR650's reply "02 F0 data CRC8 03" (DLE before 02/03/10, CRC8 over all after STX).</summary>
         private static byte[] DoAgridentFrame(params byte[] AData)
         {
@@ -57,11 +45,6 @@ namespace CylaVan.Tests
             return Task.Factory.StartNew(AStart, CancellationToken.None, TaskCreationOptions.None, new tOwnThreadScheduler()).Result;
         }
 
-        private static bool DoFeed(object AProtocol, string AMethod, byte AByte, object AHandler)
-        {
-            return (bool)CommProtocol.GetMethod(AMethod).Invoke(AProtocol, new object[] { AByte, AHandler });
-        }
-
         /// <summary>
         /// Runs a low-level probed settings read (IS1001, IS1001-MC, BLE logger) as MainForm joins it: the probe
         /// "0D A5 05 A4 70 0D" is answered with APayload framed and passed through the low-level receiver (none when
@@ -91,6 +74,15 @@ namespace CylaVan.Tests
             }, AResult.SetResult));
             Assert.True(AResult.Task.Wait(15000));
             return AResult.Task.Result;
+        }
+
+        /// <summary>
+        /// Hands the ASR650 reply "01 06 AData" to the read's handler 50 ms later, from a thread of its own; AHandler
+        /// gives the handler then, as a command can be sent before the read has returned it.
+        /// </summary>
+        private static void DoReplyLater(Func<MainForm.DeviceManager_DataReceivedEventHandler> AHandler, params byte[] AData)
+        {
+            new Thread(() => { Thread.Sleep(50); AHandler()(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())); }).Start();
         }
 
         private static byte[] DoPayload(int ALength, byte AFirst)
@@ -231,16 +223,15 @@ namespace CylaVan.Tests
             List<decimal> ALevels = new List<decimal>();
             CancellationTokenSource ACancel = new CancellationTokenSource();
             MainForm.DeviceManager_DataReceivedEventHandler AHandler = null;
-            void DoReply(params byte[] AData) => new Thread(() => { Thread.Sleep(50); AHandler(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())); }).Start();
             AHandler = DoOnOwnThreads(() => SettingsManager_ASR650.StartReadingDiags2Async(ACancel.Token, null, ACommand =>
             {
                 switch (ACommand[3])
                 {
-                    case 0x08: DoReply(0x08, 0, 0, 0, 0, 0, 0, 0, 1); break;
-                    case 0xC5: DoReply(0xC5, 8); break;
-                    case 0xC2: DoReply(0xC2, 0x01, 0x00); break;
-                    case 0x8F: DoReply(0x8F, 0x04, 0xB0, 5, 40, 0, 0, 0, 0, 50); break;
-                    case 0x85: DoReply(0x85, ASignal); ASignal += 10; break;
+                    case 0x08: DoReplyLater(() => AHandler, 0x08, 0, 0, 0, 0, 0, 0, 0, 1); break;
+                    case 0xC5: DoReplyLater(() => AHandler, 0xC5, 8); break;
+                    case 0xC2: DoReplyLater(() => AHandler, 0xC2, 0x01, 0x00); break;
+                    case 0x8F: DoReplyLater(() => AHandler, 0x8F, 0x04, 0xB0, 5, 40, 0, 0, 0, 0, 50); break;
+                    case 0x85: DoReplyLater(() => AHandler, 0x85, ASignal); ASignal += 10; break;
                 }
             }, ADiags =>
             {
@@ -260,15 +251,14 @@ namespace CylaVan.Tests
             SettingsManager_ASR650.tReaderSignal ASignal = null;
             CancellationTokenSource ACancel = new CancellationTokenSource();
             MainForm.DeviceManager_DataReceivedEventHandler AHandler = null;
-            void DoReply(params byte[] AData) => new Thread(() => { Thread.Sleep(50); AHandler(Convert.ToBase64String(new byte[] { 0x01, 0x06 }.Concat(AData).ToArray())); }).Start();
             AHandler = DoOnOwnThreads(() => SettingsManager_ASR650.StartReadingSignalAsync(ACancel.Token, null, ACommand =>
             {
                 switch (ACommand[3])
                 {
-                    case 0x08: DoReply(0x08, 0, 0, 0, 0, 0, 0, 0, 1); break;
-                    case 0xC5: DoReply(0xC5, 8); break;
-                    case 0xC2: DoReply(0xC2, 0x02, 0x00); break;
-                    case 0xA0: ARequest = ACommand; DoReply(new byte[] { 0xA0 }.Concat(Enumerable.Range(0, 512).Select(i => (byte)i)).ToArray()); break;
+                    case 0x08: DoReplyLater(() => AHandler, 0x08, 0, 0, 0, 0, 0, 0, 0, 1); break;
+                    case 0xC5: DoReplyLater(() => AHandler, 0xC5, 8); break;
+                    case 0xC2: DoReplyLater(() => AHandler, 0xC2, 0x02, 0x00); break;
+                    case 0xA0: ARequest = ACommand; DoReplyLater(() => AHandler, new byte[] { 0xA0 }.Concat(Enumerable.Range(0, 512).Select(i => (byte)i)).ToArray()); break;
                 }
             }, AActive => new SettingsManager_ASR650.tReaderSignalParams { AntennaID = 1, Zoom = 3, Offset = 0x1002 }, ASignalRead =>
             {
@@ -312,17 +302,6 @@ namespace CylaVan.Tests
             Assert.False(DoFeed(AProtocol, "VelnoriaLowLevelProtocol", (byte)'T', AOnPayload));
         }
 
-        private static FormAppProg DoStartProgramming(ushort AAppCode, uint AAppCodeSize, List<byte[]> ASent)
-        {
-            FormAppProg AForm = new FormAppProg();
-            AForm.S19.Application.AppCode = AAppCode;
-            AForm.S19.Application.AppCodeSize = AAppCodeSize;
-            AForm.IsConnectedEvent += () => true;
-            AForm.DataSendEvent += (AData, ALen) => ASent.Add(AData.Take(ALen).ToArray());
-            typeof(FormAppProg).GetMethod("buttonProg_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AForm, new object[] { null, EventArgs.Empty });
-            return AForm;
-        }
-
         /// <summary>Hands AReply to the programmer and ticks it until it sends its next frame.</summary>
         private static byte[] DoNextSent(FormAppProg AForm, List<byte[]> ASent, byte[] AReply = null)
         {
@@ -330,7 +309,7 @@ namespace CylaVan.Tests
                 AForm.DataReceivedEvent(AReply, AReply.Length);
             int ACount = ASent.Count;
             for (int i = 0; (i < 6) && (ASent.Count == ACount); i++)
-                typeof(FormAppProg).GetMethod("timerProg_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AForm, new object[] { null, EventArgs.Empty });
+                DoInvoke(AForm, "timerProg_Tick");
             Assert.True(ASent.Count > ACount);
             return ASent.Last();
         }
@@ -342,7 +321,7 @@ namespace CylaVan.Tests
             using (FormAppProg AForm = DoStartProgramming(0x1830, 128, ASent))
             {
                 Assert.Equal(new byte[] { 0x0D, 0xA5, 0x05, 0xA4, 0x90, 0x0D }, DoNextSent(AForm, ASent));
-                typeof(FormAppProg).GetField("ProgTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(AForm, DateTime.Now.AddSeconds(-4));
+                DoSet(AForm, "ProgTime", DateTime.Now.AddSeconds(-4));
                 Assert.Equal(new byte[] { 0xA5, 0x05, 0x2B, 0x92, 0x0D }, DoNextSent(AForm, ASent));
                 Assert.Equal(new byte[] { 0xA5, 0x05, 0x7C, 0x14, 0x0D }, DoNextSent(AForm, ASent, new byte[] { 0x5A, 0x05, 0x15, 0xF4, 0x0D }));
 
@@ -361,7 +340,7 @@ namespace CylaVan.Tests
             List<byte[]> ASent = new List<byte[]>();
             using (FormAppProg AForm = DoStartProgramming(0x1856, 16384 + 128, ASent))
             {
-                typeof(FormAppProg).GetField("AAutomate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(AForm, 10u);
+                DoSet(AForm, "AAutomate", 10u);
                 byte[] DoAck(params byte[] AReply) => DoLowLevelFrame(new byte[] { 0xA7, 0, 0, 0x12, 0x34 }.Concat(AReply).ToArray());
 
                 Assert.Equal(new byte[] { 0xA5, 0x0C, 0xA4, 0xA7, 0, 0, 0, 0, 0xF8 }, DoNextSent(AForm, ASent).Take(9));
@@ -403,7 +382,7 @@ namespace CylaVan.Tests
                 ABadAck[5] ^= 0xFF;
                 AForm.DataReceivedEvent(ABadAck, ABadAck.Length);
                 for (int i = 0; i < 3; i++)
-                    typeof(FormAppProg).GetMethod("timerProg_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AForm, new object[] { null, EventArgs.Empty });
+                    DoInvoke(AForm, "timerProg_Tick");
                 Assert.Equal(2, ASent.Count);
 
                 Assert.Equal(new byte[] { 0xAA, 0x07, 0x04, 0x00, 0x00, 0x20, 0x40 }, DoNextSent(AForm, ASent, DoReply(0x03, 0x00)).Take(7));

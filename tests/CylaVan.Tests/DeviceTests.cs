@@ -5,34 +5,18 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using CylaVan;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
     public class DeviceTests
     {
-        private static FormAppProg DoCreateProgForm(ushort AAppCode, List<byte[]> ASent)
-        {
-            FormAppProg AForm = new FormAppProg();
-            AForm.S19.Application.AppCode = AAppCode;
-            AForm.S19.Application.AppCodeSize = 128;
-            AForm.IsConnectedEvent += () => true;
-            AForm.DataSendEvent += (AData, ALen) => ASent.Add(AData.Take(ALen).ToArray());
-            DoInvoke(AForm, "buttonProg_Click");
-            return AForm;
-        }
-
-        private static void DoInvoke(FormAppProg AForm, string AMethod)
-        {
-            typeof(FormAppProg).GetMethod(AMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AForm, new object[] { null, EventArgs.Empty });
-        }
-
         private static void DoReceive(FormAppProg AForm, params byte[] AData)
         {
             AForm.DataReceivedEvent(AData, AData.Length);
@@ -43,7 +27,7 @@ namespace CylaVan.Tests
         public void ProgrammerFollowsDeviceAcknowledgementsToProgramStart()
         {
             List<byte[]> ASent = new List<byte[]>();
-            using FormAppProg AForm = DoCreateProgForm(0x1820, ASent);
+            using FormAppProg AForm = DoStartProgramming(0x1820, 128, ASent);
             DoInvoke(AForm, "timerProg_Tick");
             DoInvoke(AForm, "timerProg_Tick");
             Thread.Sleep(1100);
@@ -70,12 +54,12 @@ namespace CylaVan.Tests
         public void BusReplyIsDecodedIntoLocalBusPacket()
         {
             List<byte[]> ASent = new List<byte[]>();
-            using FormAppProg AForm = DoCreateProgForm(0x1830, ASent);
+            using FormAppProg AForm = DoStartProgramming(0x1830, 128, ASent);
             DoInvoke(AForm, "timerProg_Tick");
 
             DoReceive(AForm, 0x5A, 0x0A, 0x41, 0x0C, 0x04, 0x44, 0xD2, 0x01, 0x02, 0x0D);
 
-            TLocalBusPacket APacket = (TLocalBusPacket)typeof(FormAppProg).GetField("LocalBusPacket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AForm);
+            TLocalBusPacket APacket = DoGet<TLocalBusPacket>(AForm, "LocalBusPacket");
             Assert.True(APacket.F_StreamReceived);
             Assert.Equal(1, APacket.StreamMessage.Message);
             Assert.Equal(1, APacket.StreamMessage.SubNumber);

@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using CylaVan;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
     public class FormsTests
     {
-        private static T DoGet<T>(Form AForm, string AField)
-        {
-            return (T)AForm.GetType().GetField(AField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AForm);
-        }
-
         private static void DoOk(Form AForm)
         {
             DoGet<Button>(AForm, "buttonOk").PerformClick();

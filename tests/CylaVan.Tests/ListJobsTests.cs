@@ -1,61 +1,40 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CylaVan;
 using DocumentFormat.OpenXml.Packaging;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
-    public class ListJobsTests : IDisposable
+    public class ListJobsTests : tUserFolderTest
     {
-        private readonly string UserFolder = Path.Combine(Path.GetTempPath(), "cylavan-lists-" + Guid.NewGuid().ToString("N"));
         private readonly MainForm AMain;
         private readonly DataSetTags ATags;
 
-        public ListJobsTests()
+        public ListJobsTests() : base("cylavan-lists-")
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(UserFolder, "config"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(UserFolder, "data"));
-            Directory.CreateDirectory(UserFolder);
             // The list set-up MainForm_Load does before the licence gate, without the gate.
             AMain = new MainForm();
             DoGet<tAppSettings>(AMain, "AppSettings").ScanIn_CustomColumn01 = "Weight";
             AMain.CreateControl();
             foreach (string ASource in new[] { "dataTableScanInBindingSource", "dataTableLookupBindingSource", "dataTableDownloadBindingSource" })
                 DoGet<BindingSource>(AMain, ASource).DataSource = null;
-            DoCall("DoLoadScanInColumnsAndFilters");
-            DoCall("DoLoadDownloadColumnsAndFilters");
-            DoCall("DoLookupInitColumns");
-            DoCall("DoUpdateLookups");
-            DoCall("DoUpdateScanInDuplicates");
-            DoCall("DoUpdateScanInDataSource");
+            DoCall(AMain, "DoLoadScanInColumnsAndFilters");
+            DoCall(AMain, "DoLoadDownloadColumnsAndFilters");
+            DoCall(AMain, "DoLookupInitColumns");
+            DoCall(AMain, "DoUpdateLookups");
+            DoCall(AMain, "DoUpdateScanInDuplicates");
+            DoCall(AMain, "DoUpdateScanInDataSource");
             ATags = DoGet<DataSetTags>(AMain, "dataSetTags");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             AMain.Dispose();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
-            Directory.Delete(UserFolder, true);
-        }
-
-        private static T DoGet<T>(object AObject, string AField)
-        {
-            return (T)AObject.GetType().GetField(AField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AObject);
-        }
-
-        private object DoCall(string AMethod, params object[] AArgs)
-        {
-            return typeof(MainForm).GetMethod(AMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AMain, AArgs);
-        }
-
-        private void DoClick(string AHandler)
-        {
-            DoCall(AHandler, AMain, EventArgs.Empty);
+            base.Dispose();
         }
 
         private string DoFile(string AName)
@@ -82,7 +61,7 @@ namespace CylaVan.Tests
         private void DoScan(ulong ATagID, decimal ALatitude = 1000, decimal ALongitude = 1000)
         {
             tDecodedTag ATag = new tDecodedTag() { TagID = ATagID, ScanDateTime = DateTime.Now, F_GPSPresent = ALatitude != 1000, GPS_Latitude = ALatitude, GPS_Longitude = ALongitude };
-            Assert.True((bool)DoCall("DoAddNewScanInTag", ATag));
+            Assert.True((bool)DoCall(AMain, "DoAddNewScanInTag", ATag));
         }
 
         private void DoDownloaded(ulong ATagID, string AFileName)
@@ -93,8 +72,8 @@ namespace CylaVan.Tests
             ARow.IsDuplicate = false;
             ARow.FileName = AFileName;
             ATags.DataTableDownload.AddDataTableDownloadRow(ARow);
-            DoCall("DoUpdateDownloadDuplicates");
-            DoCall("DoUpdateDownloadDataSource");
+            DoCall(AMain, "DoUpdateDownloadDuplicates");
+            DoCall(AMain, "DoUpdateDownloadDataSource");
         }
 
         // Runs AJob while a timer answers the modal dialogs it opens, one step per dialog: a step
@@ -133,24 +112,6 @@ namespace CylaVan.Tests
             Assert.Equal(ASteps.Length, AStep);
         }
 
-        private static void DoPress(Form ADialog, Button AButton)
-        {
-            ADialog.BeginInvoke((Action)AButton.PerformClick);
-        }
-
-        // A message box: checks its text holds AExpected and presses the button captioned AButton.
-        private static Func<Form, bool> DoMessage(string AExpected, string AButton)
-        {
-            return f =>
-            {
-                FieldInfo AText = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (AText == null || !((string)AText.GetValue(f)).Contains(AExpected))
-                    return false;
-                DoPress(f, DoGet<Button[]>(f, "buttons").First(x => x != null && x.Text.Replace("&", "") == AButton));
-                return true;
-            };
-        }
-
         // A file dialog: types APath into its file name box and accepts it.
         private static Func<Form, bool> DoFileDialog(string APath)
         {
@@ -182,7 +143,7 @@ namespace CylaVan.Tests
         [Fact]
         public void ScanInEnterIdManuallyRefusesAWrongIdAndListsAGoodOne()
         {
-            DoAnswering(() => DoClick("buttonScanInManualEnter_Click"),
+            DoAnswering(() => DoClick(AMain, "buttonScanInManualEnter_Click"),
                 DoEnterID("3D9.236B43"),
                 DoMessage("Incorrect Tag ID", "OK"),
                 DoEnterID("3D9.236B43BD15"));
@@ -196,7 +157,7 @@ namespace CylaVan.Tests
         {
             DoScan(0x3D9236B43BD15UL);
             DoSelect("dataGridViewScanIn", 0);
-            DoAnswering(() => DoClick("toolStripMenuItemScanInEdit_Click"), f =>
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemScanInEdit_Click"), f =>
             {
                 if (!(f is FMeasurements))
                     return false;
@@ -214,7 +175,7 @@ namespace CylaVan.Tests
         [Fact]
         public void ManageCustomColumnsAddsAGridColumnAndStoresItsName()
         {
-            DoAnswering(() => DoClick("buttonScanInColumnsFilterCustomColumns_Click"),
+            DoAnswering(() => DoClick(AMain, "buttonScanInColumnsFilterCustomColumns_Click"),
                 f =>
                 {
                     if (!(f is FScanInCustColumns))
@@ -251,14 +212,14 @@ namespace CylaVan.Tests
                 DoScan(ATagID);
             Assert.Equal(new[] { false, false, true, false }, ATags.DataTableScanIn.Select(x => x.IsDuplicate));
 
-            DoAnswering(() => DoClick("buttonScanInRemoveDuplicates_Click"), DoMessage("remove all duplicate", "Yes"), DoMessage("Removed 1 duplicate", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonScanInRemoveDuplicates_Click"), DoMessage("remove all duplicate", "Yes"), DoMessage("Removed 1 duplicate", "OK"));
             Assert.Equal(new[] { 0x3D9236B43BD15UL, 0x1000000006E4A1B2UL, 0x3E7000000002AUL }, ATags.DataTableScanIn.Select(x => x.TagID));
 
             DoSelect("dataGridViewScanIn", 1);
-            DoAnswering(() => DoClick("toolStripMenuItemScanInDeleteSelected_Click"), DoMessage("remove selected", "Yes"), DoMessage("Removed 1", "OK"));
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemScanInDeleteSelected_Click"), DoMessage("remove selected", "Yes"), DoMessage("Removed 1", "OK"));
             Assert.Equal(new[] { 0x3D9236B43BD15UL, 0x3E7000000002AUL }, ATags.DataTableScanIn.Select(x => x.TagID));
 
-            DoAnswering(() => DoClick("buttonScanInClearList_Click"), DoMessage("erase all", "Yes"));
+            DoAnswering(() => DoClick(AMain, "buttonScanInClearList_Click"), DoMessage("erase all", "Yes"));
             Assert.Equal(0, ATags.DataTableScanIn.Count);
         }
 
@@ -269,8 +230,8 @@ namespace CylaVan.Tests
             DoDownloaded(0x3E7000000002AUL, "MEM001.TXT");
             DoDownloaded(0x3D9236B43BD15UL, "MEM002.TXT");
 
-            DoAnswering(() => DoClick("buttonDownloadRemoveTestTags_Click"), DoMessage("test tags", "Yes"), DoMessage("Removed 1 test tag", "OK"));
-            DoAnswering(() => DoClick("buttonDownloadRemoveDuplicates_Click"), DoMessage("duplicate", "Yes"), DoMessage("Removed 1 duplicate", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonDownloadRemoveTestTags_Click"), DoMessage("test tags", "Yes"), DoMessage("Removed 1 test tag", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonDownloadRemoveDuplicates_Click"), DoMessage("duplicate", "Yes"), DoMessage("Removed 1 duplicate", "OK"));
 
             Assert.Equal(new[] { "MEM001.TXT" }, ATags.DataTableDownload.Select(x => x.FileName));
         }
@@ -281,18 +242,18 @@ namespace CylaVan.Tests
             foreach (ulong ATagID in new[] { 0x2000000001082B7FUL, 0x3E7000000002AUL, 0x1000000006E4A1B2UL, 0x3D9236B43BD15UL })
                 DoScan(ATagID);
             DataGridView AGrid = DoGrid("dataGridViewScanIn");
-            DoClick("toolStripMenuItemScanInSortID_Click");
+            DoClick(AMain, "toolStripMenuItemScanInSortID_Click");
             Assert.Equal(new[] { "3D9.236B43BD15", "3E7.000000002A", "0006E4A1B2", "0001082B7F" }, DoColumn(AGrid, "HEXTagID"));
-            DoClick("toolStripMenuItemScanInSelectAll_Click");
+            DoClick(AMain, "toolStripMenuItemScanInSelectAll_Click");
             Assert.Equal(4, AGrid.SelectedRows.Count);
-            DoClick("toolStripMenuItemScanInSortNone_Click");
+            DoClick(AMain, "toolStripMenuItemScanInSortNone_Click");
 
             DoGet<CheckedListBox>(AMain, "checkedListBoxScanInColumnsFilter").SetItemChecked(1, false);
             Assert.False(AGrid.Columns["ReaderID"].Visible);
 
             for (ulong i = 1; i <= 10001; i++)
                 ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x1000000000000000UL | i, ""));
-            DoCall("DoUpdateLookupDataSource");
+            DoCall(AMain, "DoUpdateLookupDataSource");
             Assert.Equal(10000, DoGrid("dataGridViewLookup").Rows.Count);
             Assert.Equal("Displayed Records: 1 to 10,000", DoGet<ToolStripLabel>(AMain, "bindingLookupNavigatorDisplayedItem").Text);
             DoGet<BindingSource>(AMain, "bindingSourceLookupNavigator").MoveNext();
@@ -312,10 +273,10 @@ namespace CylaVan.Tests
         {
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3E7000000002AUL, "test tag"));
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3D9236B43BD15UL, "pen 4"));
-            DoCall("DoUpdateLookupDataSource");
+            DoCall(AMain, "DoUpdateLookupDataSource");
             DoScan(0x3D9236B43BD15UL);
 
-            DoCall("dataGridViewScanIn_CellDoubleClick", AMain, new DataGridViewCellEventArgs(0, 0));
+            DoCall(AMain, "dataGridViewScanIn_CellDoubleClick", AMain, new DataGridViewCellEventArgs(0, 0));
 
             Assert.Same(DoGet<TabPage>(AMain, "tabPageLookup"), DoGet<TabControl>(AMain, "tabControl").SelectedTab);
             Assert.Equal(new[] { "pen 4" }, DoGrid("dataGridViewLookup").SelectedRows.Cast<DataGridViewRow>().Select(x => (string)x.Cells["Notes"].FormattedValue));
@@ -327,7 +288,7 @@ namespace CylaVan.Tests
             DoScan(0x3D9236B43BD15UL, 45.5231m, -122.6765m);
             DoSelect("dataGridViewScanIn", 0);
 
-            DoAnswering(() => DoClick("toolStripMenuItemScanInOpenMap_Click"), DoMessage("Unable to open the map", "OK"));
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemScanInOpenMap_Click"), DoMessage("Unable to open the map", "OK"));
         }
 
         [Fact]
@@ -338,7 +299,7 @@ namespace CylaVan.Tests
             DoGet<CheckedListBox>(AMain, "checkedListBoxScanInColumnsFilter").SetItemChecked(0, false);
             string AFile = DoFile("scanin.txt");
 
-            DoAnswering(() => DoClick("buttonScanInExportText_Click"), DoFileDialog(AFile), DoMessage("Rows exported: 2", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonScanInExportText_Click"), DoFileDialog(AFile), DoMessage("Rows exported: 2", "OK"));
 
             string[] ALines = File.ReadAllLines(AFile).SkipWhile(x => !x.StartsWith("Reader ID")).ToArray();
             Assert.Equal(new[] { "Reader ID", "Antenna ID", "HEX Tag ID", "DEC Tag ID", "Temperature,C", "Signal,mV", "Is Duplicate", "Site ID", "Species", "Longitude", "Latitude", "Weight" },
@@ -354,7 +315,7 @@ namespace CylaVan.Tests
         {
             DoScan(0x3D9236B43BD15UL);
 
-            DoAnswering(() => DoClick("buttonScanInExportAccess_Click"),
+            DoAnswering(() => DoClick(AMain, "buttonScanInExportAccess_Click"),
                 DoFileDialog(DoFile("scanin.mdb")),
                 f =>
                 {
@@ -376,7 +337,7 @@ namespace CylaVan.Tests
             DoGet<CheckBox>(AMain, "checkBoxDownloadExportExcelSeparateFiles").Checked = true;
             string AFile = DoFile("download.xlsx");
 
-            DoAnswering(() => DoClick("buttonDownloadExportExcel_Click"), DoFileDialog(AFile));
+            DoAnswering(() => DoClick(AMain, "buttonDownloadExportExcel_Click"), DoFileDialog(AFile));
 
             using (SpreadsheetDocument ADocument = SpreadsheetDocument.Open(AFile, false))
             {
@@ -391,13 +352,13 @@ namespace CylaVan.Tests
         {
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3D9236B43BD15UL, "pen 4"));
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x1000000006E4A1B2UL, "male"));
-            DoCall("DoUpdateLookupDataSource");
+            DoCall(AMain, "DoUpdateLookupDataSource");
             string AFile = DoFile("lookup.xlsx");
 
-            DoAnswering(() => DoClick("buttonLookupExportExcel_Click"), DoFileDialog(AFile));
-            DoAnswering(() => DoClick("buttonLookupClearList_Click"), DoMessage("erase all", "Yes"));
+            DoAnswering(() => DoClick(AMain, "buttonLookupExportExcel_Click"), DoFileDialog(AFile));
+            DoAnswering(() => DoClick(AMain, "buttonLookupClearList_Click"), DoMessage("erase all", "Yes"));
             Assert.Equal(0, ATags.DataTableLookup.Count);
-            DoAnswering(() => DoClick("buttonLookupImportEcxel_Click"), DoFileDialog(AFile), DoMessage("Unique tag IDs added to Lookup List: 2", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonLookupImportEcxel_Click"), DoFileDialog(AFile), DoMessage("Unique tag IDs added to Lookup List: 2", "OK"));
 
             Assert.Equal(new[] { 0x3D9236B43BD15UL, 0x1000000006E4A1B2UL }, ATags.DataTableLookup.Select(x => x.TagID));
             Assert.Equal(new[] { "985.152123456789 pen 4", "0006E4A1B2 male" }, ATags.DataTableLookup.Select(x => x.Notes.Trim()));
@@ -409,7 +370,7 @@ namespace CylaVan.Tests
             string AFile = DoFile("lookup.txt");
             File.WriteAllLines(AFile, new[] { "Pen 4  3D9.236B43BD15   female", "", "no tag here", "0006E4A1B2 male", "again 3D9.236B43BD15" });
 
-            DoAnswering(() => DoClick("buttonLookupImportText_Click"), DoFileDialog(AFile), DoMessage("Tag IDs read from file: 3\r\nUnique tag IDs added to Lookup List: 2", "OK"));
+            DoAnswering(() => DoClick(AMain, "buttonLookupImportText_Click"), DoFileDialog(AFile), DoMessage("Tag IDs read from file: 3\r\nUnique tag IDs added to Lookup List: 2", "OK"));
 
             Assert.Equal(new[] { 0x3D9236B43BD15UL, 0x1000000006E4A1B2UL }, ATags.DataTableLookup.Select(x => x.TagID));
             Assert.Equal(new[] { "Pen 4 female", " male" }, ATags.DataTableLookup.Select(x => x.Notes));
@@ -420,13 +381,13 @@ namespace CylaVan.Tests
         {
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3D9236B43BD15UL, "pen 4"));
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x1000000006E4A1B2UL, "male"));
-            DoCall("DoUpdateLookupDataSource");
+            DoCall(AMain, "DoUpdateLookupDataSource");
             string AFile = DoFile("lookup.xml");
 
-            DoAnswering(() => DoClick("buttonLookupExportXML_Click"), DoFileDialog(AFile));
+            DoAnswering(() => DoClick(AMain, "buttonLookupExportXML_Click"), DoFileDialog(AFile));
             ATags.DataTableLookup[0].Notes = "changed";
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3E7000000002AUL, "extra"));
-            DoAnswering(() => DoClick("buttonLookupReadXML_Click"), DoMessage("overwritten", "Yes"), DoFileDialog(AFile));
+            DoAnswering(() => DoClick(AMain, "buttonLookupReadXML_Click"), DoMessage("overwritten", "Yes"), DoFileDialog(AFile));
 
             Assert.Equal(new[] { "pen 4", "male" }, ATags.DataTableLookup.Select(x => x.Notes));
             ATags.DataTableLookup.AddDataTableLookupRow(DoLookupRow(0x3E7000000002AUL, "added after reading"));
@@ -436,16 +397,16 @@ namespace CylaVan.Tests
         [Fact]
         public void LookupEnterEditAndDeleteRows()
         {
-            DoAnswering(() => DoClick("buttonLookupManualEnter_Click"), DoEnterID("0006E4A1B2", "male"));
-            DoAnswering(() => DoClick("buttonLookupManualEnter_Click"), DoEnterID("3D9.236B43BD15", "pen 4"));
+            DoAnswering(() => DoClick(AMain, "buttonLookupManualEnter_Click"), DoEnterID("0006E4A1B2", "male"));
+            DoAnswering(() => DoClick(AMain, "buttonLookupManualEnter_Click"), DoEnterID("3D9.236B43BD15", "pen 4"));
             Assert.Equal(new[] { "male", "pen 4" }, ATags.DataTableLookup.Select(x => x.Notes));
 
             DoSelect("dataGridViewLookup", 0);
-            DoAnswering(() => DoClick("toolStripMenuItemLookupEdit_Click"), DoEnterID(null, "female"));
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemLookupEdit_Click"), DoEnterID(null, "female"));
             Assert.Equal(new[] { "female", "pen 4" }, ATags.DataTableLookup.Select(x => x.Notes));
 
             DoSelect("dataGridViewLookup", 1);
-            DoAnswering(() => DoClick("toolStripMenuItemLookupDelete_Click"), DoMessage("remove selected", "Yes"), DoMessage("Removed 1", "OK"));
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemLookupDelete_Click"), DoMessage("remove selected", "Yes"), DoMessage("Removed 1", "OK"));
             Assert.Equal(new[] { 0x1000000006E4A1B2UL }, ATags.DataTableLookup.Select(x => x.TagID));
         }
 
@@ -453,7 +414,7 @@ namespace CylaVan.Tests
         public void ChangedSettingsTakeEffectAndAreStored()
         {
             DoScan(0x3D9236B43BD15UL);
-            DoAnswering(() => DoClick("toolStripMenuItemSettings_Click"), f =>
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemSettings_Click"), f =>
             {
                 if (!(f is FormSettings))
                     return false;
@@ -464,7 +425,7 @@ namespace CylaVan.Tests
             Assert.Matches(@"^\d{4}/\d{2}/\d{2}$", DoColumn(DoGrid("dataGridViewScanIn"), "ScanDate")[0]);
             Assert.Contains("<DateFormat>2</DateFormat>", File.ReadAllText(Path.Combine(UserFolder, "data", "Velnoria", "CylaVan", "Settings", "xml_datasetsettings_001", "Settings.records")));
 
-            DoAnswering(() => DoClick("buttonConfigureWritingToExcel_Click"), f =>
+            DoAnswering(() => DoClick(AMain, "buttonConfigureWritingToExcel_Click"), f =>
             {
                 if (!(f is FormSettings))
                     return false;
@@ -483,7 +444,7 @@ namespace CylaVan.Tests
         {
             string AHex = null;
             string ADec = null;
-            DoAnswering(() => DoClick("toolStripMenuItemTagConverter_Click"), f =>
+            DoAnswering(() => DoClick(AMain, "toolStripMenuItemTagConverter_Click"), f =>
             {
                 if (!(f is FTagConverter))
                     return false;

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using CylaVan;
 using InTheHand.Net.Sockets;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
@@ -17,22 +18,18 @@ namespace CylaVan.Tests
     // are dispatched by DoSystemTimerTick; what the program sends goes out over a loopback link
     // opened as its Bluetooth link and is read back here.
     [Collection("User folders")]
-    public class SerialJobsTests : IDisposable
+    public class SerialJobsTests : tUserFolderTest
     {
         private const ulong ID_985 = (985UL << 40) | 152123456789UL;
         private const ulong ID_FDXA = 0x1000000000000000UL | 0x5033060B19UL;
         private const ulong LOOKUP_FLAG = 0x0100000000000000UL;
-        private readonly string UserFolder = Path.Combine(Path.GetTempPath(), "cylavan-serial-" + Guid.NewGuid().ToString("N"));
         private readonly MainForm AMain;
         private readonly DataSetTags ATags;
         private readonly TcpListener AListener;
         private readonly Stream AReader;
 
-        public SerialJobsTests()
+        public SerialJobsTests() : base("cylavan-serial-")
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(UserFolder, "config"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(UserFolder, "data"));
-            Directory.CreateDirectory(UserFolder);
             AMain = new MainForm();
             AMain.Show();
             DoGet<Timer>(AMain, "timerChk").Stop();
@@ -45,7 +42,7 @@ namespace CylaVan.Tests
             BluetoothClient AClient = new BluetoothClient();
             TcpClient ATcp = new TcpClient();
             ATcp.Connect(IPAddress.Loopback, APort);
-            typeof(BluetoothClient).GetField("F_Client", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AClient, ATcp);
+            DoSet(AClient, "F_Client", ATcp);
             AReader = AListener.AcceptTcpClient().GetStream();
             AReader.ReadTimeout = 500;
             MainForm.BT_Client = AClient;
@@ -53,52 +50,30 @@ namespace CylaVan.Tests
             MainForm.F_BT_Opened = true;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             AMain.Close();
             MainForm.BT_Client = null;
             MainForm.BT_Stream = null;
             MainForm.CurrentReader = tReader.ReaderType.HPR;
             AListener.Stop();
-            typeof(USBDevice).GetField("AvailableDevices", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            DoForgetClosedWindows();
             Environment.SetEnvironmentVariable("CYLAVAN_BT_DEVICES", null);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
-            Directory.Delete(UserFolder, true);
-        }
-
-        private static T DoGet<T>(object AObject, string AField)
-        {
-            return (T)AObject.GetType().GetField(AField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AObject);
-        }
-
-        private void DoSet(string AField, object AValue)
-        {
-            typeof(MainForm).GetField(AField, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AMain, AValue);
-        }
-
-        private object DoCall(string AMethod, params object[] AArgs)
-        {
-            return typeof(MainForm).GetMethod(AMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AMain, AArgs);
-        }
-
-        private void DoClick(string AHandler)
-        {
-            DoCall(AHandler, AMain, EventArgs.Empty);
+            base.Dispose();
         }
 
         private void DoTab(string ATab)
         {
             DoGet<TabControl>(AMain, "tabControl").SelectedTab = DoGet<TabPage>(AMain, ATab);
-            DoCall("DoUpdateStatusBar");
+            DoCall(AMain, "DoUpdateStatusBar");
         }
 
         // The reader sends these lines; one system timer tick dispatches them.
         private void DoReceive(params string[] ALines)
         {
             byte[] ABytes = Encoding.ASCII.GetBytes(string.Concat(ALines.Select(x => x + "\r\n")));
-            DoCall("DoRecBytes", ABytes, ABytes.Length);
-            DoCall("DoSystemTimerTick");
+            DoCall(AMain, "DoRecBytes", ABytes, ABytes.Length);
+            DoCall(AMain, "DoSystemTimerTick");
             DoGet<Timer>(AMain, "timerSystem").Stop();
         }
 
@@ -149,25 +124,6 @@ namespace CylaVan.Tests
             Assert.Equal(ASteps.Length, AStep);
         }
 
-        private static void DoPress(Form ADialog, string AButton)
-        {
-            Button AControl = DoGet<Button>(ADialog, AButton);
-            ADialog.BeginInvoke((Action)AControl.PerformClick);
-        }
-
-        private static Func<Form, bool> DoMessage(string AExpected, string AButton)
-        {
-            return f =>
-            {
-                FieldInfo AText = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if ((AText == null) || !((string)AText.GetValue(f)).Contains(AExpected))
-                    return false;
-                Button AControl = DoGet<Button[]>(f, "buttons").First(x => x != null && x.Text.Replace("&", "") == AButton);
-                f.BeginInvoke((Action)AControl.PerformClick);
-                return true;
-            };
-        }
-
         private static Func<Form, bool> DoStartDownload(bool ADuplicates, bool ATestTags)
         {
             return f =>
@@ -185,9 +141,9 @@ namespace CylaVan.Tests
         public void ScanInRecordsBecomeRowsMarkedDuplicateAndInLookupWithItsNote()
         {
             DoGet<tAppSettings>(AMain, "AppSettings").ScanInPopupLookup_Checked = true;
-            DoCall("DoAddLookupTag", ID_985, "Brown trout");
-            DoCall("DoUpdateLookups");
-            DoCall("DoUpdateLookupDataSource");
+            DoCall(AMain, "DoAddLookupTag", ID_985, "Brown trout");
+            DoCall(AMain, "DoUpdateLookups");
+            DoCall(AMain, "DoUpdateLookupDataSource");
             MainForm.CurrentReader = tReader.ReaderType.ML401;
             DoTab("tabPageScanIn");
             List<string> ANotes = new List<string>();
@@ -223,7 +179,7 @@ namespace CylaVan.Tests
             DoAnswering(() => DoReceive("TAG: 01 01 25/12/2024 14:03:07 3D9.236B43BD15"), DoMessage("Incorrect reader Date/Time format", "OK"));
             Assert.Equal(0, ATags.DataTableScanIn.Count);
 
-            DoAnswering(() => DoClick("buttonsDownloadDownload_Click"), DoStartDownload(false, true));
+            DoAnswering(() => DoClick(AMain, "buttonsDownloadDownload_Click"), DoStartDownload(false, true));
             DoAnswering(() => DoReceive("TAG: 01 01 25/12/2024 14:03:07 3D9.236B43BD15", "TAG: 01 01 26/12/2024 14:03:07 3D9.236B43BD16", "Done!"),
                 DoMessage("Incorrect reader Date/Time format", "OK"), DoMessage("Total: 0", "OK"));
             Assert.Equal(0, ATags.DataTableDownload.Count);
@@ -234,7 +190,7 @@ namespace CylaVan.Tests
         {
             MainForm.CurrentReader = tReader.ReaderType.FS2001;
             DoTab("tabPageDownload");
-            DoAnswering(() => DoClick("buttonsDownloadDownload_Click"), DoStartDownload(true, false));
+            DoAnswering(() => DoClick(AMain, "buttonsDownloadDownload_Click"), DoStartDownload(true, false));
             Assert.Equal("FdA\r\n", DoSent());
             DoAnswering(() => DoReceive("File# 7", "TAG: 01 01 12/25/2024 14:03:07 3D9.236B43BD15", "TAG: 01 02 12/25/2024 14:03:08 3D9.236B43BD15",
                 "TAG: 01 01 12/25/2024 14:03:09 3E7.0000000001", "Done!"),
@@ -243,12 +199,12 @@ namespace CylaVan.Tests
             Assert.Equal(new[] { false, true }, ATags.DataTableDownload.Select(x => x.IsDuplicate));
             Assert.Equal(new[] { "7", "7" }, ATags.DataTableDownload.Select(x => x.FileName));
 
-            DoAnswering(() => DoClick("buttonsDownloadDownload_Click"), DoStartDownload(true, true));
-            DoClick("buttonDownloadStop_Click");
+            DoAnswering(() => DoClick(AMain, "buttonsDownloadDownload_Click"), DoStartDownload(true, true));
+            DoClick(AMain, "buttonDownloadStop_Click");
             DoAnswering(() => DoReceive("TAG: 01 01 12/25/2024 14:03:10 3D9.236B43BD17", "Done!"));
             Assert.Equal(2, ATags.DataTableDownload.Count);
 
-            DoAnswering(() => DoClick("buttonsDownloadDownload_Click"), DoStartDownload(true, true));
+            DoAnswering(() => DoClick(AMain, "buttonsDownloadDownload_Click"), DoStartDownload(true, true));
             DoAnswering(() => DoReceive("Done!"), DoMessage("Downloaded tag IDs:\r\n    Total: 0\r\n    Test Tags: 0\r\n", "OK"));
         }
 
@@ -265,10 +221,10 @@ namespace CylaVan.Tests
             foreach (var (AReaderType, AMarker) in AMarkers)
             {
                 MainForm.CurrentReader = AReaderType;
-                DoSet("F_DownloadFinished", false);
-                DoCall("DoProcessDownloadReceived", "Memory File: TAGS0001.tag");
+                DoSet(AMain, "F_DownloadFinished", false);
+                DoCall(AMain, "DoProcessDownloadReceived", "Memory File: TAGS0001.tag");
                 Assert.False(DoGet<bool>(AMain, "F_DownloadFinished"));
-                DoCall("DoProcessDownloadReceived", AMarker);
+                DoCall(AMain, "DoProcessDownloadReceived", AMarker);
                 Assert.True(DoGet<bool>(AMain, "F_DownloadFinished"), AReaderType + ": " + AMarker);
             }
             Assert.Equal("Memory File: TAGS0001.tag", DoGet<string>(AMain, "DownloadFileName"));
@@ -278,14 +234,14 @@ namespace CylaVan.Tests
         public void EraseAnswersTheReaderPromptAndReportsErasedOrNotResponding()
         {
             MainForm.CurrentReader = tReader.ReaderType.ML401;
-            DoAnswering(() => DoClick("buttonDownloadErase_Click"), DoMessage("Do you want to erase logger memory?", "Yes"));
+            DoAnswering(() => DoClick(AMain, "buttonDownloadErase_Click"), DoMessage("Do you want to erase logger memory?", "Yes"));
             Assert.Equal("\r\nE0000\r\n", DoSent());
             DoReceive("Enter e to erase");
             Assert.Equal("e\r\n", DoSent());
             DoAnswering(() => DoReceive("Memory erased!"), DoMessage("Logger memory erased.", "OK"));
 
-            DoAnswering(() => DoClick("buttonDownloadErase_Click"), DoMessage("Do you want to erase logger memory?", "Yes"));
-            DoSet("EraseTimer", 1);
+            DoAnswering(() => DoClick(AMain, "buttonDownloadErase_Click"), DoMessage("Do you want to erase logger memory?", "Yes"));
+            DoSet(AMain, "EraseTimer", 1);
             DoReceive();
             DoAnswering(() => DoReceive(), DoMessage("Logger not responding.", "OK"));
             Assert.False(DoGet<bool>(AMain, "F_EraseActive"));
@@ -297,7 +253,7 @@ namespace CylaVan.Tests
             MainForm.CurrentReader = tReader.ReaderType.RS601;
             DoTab("tabPageLookup");
             string AScanned = null;
-            DoAnswering(() => DoClick("buttonLookupManualEnter_Click"), f =>
+            DoAnswering(() => DoClick(AMain, "buttonLookupManualEnter_Click"), f =>
             {
                 if (!(f is FEnterID))
                     return false;

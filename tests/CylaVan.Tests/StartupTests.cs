@@ -1,43 +1,25 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CylaVan;
 using Xunit;
+using static CylaVan.Tests.tTestHelpers;
 
 namespace CylaVan.Tests
 {
     [Collection("User folders")]
-    public class StartupTests : IDisposable
+    public class StartupTests : tUserFolderTest
     {
-        private readonly string UserFolder = Path.Combine(Path.GetTempPath(), "cylavan-startup-" + Guid.NewGuid().ToString("N"));
-
-        public StartupTests()
+        public StartupTests() : base("cylavan-startup-")
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(UserFolder, "config"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(UserFolder, "data"));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             DoForgetClosedWindows();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
-            Directory.Delete(UserFolder, true);
-        }
-
-        // Each start stands for a new process: the static USB device event still holds the
-        // handlers of main windows closed before.
-        private static void DoForgetClosedWindows()
-        {
-            typeof(USBDevice).GetField("AvailableDevices", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        private static T DoGet<T>(object AObject, string AField)
-        {
-            return (T)AObject.GetType().GetField(AField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AObject);
+            base.Dispose();
         }
 
         private static Form DoOpenForm(string AType)
