@@ -23,6 +23,7 @@ namespace CylaVan
             }
             string AText = Buffer.ToString();
             Buffer.Clear();
+            Directory.CreateDirectory(Path.GetDirectoryName(AFileName));
             File.AppendAllText(AFileName, AText);
         }
     }

@@ -30,7 +30,7 @@ emuport=/tmp/cylavan-reader-$n
 socat pty,raw,echo=0,link="$port" pty,raw,echo=0,link="$emuport" &
 socat_pid=$!
 prog_pid=
-trap '[ -n "$prog_pid" ] && kill -- -"$prog_pid" 2>/dev/null; kill "$socat_pid" 2>/dev/null' EXIT
+trap 'set +e; [ -n "$prog_pid" ] && kill -- -"$prog_pid" 2>/dev/null; kill "$socat_pid" 2>/dev/null' EXIT
 for _ in $(seq 50); do [ -e "$port" ] && [ -e "$emuport" ] && break; sleep 0.1; done
 
 args=(--type "$type" --port "$emuport")

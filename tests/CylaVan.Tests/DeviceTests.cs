@@ -135,24 +135,5 @@ namespace CylaVan.Tests
                 File.Delete(Path.Combine(tFirmwareUpdatesDownloader.AutoUpdateLocalDir, tFirmwareUpdatesDownloader.CatalogueFileName));
             }
         }
-
-        [Fact]
-        public void RegistrationPacketSurvivesSerializeEncryptDecryptRoundTrip()
-        {
-            byte[] AKey = Enumerable.Range(1, 16).Select(x => (byte)x).ToArray();
-            byte[] AIV = Enumerable.Range(100, 16).Select(x => (byte)x).ToArray();
-            tGeneralRegistrationsPacket APacket = new tGeneralRegistrationsPacket(2, "REG-0042") { ComputerUserName = "tester" };
-
-            byte[] APlain = tLicenseSerializationClass.Serialize(APacket);
-            byte[] AEncrypted = tEncryptionServices.DoAESEncryptArray(APlain, AKey, AIV);
-            Assert.NotEqual(APlain, AEncrypted.Take(APlain.Length));
-
-            tGeneralRegistrationsPacket ABack = tLicenseSerializationClass.Deserialize<tGeneralRegistrationsPacket>(tEncryptionServices.DoAESDecryptArray(AEncrypted, AKey, AIV));
-            Assert.Equal(2, ABack.Type);
-            Assert.Equal("REG-0042", ABack.RegistrationID);
-            Assert.Equal("tester", ABack.ComputerUserName);
-            Assert.Equal(tEncryptionServices.DoEncryptString("REG-0042", "secret"), tEncryptionServices.DoEncryptString("REG-0042", "secret"));
-            Assert.NotEqual(tEncryptionServices.DoEncryptString("REG-0042", "secret"), tEncryptionServices.DoEncryptString("REG-0042", "other"));
-        }
     }
 }

@@ -266,5 +266,17 @@ namespace CylaVan.Tests
             Assert.Equal("3D9.236B43BD15", AScanned);
             Assert.Equal(new[] { (ID_985, "Brown trout") }, ATags.DataTableLookup.Select(x => (x.TagID, x.Notes)));
         }
+
+        [Fact]
+        public void TerminalCaptureAppendsReceivedLinesToTheCaptureFileInAFolderNotYetMade()
+        {
+            string AFolder = Path.Combine(UserFolder, "Desktop");
+            DoSet(AMain, "CapturePath", AFolder);
+            DoGet<CheckBox>(DoGet<object>(AMain, "TrafBox"), "checkBoxCapture").Checked = true;
+            DoReceive("ID 3D9.236B43BD15", "OK");
+            for (int i = 0; i < 8; i++)
+                DoCall(AMain, "DeviceManager_SystemTimerTick");
+            Assert.Equal(new[] { "ID 3D9.236B43BD15", "OK" }, File.ReadAllLines(Path.Combine(AFolder, DoGet<string>(AMain, "CaptureFileName"))));
+        }
     }
 }
