@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
 # Starts the program with the reader stand-in: a socat pty pair whose program end is linked as /dev/ttyUSB<n>
 # (a name Mono lists), the stand-in on the other end (and on 127.0.0.1:<port> for the Bluetooth stand-in with
-# --tcp), and the program with the pty ioctl shim, under xvfb-run when there is no DISPLAY. The stand-in's
-# console stays in this terminal ("tag 3D9.236B43BD15", "scan 5 1000", "help"); "quit" ends everything.
+# --tcp), and the program with the pty ioctl shim and the null sound device, under xvfb-run when there is no
+# DISPLAY. The stand-in's console stays in this terminal ("tag 3D9.236B43BD15", "scan 5 1000", "help"); "quit"
+# ends everything.
 # Usage: stubs/run-with-reader.sh <reader type, e.g. IS1001, "HPR Plus", BLEASR650> [--n 7] [--tcp 7001]
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -38,7 +39,7 @@ if [ -n "$tcp" ]; then
     args+=(--tcp "127.0.0.1:$tcp")
     export CYLAVAN_BT_DEVICES="MicroLogger.0000$n=127.0.0.1:$tcp"
 fi
-run=(env LD_PRELOAD="$shim" MONO_IOMAP=all mono "$exe")
+run=(env LD_PRELOAD="$shim" ALSA_CONFIG_PATH="$PWD/stubs/asound.conf" MONO_IOMAP=all mono "$exe")
 [ -n "${DISPLAY:-}" ] || run=(xvfb-run -a "${run[@]}")
 setsid "${run[@]}" &
 prog_pid=$!

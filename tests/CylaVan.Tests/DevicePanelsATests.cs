@@ -9,9 +9,6 @@ namespace CylaVan.Tests
 {
     public class DevicePanelsATests
     {
-        // The reads run on the thread pool; threads left busy by earlier tests' windows must not starve them.
-        static DevicePanelsATests() => ThreadPool.SetMinThreads(64, 64);
-
         /// <summary>
         /// Runs a settings read as MainForm starts it: every command it sends (bytes as one-character strings) is
         /// answered with the lines AReplies holds for it, fed into the handler the read returned. Returns what the
