@@ -160,41 +160,56 @@ namespace CylaVan
                 // Run Task on ThreadPool
                 Task.Factory.StartNew(async () =>
                 {
-                    await ProgrammingTask(
-                        AFirmware,
-                        cts.Token,
-                        OnLogUpdate: (F_NewLine, ALogStr) =>
-                        {
-                            _mainForm.Invoke((MethodInvoker)(() =>
+                    try
+                    {
+                        await ProgrammingTask(
+                            AFirmware,
+                            cts.Token,
+                            OnLogUpdate: (F_NewLine, ALogStr) =>
                             {
-                                ProgForm.DoUpdateLog(F_NewLine, ALogStr);
-                            }));
-                        },
-                        OnProgressUpdate: (F_Waiting, ACurrent, ATotal, AColor) =>
-                        {
-                            _mainForm.Invoke((MethodInvoker)(() =>
+                                _mainForm.Invoke((MethodInvoker)(() =>
+                                {
+                                    ProgForm.DoUpdateLog(F_NewLine, ALogStr);
+                                }));
+                            },
+                            OnProgressUpdate: (F_Waiting, ACurrent, ATotal, AColor) =>
                             {
-                                ProgForm.DoShowPercent(F_Waiting, ACurrent, ATotal, AColor);
-                            }));
-                        },
-                        OnComplete: (IsSuccess, ResultStr, IsReconnectReq) =>
-                        {
-                            _mainForm.Invoke((MethodInvoker)(() =>
+                                _mainForm.Invoke((MethodInvoker)(() =>
+                                {
+                                    ProgForm.DoShowPercent(F_Waiting, ACurrent, ATotal, AColor);
+                                }));
+                            },
+                            OnComplete: (IsSuccess, ResultStr, IsReconnectReq) =>
                             {
-                                TrafficSwitchEvent(false);
-                                _isSuccess = IsSuccess;
-                                _resultMessage = ResultStr;
-                                _isReconnectRequired = IsReconnectReq;
-                                // The restart wait runs only after a successful update that does
-                                // not need a reconnect. It runs before the dialog closes, so
-                                // ShowDialog returns only after the wait ends.
-                                if ((IsSuccess) && (!IsReconnectReq))
-                                    DoWaitForRestart("Waiting for IS1001 reader to restart ...", 3);
-                                ProgForm.CanCloseProg = true;
-                                ProgForm.Close();
-                            }));
-                        }
-                     );
+                                _mainForm.Invoke((MethodInvoker)(() =>
+                                {
+                                    TrafficSwitchEvent(false);
+                                    _isSuccess = IsSuccess;
+                                    _resultMessage = ResultStr;
+                                    _isReconnectRequired = IsReconnectReq;
+                                    // The restart wait runs only after a successful update that does
+                                    // not need a reconnect. It runs before the dialog closes, so
+                                    // ShowDialog returns only after the wait ends.
+                                    if ((IsSuccess) && (!IsReconnectReq))
+                                        DoWaitForRestart("Waiting for IS1001 reader to restart ...", 3);
+                                    ProgForm.CanCloseProg = true;
+                                    ProgForm.Close();
+                                }));
+                            }
+                         );
+                    }
+                    catch (Exception ex)
+                    {
+                        _mainForm.Invoke((MethodInvoker)(() =>
+                        {
+                            TrafficSwitchEvent(false);
+                            _isSuccess = false;
+                            _resultMessage = ex.Message;
+                            _isReconnectRequired = false;
+                            ProgForm.CanCloseProg = true;
+                            ProgForm.Close();
+                        }));
+                    }
                 });
             };
 
