@@ -663,6 +663,7 @@ namespace CylaVan
                             Code1830ParseReply(Len);
                             break;
                         case (ushort)EDeviceFirmware.ftMTS_GatewayGprs:
+                        case (ushort)EDeviceFirmware.ftDataLoggerHwRev2:
                             Code1840ParseReply(Len);
                             break;
                         case (ushort)EDeviceFirmware.ftMicroLoggerBle:
@@ -686,6 +687,7 @@ namespace CylaVan
                     F_TimerOn = Code1830Prog();
                     break;
                 case (ushort)EDeviceFirmware.ftMTS_GatewayGprs:
+                case (ushort)EDeviceFirmware.ftDataLoggerHwRev2:
                     F_TimerOn = Code1840Prog();
                     break;
                 case (ushort)EDeviceFirmware.ftMicroLoggerBle:

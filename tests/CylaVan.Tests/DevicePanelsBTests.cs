@@ -358,8 +358,10 @@ namespace CylaVan.Tests
             MainForm.F_CommToAppProg = false;
         }
 
-        [Fact]
-        public void GatewayProgrammerWritesFromBootAreaThenChecksAndResets()
+        [Theory]
+        [InlineData(0x1840)]
+        [InlineData(0x1841)]
+        public void GatewayAndDataLoggerProgrammersWriteFromBootAreaThenCheckAndReset(ushort AAppCode)
         {
             byte[] DoReply(params byte[] APayload)
             {
@@ -370,7 +372,7 @@ namespace CylaVan.Tests
                 return AReply;
             }
             List<byte[]> ASent = new List<byte[]>();
-            using (FormAppProg AForm = DoStartProgramming(0x1840, 0x2040, ASent))
+            using (FormAppProg AForm = DoStartProgramming(AAppCode, 0x2040, ASent))
             {
                 Assert.Equal(new byte[] { 0xAA, 0x01, 0x02 }, DoNextSent(AForm, ASent).Take(3));
                 byte[] ABlock = DoNextSent(AForm, ASent, DoReply(0x02));
