@@ -124,6 +124,10 @@ namespace CylaVan
         /// </summary>
         private static ushort Prog1856_DateCode;
         private static uint Prog1856_SerialNumber;
+        /// <summary>
+        /// Rewrites of the current row left when the board refuses the row's address confirmation.
+        /// </summary>
+        private int Prog1856_RowRetries;
 
         public TS19 S19 = new TS19();
         public TCommPortSettings CommPortSettings = new TCommPortSettings();

@@ -444,6 +444,7 @@ namespace CylaVan
                     // Writing starts at offset 16384 (4096 * 4); image bytes below it are not
                     // sent.
                     ProgAddress = 4096 * 4; //Start from 4th row.
+                    Prog1856_RowRetries = 3;
                     AIterations = 3;
                     AAutomate++;
                     break;
@@ -524,13 +525,15 @@ namespace CylaVan
                     {
                         if (ConnectionControl.MessageData[1] == 0)
                         {
+                            Prog1856_RowRetries = 3;
                             AAutomate = 21;
                             break;
                         }
-                        // A nonzero status while AIterations is nonzero steps back one row and
+                        // A nonzero status while Prog1856_RowRetries is nonzero steps back one row and
                         // rewrites it from step 21.
-                        if (AIterations != 0)
+                        if (Prog1856_RowRetries != 0)
                         {
+                            Prog1856_RowRetries--;
                             ProgAddress -= 512;
                             AAutomate = 21;
                             break;

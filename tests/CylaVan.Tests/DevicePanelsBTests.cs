@@ -358,6 +358,41 @@ namespace CylaVan.Tests
             MainForm.F_CommToAppProg = false;
         }
 
+        [Fact]
+        public void BLELoggerProgrammerRewritesARefusedRowThreeTimesThenFails()
+        {
+            List<byte[]> ASent = new List<byte[]>();
+            using (FormAppProg AForm = DoStartProgramming(0x1856, 16384 + 128, ASent))
+            {
+                DoSet(AForm, "AAutomate", 10u);
+                byte[] DoAck(params byte[] AReply) => DoLowLevelFrame(new byte[] { 0xA7, 0, 0, 0x12, 0x34 }.Concat(AReply).ToArray());
+
+                DoNextSent(AForm, ASent);
+                DoNextSent(AForm, ASent, DoAck(0xF8));
+                byte[] ASentLast = DoNextSent(AForm, ASent, DoAck(0xF9, 0));
+                for (int ARewrite = 0; ARewrite <= 3; ARewrite++)
+                {
+                    for (int i = 0; i < 4; i++)
+                        ASentLast = DoNextSent(AForm, ASent, DoAck(0xFA, 0));
+                    Assert.Equal(0xFB, ASentLast[8]);
+                    if (ARewrite < 3)
+                        Assert.Equal(new byte[] { 0xFA, 0 }, DoNextSent(AForm, ASent, DoAck(0xFB, 1)).Skip(8).Take(2));
+                }
+
+                // The fourth refusal ends the update with its error; the message box it shows is closed.
+                using (System.Windows.Forms.Timer AClose = new System.Windows.Forms.Timer() { Interval = 50 })
+                {
+                    AClose.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(x => x.Modal)?.Close();
+                    AClose.Start();
+                    byte[] ARefusal = DoAck(0xFB, 1);
+                    AForm.DataReceivedEvent(ARefusal, ARefusal.Length);
+                    DoInvoke(AForm, "timerProg_Tick");
+                }
+                Assert.Contains("Error Code: 56-1", DoGet<System.Windows.Forms.RichTextBox>(AForm, "richTextBoxProgress").Text);
+            }
+            MainForm.F_CommToAppProg = false;
+        }
+
         [Theory]
         [InlineData(0x1840)]
         [InlineData(0x1841)]
