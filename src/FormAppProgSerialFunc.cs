@@ -351,7 +351,7 @@ namespace CylaVan
                     }
                     break;
                 case 5: //7. Data Send and Wait for programming
-                    if (ConnectionControl.Connection.F_WriteDataAck)
+                    if (ConnectionControl.Connection.F_WriteDataAck && ConnectionControl.Connection.WriteDataAddress == ProgAddress)
                     {
                         // An acknowledgement for any other address is ignored, and the timeout
                         // below resends the current block.

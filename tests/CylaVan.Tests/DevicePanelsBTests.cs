@@ -329,6 +329,10 @@ namespace CylaVan.Tests
                 Assert.Equal(new byte[] { 0xA5, 0x8B, 0x63, 0x2E, 0, 0, 0, 0 }, ABlock.Take(8));
                 Assert.Equal((int)tCRC16.CalcArray(ABlock, 4, 132), (ABlock[136] << 8) | ABlock[137]);
 
+                // An acknowledgement naming another block leaves this one unanswered, so its
+                // timeout sends it again.
+                DoSet(AForm, "ProgTime", DateTime.Now.AddSeconds(-4));
+                Assert.Equal(ABlock, DoNextSent(AForm, ASent, new byte[] { 0x5A, 0x09, 0x24, 0x12, 0, 0, 0, 0x80, 0x0D }));
                 Assert.Equal(new byte[] { 0xA5, 0x05, 0xE7, 0xF8, 0x0D }, DoNextSent(AForm, ASent, new byte[] { 0x5A, 0x09, 0x24, 0x12, 0, 0, 0, 0, 0x0D }));
             }
             MainForm.F_CommToAppProg = false;
