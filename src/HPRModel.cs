@@ -76,7 +76,7 @@ namespace CylaVan
     {
       // COM_PORT adds 1 to the connection hash, so one path under the two types usually hashes
       // apart. The sum wraps without error at the int limit.
-      return conn.GetHashCode() + (typ == HPRConnType.COM_PORT ? 1 : 0);
+      return StringComparer.OrdinalIgnoreCase.GetHashCode(conn) + (typ == HPRConnType.COM_PORT ? 1 : 0);
     }
   } // end HPRDeviceInfo
 
