@@ -498,6 +498,9 @@ namespace CylaVan
             }
         }
 
+        // Set when the stored database could not be read, so that a save does not overwrite it.
+        private bool F_DatabaseLoadFailed = false;
+
         //===============================================================
         private void DataBaseManager_DoLoadDatabase()
         {
@@ -510,6 +513,7 @@ namespace CylaVan
                 // holding stale rows from an earlier load. Each section that follows has its own
                 // catch, so a failure in one part does not stop the parts after it.
                 dataSetTags.Clear();
+                F_DatabaseLoadFailed = false;
 
                 string databasePath = DataBaseManager_GetDatabasePath();
                 // An empty path means the path could not be built; in that case nothing is read
@@ -533,6 +537,8 @@ namespace CylaVan
             {
                 //Issue loading database
                 //Continue automatically
+                F_DatabaseLoadFailed = true;
+                MessageBox.Show("Error loading database. The stored database will not be overwritten.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             //---------------------------------------------------------------
@@ -546,6 +552,7 @@ namespace CylaVan
                 bool wasLengthUsed = dataSetTags.DataTableScanIn.Any(x => !x.IsLengthNull() && x.Length != 0);
                 bool wasWeightUsed = dataSetTags.DataTableScanIn.Any(x => !x.IsWeightNull() && x.Weight != 0);
                 bool wasNotesUsed = dataSetTags.DataTableScanIn.Any(x => !x.IsNotesNull() && x.Notes.Length > 0);
+                bool lengthMoved = false, weightMoved = false, notesMoved = false;
 
                 if (wasLengthUsed || wasWeightUsed || wasNotesUsed)
                 {
@@ -553,7 +560,7 @@ namespace CylaVan
                     {
                         // The first null or empty slot in ScanIn_CustomColumns is claimed for this
                         // field and then the loop stops. If every slot is already named, the
-                        // values are not copied anywhere, yet they are still nulled out below.
+                        // values are not copied anywhere and are left in place below.
                         if (ScanIn_CustomColumns.Length > 0)
                         {
                             for (int i = 0; i < ScanIn_CustomColumns.Length; i++)
@@ -564,6 +571,7 @@ namespace CylaVan
                                     // and notes passes below see it as taken and look for the next
                                     // free slot.
                                     ScanIn_CustomColumns[i] = "Length";
+                                    lengthMoved = true;
 
                                     foreach (DataSetTags.DataTableScanInRow row in dataSetTags.DataTableScanIn.Rows)
                                     {
@@ -587,6 +595,7 @@ namespace CylaVan
                                 if (ScanIn_CustomColumns[i] == null || ScanIn_CustomColumns[i].Equals(String.Empty))
                                 {
                                     ScanIn_CustomColumns[i] = "Weight";
+                                    weightMoved = true;
 
                                     foreach (DataSetTags.DataTableScanInRow row in dataSetTags.DataTableScanIn.Rows)
                                     {
@@ -610,6 +619,7 @@ namespace CylaVan
                                 if (ScanIn_CustomColumns[i] == null || ScanIn_CustomColumns[i].Equals(String.Empty))
                                 {
                                     ScanIn_CustomColumns[i] = "Notes";
+                                    notesMoved = true;
 
                                     foreach (DataSetTags.DataTableScanInRow row in dataSetTags.DataTableScanIn.Rows)
                                     {
@@ -625,13 +635,13 @@ namespace CylaVan
                     }
                 }
 
-                // The legacy fields are cleared on every row, whether or not they were copied, so
+                // A legacy field is cleared on every row once it was copied or was never used, so
                 // the migration runs only once for any given file.
                 foreach (DataSetTags.DataTableScanInRow row in dataSetTags.DataTableScanIn)
                 {
-                    row.SetLengthNull();
-                    row.SetWeightNull();
-                    row.SetNotesNull();
+                    if (!wasLengthUsed || lengthMoved) row.SetLengthNull();
+                    if (!wasWeightUsed || weightMoved) row.SetWeightNull();
+                    if (!wasNotesUsed || notesMoved) row.SetNotesNull();
                 }
             }
             catch
@@ -872,7 +882,7 @@ namespace CylaVan
                 statusStrip.Update();
 
                 string databasePath = DataBaseManager_GetDatabasePath();
-                if (databasePath.Length > 0)
+                if (databasePath.Length > 0 && !F_DatabaseLoadFailed)
                 {
                     string databaseDirectory = databasePath;
                     if (!Directory.Exists(databaseDirectory))
@@ -883,7 +893,7 @@ namespace CylaVan
                     String filename = databasePath + Path.DirectorySeparatorChar + "tags.records";
                     // The live file is written before the backup is made, so the zip always holds
                     // what was just saved. If the write throws, the outer catch skips the backup
-                    // and the status text is not reset.
+                    // and reports the failure.
                     dataSetTags.WriteXml(filename);
 
                     DateTime currentTime = DateTime.Now;
@@ -921,6 +931,8 @@ namespace CylaVan
             catch
             {
                 //Continue automatically
+                toolStripStatusLabelActivityStatus.Text = "";
+                MessageBox.Show("Error saving database", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

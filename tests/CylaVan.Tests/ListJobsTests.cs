@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CylaVan;
 using DocumentFormat.OpenXml.Packaging;
@@ -458,6 +459,35 @@ namespace CylaVan.Tests
 
             Assert.Equal("999.000000000042", ADec);
             Assert.Equal("3D9.0000003039", AHex);
+        }
+
+        [Fact]
+        public void UnreadableDatabaseIsReportedAndNotOverwritten()
+        {
+            string ADatabase = Path.Combine((string)typeof(MainForm).GetMethod("DataBaseManager_GetDatabasePath", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null), "tags.records");
+            Directory.CreateDirectory(Path.GetDirectoryName(ADatabase));
+            File.WriteAllText(ADatabase, "<DataSetTags><DataTableScanIn><TagID>");
+
+            DoAnswering(() => DoCall(AMain, "DataBaseManager_DoLoadDatabase"), DoMessage("Error loading database", "OK"));
+            DoScan(0x3D9236B43BD15UL);
+            DoCall(AMain, "DataBaseManager_DoSaveDatabase");
+
+            Assert.Equal("<DataSetTags><DataTableScanIn><TagID>", File.ReadAllText(ADatabase));
+        }
+
+        [Fact]
+        public void LegacyWeightIsKeptWhenNoCustomColumnIsFree()
+        {
+            string[] AColumns = (string[])typeof(MainForm).GetField("ScanIn_CustomColumns", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 1; i < AColumns.Length; i++)
+                AColumns[i] = "Pen " + i;
+            DoScan(0x3D9236B43BD15UL);
+            ATags.DataTableScanIn[0]["Weight"] = 12.5;
+
+            DoCall(AMain, "DataBaseManager_DoSaveDatabase");
+            DoCall(AMain, "DataBaseManager_DoLoadDatabase");
+
+            Assert.Equal<object>(12.5, ATags.DataTableScanIn[0]["Weight"]);
         }
     }
 }
