@@ -76,10 +76,10 @@ namespace CylaVan
                             // determine column widths
                             try
                             {
-                                // Same null-dropping query as the record pass below; widths
-                                // measured here must match the strings written there, so both
-                                // passes have to stay identical.
-                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Where(x => x != null).Select(x => x.ToString()).ToArray();
+                                // Same query as the record pass below; widths measured here
+                                // must match the strings written there, so both passes have to
+                                // stay identical.
+                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Select(x => x == null ? string.Empty : x.ToString()).ToArray();
                                 for (int i = 0; i < XVisibleColumns.Length; i++)
                                 {
                                     if (i < XValues.Length)
@@ -247,12 +247,11 @@ namespace CylaVan
                             try
                             {
                                 // In the selected-rows path the values come from the grid cells,
-                                // and null formatted values are dropped, so a row with an empty
-                                // cell yields fewer values than there are visible columns and
-                                // later values shift one column left. The check against
-                                // XValues.Length only stops the loop from overrunning the shorter
+                                // and null formatted values become empty strings, so each value
+                                // stays in its own visible column. The check against
+                                // XValues.Length only stops the loop from overrunning the
                                 // array.
-                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Where(x => x != null).Select(x => x.ToString()).ToArray();
+                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Select(x => x == null ? string.Empty : x.ToString()).ToArray();
                                 StringBuilder SB = new StringBuilder();
                                 for (int i = 0; i < XVisibleColumns.Length; i++)
                                 {
@@ -382,9 +381,10 @@ namespace CylaVan
             // OK TEXT FILE TO WRITE
 
             // write file
-            TextWriter XTextOut = new StreamWriter(FilePath, true);
+            TextWriter XTextOut = null;
             try
             {
+                XTextOut = new StreamWriter(FilePath, true);
                 XTextOut.WriteLine("{0} Version {1}", tAssemblyAttributes.AssemblyDescription, tAssemblyAttributes.AssemblyVersion);
 
                 if (F_SelectedRowsOnly)
@@ -415,7 +415,8 @@ namespace CylaVan
             {
                 // Closing in finally flushes and releases the file on both the success and error
                 // paths.
-                XTextOut.Close();
+                if (XTextOut != null)
+                    XTextOut.Close();
             }
         }
 
@@ -567,10 +568,10 @@ namespace CylaVan
 
                             try
                             {
-                                // As in the text export, null formatted values are dropped, so a
-                                // selected row may carry fewer values than the table has columns
-                                // and the positional INSERT below then fails for it.
-                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Where(x => x != null).Select(x => x.ToString()).ToArray();
+                                // As in the text export, null formatted values become empty
+                                // strings, so a selected row carries one value per visible
+                                // column for the positional INSERT below.
+                                string[] XValues = (from DataGridViewCell X in XDataGridViewRows[j].Cells where X.Visible select X.FormattedValue).Select(x => x == null ? string.Empty : x.ToString()).ToArray();
                                 if (XValues.Length > 0)
                                 {
                                     XDataRows.Add(XValues);

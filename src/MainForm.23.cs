@@ -119,7 +119,7 @@ namespace CylaVan
                                 // FormattedValue gives the text the grid shows, so selected-row
                                 // exports match the screen. The full-table branches instead format
                                 // the raw data through tCellFormatting.
-                                List<string> values = oRow.Cells.Cast<DataGridViewCell>().Where(x => x.Visible).Select(x => x.FormattedValue.ToString()).ToList();
+                                List<string> values = oRow.Cells.Cast<DataGridViewCell>().Where(x => x.Visible).Select(x => x.FormattedValue == null ? string.Empty : x.FormattedValue.ToString()).ToList();
 
                                 if (F_SheetNameFromFileName == true)
                                 {
@@ -127,7 +127,7 @@ namespace CylaVan
                                     {
                                         // Every cell is read here, hidden ones included, because
                                         // sheetNameFromGridColumnIndex counts all columns.
-                                        List<string> cells = oRow.Cells.Cast<DataGridViewCell>().Select(x => x.FormattedValue.ToString()).ToList();
+                                        List<string> cells = oRow.Cells.Cast<DataGridViewCell>().Select(x => x.FormattedValue == null ? string.Empty : x.FormattedValue.ToString()).ToList();
                                         if (cells.Count > 0 && cells.Count > sheetNameFromGridColumnIndex)
                                         {
                                             string s = cells[sheetNameFromGridColumnIndex];
