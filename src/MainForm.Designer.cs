@@ -57,7 +57,7 @@ namespace CylaVan
             handle = SetupDiGetClassDevsA(ref PortsClassGUID[0], 0, new IntPtr(0), 0x2);
 
             //cb dev data
-            devdata.cbSize = 28;
+            devdata.cbSize = (uint)(IntPtr.Size == 8 ? 32 : 28);
             // dev instance handle
             devdata.DevInst = 0;
             // class GUID            
