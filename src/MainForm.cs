@@ -676,7 +676,7 @@ namespace CylaVan
         /// Used together with FindWindow to bring a window that is already running to the front.
         /// The handles are declared as int, which matches pointer size only in a 32-bit process.
         /// </summary>
-        [System.Runtime.InteropServices.DllImport("User32.dll")]
+        [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "SwitchToThisWindow")]
         private static extern void switchToThisWindow(int _hwnd, bool _altTab);
 
         //*************************************************************************
