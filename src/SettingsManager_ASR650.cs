@@ -1648,7 +1648,6 @@ namespace CylaVan
                                 // Process one antenna
                                 AReaderDiags.AntennaDiags[i].AntennaIndex = i;
                                 AReaderDiags.AntennaDiags[i].ParamReported = false;
-                                AReaderDiags.AntennaDiags[i].SignalParamReported = false;
                                 // Antenna Diagnostics
                                 StartTime = DateTime.Now;
                                 if (i + 1 == 2 || i + 1 == 3 || i + 1 == 16)
@@ -1666,6 +1665,7 @@ namespace CylaVan
                                         break;
                                 }
                                 // Signal Level
+                                AReaderDiags.AntennaDiags[i].SignalParamReported = false;
                                 StartTime = DateTime.Now;
                                 if (i + 1 == 2 || i + 1 == 3 || i + 1 == 16)
                                     OnSendArray?.Invoke(CreateASR650Frame(new byte[] { 0x85, 0x10, (Byte)(i + 1) }));
