@@ -135,6 +135,8 @@ namespace CylaVan
                         {
                             if (AString.Contains(this.ParsingStrings[i]))
                             {
+                                this.paramValid = false;
+                                this.paramDetected = false;
                                 if ((this.Values != null) && (this.Values.Length > 0))
                                 {
                                     for (int j = 0; j < this.Values.Length; j++)

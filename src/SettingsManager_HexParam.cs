@@ -134,12 +134,15 @@ namespace CylaVan
                                 AString = AString.Trim();
                                 if (AString.Length > 0)
                                 {
+                                    this.paramValid = false;
+                                    this.paramDetected = false;
                                     try
                                     {
                                         // Base-16 conversion: "1A" gives 26, and "0x1A" is also
                                         // accepted. Text above "FF" or text that is not hex throws
-                                        // and is swallowed here, leaving the old value. The result
-                                        // is not checked against Minimum/Maximum.
+                                        // and is swallowed here: the old value stays, no longer
+                                        // valid or detected. The result is not checked against
+                                        // Minimum/Maximum.
                                         System.Byte am = System.Convert.ToByte(AString, 16);
                                         this.paramValue = am;
                                         this.paramValid = true;
@@ -148,9 +151,8 @@ namespace CylaVan
                                     catch
                                     {
                                     }
-                                    // "N/A" is checked only while nothing has been detected,
-                                    // including by earlier calls. It keeps DefaultValue and marks
-                                    // the setting reported but invalid.
+                                    // "N/A" is checked only when the text was not hex. It keeps
+                                    // DefaultValue and marks the setting reported but invalid.
                                     if (this.paramDetected == false)
                                     {
                                         if (AString.Equals("N/A"))
