@@ -566,11 +566,12 @@ namespace CylaVan
 						}
 					}
 
-					// isSuccess is carried over from the firmware step and not reset here. This
+					// isSuccess is reset here and set again only when the listing ends. This
 					// command is sent with a bare "\r", unlike the earlier ones, which end in
 					// "\r\n".
 					if (isSuccess)
 					{
+						isSuccess = false;
                         DateTime timeOut = DateTime.Now;
 						string str = "sla\r";
 						OnSendString?.Invoke(str);
@@ -714,7 +715,7 @@ namespace CylaVan
 						timeOut = DateTime.Now;
 						// The "\r" sits inside the format string and is emitted as a literal
 						// carriage return after the time.
-						OnSendString?.Invoke("rts " + ADateTime.ToString("HH:mm:ss\r"));
+						OnSendString?.Invoke("rts " + ADateTime.ToString("HH:mm:ss\r", CultureInfo.InvariantCulture));
 						while ((!ct.IsCancellationRequested) && (timeOut.AddMilliseconds(5000) > DateTime.Now))
 						{
 							if (RecQue.TryDequeue(out readAnswer))
