@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -48,7 +49,7 @@ namespace CylaVan
             /// <summary>
             /// The value is sent with one decimal place. For example, -7 is sent as "s 2 -7.0".
             /// </summary>
-            public override string Command(decimal AValue) => $"s 2 {AValue.ToString("f1")}\r";
+            public override string Command(decimal AValue) => $"s 2 {AValue.ToString("f1", CultureInfo.InvariantCulture)}\r";
             public override void ParseValue(string AString)
             {
                 try
@@ -58,7 +59,7 @@ namespace CylaVan
                     // previous value is kept.
                     if (AString.Contains("2. Timezone = ") && AString.Contains("hours"))
                     {
-                        if (decimal.TryParse(AString.Replace("2. Timezone = ", "").Replace("hours", "").Trim(), out decimal val))
+                        if (decimal.TryParse(AString.Replace("2. Timezone = ", "").Replace("hours", "").Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal val))
                             ParamValue = val;
                     }
                 }
