@@ -1102,7 +1102,7 @@ namespace CylaVan
           if (CommState == 0b0000_0001 && !ct.IsCancellationRequested)
           {
             CommStart = DateTime.Now;
-            OnSendString?.Invoke("RTS" + ADateTime.ToString("HH:mm:ss\r"));
+            OnSendString?.Invoke("RTS" + ADateTime.ToString("HH:mm:ss\r", System.Globalization.CultureInfo.InvariantCulture));
             while (!ct.IsCancellationRequested && CommStart.AddMilliseconds(5000) > DateTime.Now)
             {
               if (RecQueue.TryDequeue(out AString))
