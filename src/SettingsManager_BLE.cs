@@ -739,7 +739,7 @@ namespace CylaVan
                     if (!ct.IsCancellationRequested && command_success == 1)
                     {
                         var start_time = DateTime.Now;
-                        OnSendString?.Invoke("LTS" + ADateTime.ToString("HH:mm:ss\r"));
+                        OnSendString?.Invoke("LTS" + ADateTime.ToString("HH:mm:ss\r", System.Globalization.CultureInfo.InvariantCulture));
                         while (start_time.AddMilliseconds(5000) > DateTime.Now && !ct.IsCancellationRequested)
                         {
                             if (RecQueue.TryDequeue(out var AStringReceived))

@@ -303,7 +303,7 @@ namespace CylaVan
                     {
                         DateTime Timeout = DateTime.Now;
                         // Seconds are sent; 14:05:09 gives "CTS14:05:09\r".
-                        OnSendString?.Invoke("CTS" + ADateTime.ToString("HH:mm:ss\r"));
+                        OnSendString?.Invoke("CTS" + ADateTime.ToString("HH:mm:ss\r", CultureInfo.InvariantCulture));
                         while (!ct.IsCancellationRequested && (Timeout.AddMilliseconds(5000) > DateTime.Now))
                         {
                             if (RecQueue.TryDequeue(out string TempStr))
