@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -394,9 +395,9 @@ namespace CylaVan
                         OnStstusMessage?.Invoke("Setting reader time");
                         StartTime = DateTime.Now;
                         // The "t" specifier gives the first letter of the AM/PM designator, and it
-                        // is lowercased. For example, 14:05:09 is sent as "T020509p". With a
-                        // culture that has no AM/PM designator, the suffix is empty.
-                        OnSendString?.Invoke("T" + ADateTime.ToString("hhmmsst").ToLower() + "\r");
+                        // is lowercased. For example, 14:05:09 is sent as "T020509p". The
+                        // invariant culture is used so the suffix is always 'a' or 'p'.
+                        OnSendString?.Invoke("T" + ADateTime.ToString("hhmmsst", CultureInfo.InvariantCulture).ToLower() + "\r");
                         while (!ct.IsCancellationRequested &&
                                StartTime.AddMilliseconds(5000) > DateTime.Now)
                         {
