@@ -81,7 +81,10 @@ namespace CylaVan
                 while (_TCPPortTrmt.TryDequeue(out readbyte)) { }
 
                 if (!IPAddress.TryParse(_TCPPortParameters.AAddress, out IPAddress ip))
-                    ip = Dns.GetHostEntry(_TCPPortParameters.AAddress).AddressList[0];
+                {
+                    var addresses = Dns.GetHostEntry(_TCPPortParameters.AAddress).AddressList;
+                    ip = Array.Find(addresses, a => a.AddressFamily == AddressFamily.InterNetwork) ?? addresses[0];
+                }
 
                 int port = _TCPPortParameters.APort;
                 IPEndPoint remoteEP = new IPEndPoint(ip, port);
@@ -89,7 +92,7 @@ namespace CylaVan
                 _astatus = "Connecting " + _TCPPortParameters.AAddress + ":" + _TCPPortParameters.APort.ToString();
                 StatusDelegate?.Invoke();
 
-                Client = new TcpClient();
+                Client = new TcpClient(ip.AddressFamily);
                 Client.Connect(remoteEP);
 
                 if (!Client.Connected)
@@ -365,6 +368,8 @@ namespace CylaVan
                             for (int i = 0; i < recvcnt; i++)
                                 _TCPPortRec.Enqueue(_rec_buffer[i]);
                         }
+                        else
+                            _cts.Cancel();
 
                         if (!_cts.IsCancellationRequested)
                         {
@@ -406,6 +411,8 @@ namespace CylaVan
                             for (int i = 0; i < recvcnt; i++)
                                 _TCPPortRec.Enqueue(_cryptorec_buffer[i]);
                         }
+                        else
+                            _cts.Cancel();
 
                         if (!_cts.IsCancellationRequested)
                         {
