@@ -30,14 +30,11 @@ namespace CylaVan
                 //Create the local dir if it does not exist
                 DirectoryInfo DI = new DirectoryInfo(LocalDir);
                 if (!DI.Exists)
-                {
                     DI.Create();
-                    DI.Refresh();
-                }
 
                 // Checked again after Create so that nothing is downloaded when the folder still
                 // does not exist; in that case OnComplete is never called
-                if (DI.Exists)
+                if (Directory.Exists(LocalDir))
                 {
                     //Create the download uri
                     Uri DownloadUri = new Uri(HostUri, WebFileName);
