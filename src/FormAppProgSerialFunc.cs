@@ -351,35 +351,32 @@ namespace CylaVan
                     }
                     break;
                 case 5: //7. Data Send and Wait for programming
+                    // An acknowledgement for any other address is ignored, and the timeout
+                    // below resends the current block.
                     if (ConnectionControl.Connection.F_WriteDataAck && ConnectionControl.Connection.WriteDataAddress == ProgAddress)
                     {
-                        // An acknowledgement for any other address is ignored, and the timeout
-                        // below resends the current block.
-                        if (ConnectionControl.Connection.WriteDataAddress == ProgAddress)
+                        ProgAddress += 128;
+                        // After the block ending at 4096, the address jumps to 12288, so image
+                        // bytes 4096..12287 (8192 bytes) are never sent. Progress shows red
+                        // until the address is past that gap.
+                        if (ProgAddress == 4096)
+                            ProgAddress = 12288;
+                        if (ProgAddress < S19.Application.AppCodeSize)//send next data
                         {
-                            ProgAddress += 128;
-                            // After the block ending at 4096, the address jumps to 12288, so image
-                            // bytes 4096..12287 (8192 bytes) are never sent. Progress shows red
-                            // until the address is past that gap.
-                            if (ProgAddress == 4096)
-                                ProgAddress = 12288;
-                            if (ProgAddress < S19.Application.AppCodeSize)//send next data
-                            {
-                                ShowPercent(ProgAddress, S19.Application.AppCodeSize, ProgAddress < 12288);
-                                ConnectionControl.Connection.WriteDataAddress = 0xFFFFFFFF;
-                                ConnectionControl.Connection.F_WriteDataAck = false;
-                                Send1830DataLine(ProgAddress);
-                                AIterations = 5;
-                                ProgTimeSet();
-                            }
-                            else//cycle finished continue with finish
-                            {
-                                richTextBoxProgress.AppendText(" Complete" + Environment.NewLine + "Exiting programming mode...");
-                                SendCmd(ACmd1830_Exit);
-                                AIterations = 5;
-                                ProgTimeSet();
-                                AAutomate++;
-                            }
+                            ShowPercent(ProgAddress, S19.Application.AppCodeSize, ProgAddress < 12288);
+                            ConnectionControl.Connection.WriteDataAddress = 0xFFFFFFFF;
+                            ConnectionControl.Connection.F_WriteDataAck = false;
+                            Send1830DataLine(ProgAddress);
+                            AIterations = 5;
+                            ProgTimeSet();
+                        }
+                        else//cycle finished continue with finish
+                        {
+                            richTextBoxProgress.AppendText(" Complete" + Environment.NewLine + "Exiting programming mode...");
+                            SendCmd(ACmd1830_Exit);
+                            AIterations = 5;
+                            ProgTimeSet();
+                            AAutomate++;
                         }
                     }
                     else if (ConnectionControl.Connection.F_ProgFlashNotErased)
