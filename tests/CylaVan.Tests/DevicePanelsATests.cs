@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using CylaVan;
@@ -160,6 +161,29 @@ namespace CylaVan.Tests
             Assert.True(AValues.MemoryEnabled.ParamValue);
             Assert.True(AValues.StoreTempToMemoryEnabled.ParamValue);
             Assert.Equal(new[] { "x", "\u001b", "s", "x" }, ASent);
+        }
+
+        [Fact]
+        public void IS1001ClockIsSetWithColonsWhateverTheComputerCulture()
+        {
+            CultureInfo ACulture = CultureInfo.DefaultThreadCurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                bool F_Success = DoExchange<bool>((ASend, ADone) => SettingsManager_IS1001.StartSettingDateTimeAsync(CancellationToken.None,
+                    new DateTime(2026, 1, 2, 14, 5, 9), ASend, null, (F_Set, AMessage) => ADone(F_Set)),
+                    new Dictionary<string, string[]>
+                    {
+                        ["RDS01.02.2026\r"] = new[] { "INF: New Reader Date: 01/02/2026" },
+                        ["RTS14:05:09\r"] = new[] { "INF: New Reader Time: 14:05:09" },
+                    }, out List<string> ASent);
+
+                Assert.True(F_Success);
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = ACulture;
+            }
         }
     }
 }
