@@ -504,7 +504,7 @@ namespace CylaVan
         public class tTagRecordFormat : SettingsManager_ChoiceParam
         {
             public override string Title => "Tag Record Format:";
-            public override decimal DefaultValue => 15;
+            public override decimal DefaultValue => 0;
             public override string[] Values => new[] {"Full", "Tag Only"};
             public override string Command(decimal AValue) => $"s 43 {AValue}\r";
             public override void ParseValue(string AString)

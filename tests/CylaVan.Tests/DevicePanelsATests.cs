@@ -65,6 +65,7 @@ namespace CylaVan.Tests
             Assert.Equal(10M, AValues.ReaderID.ParamValue);
             Assert.Equal(1M, AValues.TagDisplayFormat.ParamValue);
             Assert.True(AValues.FastagDetection.ParamValue);
+            Assert.Equal("Full", AValues.TagRecordFormat.ParamValueStr);
             Assert.Equal(new[] { 3, 12, 4 }, new[] { AValues.ReaderInformation.FirmwareVersionMajor, AValues.ReaderInformation.FirmwareVersionMinor, AValues.ReaderInformation.FirmwareVersionBuild });
             Assert.Equal(new[] { "sla\r", "\rRFV\r" }, ASent);
         }
